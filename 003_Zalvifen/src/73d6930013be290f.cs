@@ -1,0 +1,6 @@
+namespace Zalvifen {
+    /// <summary>
+    /// A parameterless callback.
+    /// </summary>
+    public delegate void ActionCallback();
+}

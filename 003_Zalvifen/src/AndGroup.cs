@@ -1,0 +1,22 @@
+using System.ComponentModel;
+
+namespace Zalvifen {
+    /// <summary>
+    /// A group panel whose criteria are combined with AND.
+    /// </summary>
+    public class AndGroup : ConstraintGroupPanel {
+        public AndGroup() {
+            OperatorLabel.Text = "AND";
+            OperatorLabel.Visible = true;
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public override IFolderController Painter {
+            get {
+                // A new filter is built from the current panel contents on every read.
+                var result = new AndFilter(ContentPanel.Criteria);
+                return result;
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Zalvifen
+{
+    public class DataTypeExpression : IValueProvider
+    {
+        public string DataType;
+        public DataTypeExpression(string dataType)
+        {
+            DataType = dataType;
+        }
+
+        public DataTypeExpression(ExpressionDefinition parameter)
+            : this(parameter.TypeName)
+        { }
+
+        public string DataTypeName
+        {
+            get { return DataType; }
+        }
+        /// <summary>
+        /// Carries only a type name. Its value is always null.
+        /// </summary>
+        public object GetValue(DomainObject item)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zalvifen
+{
+	/// <summary>
+	/// Holds no state or members.
+	/// </summary>
+	public class EmptyCommand
+	{
+	}
+}

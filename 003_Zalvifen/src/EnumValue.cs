@@ -1,0 +1,46 @@
+namespace Zalvifen
+{
+	/// <summary>
+	/// Wraps one enum option of an attribute as a data holder.
+	/// </summary>
+	public class EnumValue : IDataHolder, IWidgetProvider
+	{
+		public EnumValue(AttributeMetadata enumx)
+		{
+			this.Definition = enumx;
+		}
+
+		public EnumValue(AttributeDef attribute, object value)
+		{
+			// A null value yields a null definition, so Value then returns null.
+			this.Definition = ((value != null) ? attribute.EnumSet[value.ToString()] : null);
+		}
+
+		public AttributeMetadata Option
+		{
+			get
+			{
+				return this.Definition;
+			}
+		}
+
+		public ITerm DataType
+		{
+			get
+			{
+				// Reads EnumName without a null check, so this throws when Definition is null.
+				return new AttributeValue2("string", this.Definition.EnumName);
+			}
+		}
+
+		public object Value
+		{
+			get
+			{
+				return AttributeMetadata.AreNotEqual(this.Definition, null) ? this.Definition.EnumName : null;
+			}
+		}
+
+		public AttributeMetadata Definition;
+	}
+}

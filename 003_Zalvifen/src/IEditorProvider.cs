@@ -1,0 +1,8 @@
+namespace Zalvifen {
+    /// <summary>
+    /// Returns the editor view.
+    /// </summary>
+    public interface IEditorProvider {
+        IEditorView GetEditor();
+    }
+}

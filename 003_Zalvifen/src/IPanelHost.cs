@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+namespace Zalvifen {
+    /// <summary>
+    /// A panel hosted in a Windows Forms UserControl together with its data item.
+    /// </summary>
+    public interface IPanelHost {
+        IDataHolder PanelItem {
+            get;
+        }
+        bool IsVisible {
+            get;
+        }
+        UserControl HostControl {
+            get;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zalvifen {
+    public interface ISelectionListener {
+        /// <summary>
+        /// Called with the workspace whose selection changed.
+        /// </summary>
+        void OnSelectionChanged(ModelWorkspace workspace);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zalvifen
+{
+	public class ItemConverter:IValueConverter
+	{
+		public ItemConverter() {}
+		object IValueConverter.Transform(object value)
+		{
+			// Replaces each holder with its Secondary value.
+			return ((IValueHolder)value).Secondary;
+		}
+	}
+}

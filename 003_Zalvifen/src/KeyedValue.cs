@@ -1,0 +1,16 @@
+using Zalvifen;
+namespace Zalvifen
+{
+ /// <summary>
+ /// Holds a fixed key set at construction, paired with a value that can be changed.
+ /// </summary>
+ public class KeyedValue:IExtendedState,IValueHolder{
+  public object KeyData=null;
+  public object ValueData=null;
+  public KeyedValue(object key){KeyData=key;}
+
+  public object Key{get{return KeyData;}}
+
+  public object Value4{get{return ValueData;}set{ValueData=value;}}
+}
+}

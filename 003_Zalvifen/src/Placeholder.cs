@@ -1,0 +1,7 @@
+namespace Zalvifen {
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class Placeholder {
+    }
+}

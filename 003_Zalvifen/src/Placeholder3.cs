@@ -1,0 +1,10 @@
+namespace Zalvifen
+{
+	/// <summary>
+	/// Empty class with no members.
+	/// </summary>
+	public class Placeholder3
+	{
+	}
+
+}
