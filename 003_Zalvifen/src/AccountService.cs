@@ -28,6 +28,10 @@ namespace Zalvifen
 			}
 		}
 
+		UserPrincipal IShellContext.ActiveFolder { get { return CurrentUser; } }
+		int IShellContext.FolderCount { get { return UserCount; } }
+
+
 		virtual public EntityModel Model
         {
 			get 
@@ -50,6 +54,8 @@ namespace Zalvifen
 		}
 
         //可以连接的用户数
+        public Zalvifen.Pim.PimSettings Options { get { return Zalvifen.Pim.PimSettings.Default; } }
+
         public int UserCount
         {
             get

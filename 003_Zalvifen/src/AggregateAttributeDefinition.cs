@@ -25,7 +25,7 @@ namespace Zalvifen
 		{
 			get 
 			{
-				return this.Definition.TargetEntity;
+				return this.Definition.ToEntity;
 			}
 		}
 		

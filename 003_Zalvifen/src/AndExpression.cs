@@ -18,6 +18,7 @@ namespace Zalvifen {
 		}
 
 		public string ResultType { get { return "boolean"; } }
+		string IValueProvider.Label { get { return ResultType; } }
 		public List<IValueProvider> ItemList { get { return Items; } }
 
 		#region IValueProvider Members

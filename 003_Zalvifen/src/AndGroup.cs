@@ -6,15 +6,15 @@ namespace Zalvifen {
     /// </summary>
     public class AndGroup : ConstraintGroupPanel {
         public AndGroup() {
-            OperatorLabel.Text = "AND";
-            OperatorLabel.Visible = true;
+            Selector.Text = "AND";
+            Selector.Visible = true;
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public override IFolderController Painter {
             get {
                 // A new filter is built from the current panel contents on every read.
-                var result = new AndFilter(ContentPanel.Criteria);
+                var result = new AndFilter(ContentPanel.ChildItems);
                 return result;
             }
         }

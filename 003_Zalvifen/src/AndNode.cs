@@ -37,6 +37,7 @@ namespace Zalvifen
                 return "boolean";
             }
         }
+        string IValueProvider.Label { get { return TypeName; } }
 
         public List<IValueProvider> ChildList
         {

@@ -136,6 +136,13 @@ namespace Zalvifen
         }
 
         /// <summary>
+        /// Returns true if the entity is the bookmark entity, whose records hold a url
+        /// </summary>
+        public static bool IsUrl(Entity entity) {
+            return entity.LogicalName == "bookmark";
+        }
+
+        /// <summary>
         /// The item entity definition
         /// </summary>
         public static Entity FolderItemEntry {

@@ -88,6 +88,7 @@ namespace Zalvifen
 			// Input with no letters or digits gives an empty string; a null input throws.
 			return new string(validArray);
 		}
+		public static string ToIdentifier(string input) { return RemoveInvalidCharacters(input); }
 
 		/// <summary>
 		/// to truncate the long string.

@@ -23,6 +23,7 @@ namespace Zalvifen
 		{
 			get { return null; }
 		}
+		string IValueProvider.Label { get { return DisplayText; } }
 
 		public AttributeDef Definition
 		{

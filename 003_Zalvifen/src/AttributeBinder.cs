@@ -40,12 +40,12 @@ namespace Zalvifen
 				return;
 			control.Attribute = field.Attribute.First;
 			control.SelectedOperator = this;
-			control.ValueEditor.SetValue(field.Attribute, value.Value);
+			control.ValueEditor.ShowAttributeEditor(field.Attribute, value.Value);
 		}
 
 		public virtual void MoveTo(BinaryConstraintControl control, IRowCollection attributes)
 		{
-			control.ValueEditor.SetValue(attributes, null);
+			control.ValueEditor.ShowAttributeEditor(attributes, null);
 		}
 
 		public virtual IFolderController Resolve(BinaryConstraintControl control)

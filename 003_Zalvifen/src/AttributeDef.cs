@@ -55,6 +55,7 @@ namespace Zalvifen
 			get { return (((AttributeMask) & (2)) == (0)); }
 			set { AttributeMask = (value ? (1) : (3)); }
 		}
+		public bool IsReadOnly { get { return !Visible; } }
 
 		public string TypeName
 		{
@@ -165,6 +166,8 @@ namespace Zalvifen
 		{
 			get { return false; }
 		}
+		string IRowCollection.Title { get { return Name; } }
+		string IRowCollection.Key { get { return DataKind; } }
 
 		AttributeDef IRowCollection.this[int index]
 		{

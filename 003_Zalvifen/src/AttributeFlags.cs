@@ -106,7 +106,7 @@ namespace Zalvifen
                         // FlagChecked is set.
                         AggregateAttributeDefinition aggregate = attribute as AggregateAttributeDefinition;
 
-                        if ((flags & FlagChecked) != 0 && (!aggregate.AllowEmpty))
+                        if ((flags & FlagChecked) != 0 && aggregate.IsAggregating)
                             return true;
                     }
                     break;

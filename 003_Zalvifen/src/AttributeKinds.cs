@@ -14,34 +14,34 @@ namespace Zalvifen
 		/// <summary>
 		/// Describes a simple type attribute (string, int, number etc...)
 		/// </summary>
-		[KindCaption("Simple Attribute")]
+		[Description("Simple Attribute")]
 		public const string SimpleKind = "simple";
 		/// <summary>
 		/// Describes an associate attribute (OID)
 		/// </summary>
-		[KindCaption("Associate Attribute")]
+		[Description("Associate Attribute")]
 		public const string AssociateKind = "associate";
 
 		/// <summary>
 		/// Describes an dynamic associate attribute (OID)
 		/// </summary>
-		[KindCaption("Dynamic Associate")]
+		[Description("Dynamic Associate")]
 		public const string DynamicAssociateKind = "dynamicassociate";
 
 		/// <summary>
 		/// Describes a foreign associate attribute (OID)
 		/// </summary>
-		[KindCaption("Foreign Associate")]
+		[Description("Foreign Associate")]
 		public const string ForeignAssociateKind = "foreignassociate";
 		/// <summary>
 		/// Describes a collection attribute  (set of OID)
 		/// </summary>
-		[KindCaption("Collection Attribute")]
+		[Description("Collection Attribute")]
 		public const string CollectionKind = "collection";
 		/// <summary>
 		/// Describes a collection attribute  (set of OID)
 		/// </summary>
-		[KindCaption("Intersect Collection")]
+		[Description("Intersect Collection")]
 		public const string IntersectCollectionKind = "intersectcollection";
 		
 
@@ -49,7 +49,7 @@ namespace Zalvifen
 		/// Attribute kind whose value is not held as a simple value, an object id or a set of
 		/// object ids.
 		/// </summary>
-		[KindCaption("Virtual Attribute")]
+		[Description("Virtual Attribute")]
 		public const string VirtualKind = "virtual";
 	
 	}

@@ -40,6 +40,7 @@ namespace Zalvifen {
 		}
 
 		public virtual string AttributeName { get {return attribute.DataKind;} }
+		string IValueProvider.Label { get { return AttributeName; } }
 		public AttributeDef Attribute { get { return attribute; }}
 		public IValueProvider ObjectExpr { get { return objectExpr; } }
 		public virtual object GetValue(DomainObject source) {

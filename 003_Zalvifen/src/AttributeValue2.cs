@@ -94,6 +94,8 @@ namespace Zalvifen {
 				return true;
 			}
 		}
+		bool ITerm.hasValue { get { return IsValid; } }
+		string ITerm.exprArgType { get { return DataType; } }
 		
 		public string Format(IStringFormatter formatter, QueryPlan plan) {
 			return formatter.FormatValue(DataType, DataValue);

@@ -50,6 +50,8 @@ namespace Zalvifen
             }
         }
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public object Value { get { return CurrentValue; } }
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public object CurrentValue
         {
             get

@@ -15,7 +15,7 @@ public class AuditStamper: QueryExecutor {
             // New items and folders always get the current user as owner. Their date fields are
             // filled with the workspace timestamp only where no entry exists yet.
             if (obj.IsCreated && (obj.Schema.LogicalName == "item" || obj.Schema.LogicalName == "folder")) {
-                obj["owner"] = (GlobalState.ActiveContext == null)?null:GlobalState.ActiveContext.UserId;
+                obj["owner"] = (GlobalState.ActiveContext == null)?(object)null:GlobalState.ActiveContext.UserId;
                 IRecordBinding entry = obj.GetEntry("createdon");
                 if (entry == null) obj["createdon"] = workspace.Timestamp;
                 entry = obj.GetEntry("modifiedon");

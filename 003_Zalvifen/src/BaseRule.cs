@@ -30,6 +30,9 @@ namespace Zalvifen
 			get{ return false; }
 		}
 
+		bool IFolderController.IsReady { get { return IsReadOnly; } }
+
+
 		public virtual void Bind(IStringFormatter formatter, QueryPlan plan)
 		{
 		}

@@ -43,6 +43,8 @@ namespace Zalvifen {
       public string DataType { get { return DataTypeName; } }
       public ITerm LeftOperand { get { return arg1; } }
       public ITerm RightOperand { get { return arg2; } }
+      public ITerm Left { get { return LeftOperand; } }
+      public ITerm Right { get { return RightOperand; } }
       #endregion
       #region methods
       /// <summary>
@@ -71,6 +73,8 @@ namespace Zalvifen {
       public virtual bool HasOperands {
         get { return LeftOperand.hasValue && RightOperand.hasValue; }
       }
+      bool IFolderController.IsReady { get { return HasOperands; } }
+
       #endregion
       #region IXmlWritable implementation
       /// <summary>

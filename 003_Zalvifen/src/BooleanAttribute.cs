@@ -17,7 +17,7 @@ namespace Zalvifen
 		{
 		}
 
-		public override string TypeName
+		public override string ResultType
 		{
 			get
 			{

@@ -20,7 +20,7 @@ namespace Zalvifen
         {
         }
 
-        public override string FieldType
+        public override string ResultType
         {
             get
             {

@@ -33,5 +33,8 @@ namespace Zalvifen
 		public object Value{
 			get{ return (this.IsNull ? null : (object)this.BoolValue);}
 		}
+
+		object IDataHolder.Data { get { return Value; } }
+		ITerm IWidgetProvider.Widget { get { return ValueObject; } }
 	}
 }

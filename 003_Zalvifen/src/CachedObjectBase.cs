@@ -11,9 +11,13 @@ namespace Zalvifen
 			{
 				// Builds the path anew on every read, so repeated calls in Accept create separate
 				// path objects.
-				return new AttributePath(AppContext.It.CoreConcepts.WorkingObjectStorage, CellExprValue, new string[0]);
+				return new AttributePath(Section.Tab.Element.Data, CellExprValue, new string[0]);
 			}
 		}
+		public IRowCollection AttributePath { get { return ThisConcept; } }
+		public IRowCollection FieldPath { get { return ThisConcept; } }
+		public IRowCollection Path { get { return ThisConcept; } }
+		public IRowCollection Rows { get { return ThisConcept; } }
 
 		public override void Accept(QueryPlan set)
 		{

@@ -62,7 +62,7 @@ namespace Zalvifen {
 			base.OnPaint (e);
 		}
 		
-		protected override void OnControlAdded(ControlEventArgs e) {
+		protected override void OnControlAdded(System.Windows.Forms.ControlEventArgs e) {
 			base.OnControlAdded (e);
 			
 			// WinForms docks controls from the highest child index down, so the caption at the

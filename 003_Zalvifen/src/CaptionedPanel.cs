@@ -11,7 +11,7 @@ namespace Zalvifen
     /// </summary>
     public class CaptionedPanel : TextBoxFrame
     {
-        public ItemMouseHandler MouseUpHandlers;
+        public MouseClickHandler MouseUpHandlers;
         public Panel ContentPanel;
         public PaneCaption CaptionBar;
         public System.ComponentModel.IContainer Components6 = null;
@@ -21,7 +21,7 @@ namespace Zalvifen
             InitializeLayout();
         }
 
-        public override string Title
+        public override string Text
         {
             get
             {
@@ -60,7 +60,7 @@ namespace Zalvifen
             }
         }
 
-        public event ItemMouseHandler MouseUpRequested
+        public event MouseClickHandler MouseUpRequested
         {
             add
             {

@@ -15,7 +15,7 @@ namespace Zalvifen
 		public void Detach(DomainObject target)
 		{
 			// Captures the current related record from the target.
-			RecordReference reference = new RecordReference(target.ReadPath(LookupCell.AttributePath) as DomainObject);
+			RecordReference reference = new RecordReference(target.ReadPath(LookupCell.AttributePath) as EntityKey);
 			Lookup = reference;
 			Cleared = false;
 		}

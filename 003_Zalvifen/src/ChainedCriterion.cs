@@ -34,6 +34,7 @@ namespace Zalvifen
         {
             get { return "boolean"; }
         }
+        string IValueProvider.Label { get { return TypeName; } }
 
         #region KnownExpressionTypes
         public List<IValueProvider> Items

@@ -27,6 +27,7 @@ namespace Zalvifen
                 Caption = value;
             }
         }
+        string IFilterSource.FilterText { get { return Title; } }
         public int Counter = 0;
 
 

@@ -38,7 +38,7 @@ namespace Zalvifen
 		/// The attribute metadata that this inherited from
 		/// </summary>
 		/// <value>The parent attribute definition.</value>
-		public Ruleset Parent {
+		public RuleSetDef Parent {
 			get {
 				// The parent is looked up in the cache each time it is read, not stored.
 				return cache.FetchRuleset(ParentId);

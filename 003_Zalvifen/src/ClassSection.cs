@@ -28,7 +28,7 @@ namespace Zalvifen
         {
             get
             {
-			return AppContext2.Current.SelectedEntity.Attributes[SectionExpression] as AggregateAttributeDefinition;
+			return Tab.Element.Data.Attributes[SectionExpression] as AggregateAttributeDefinition;
             }
         }
 
@@ -67,7 +67,7 @@ namespace Zalvifen
 		
 		{
 			base.CreatePanels (control);
-			Panel dockContainer = AppContext2.GetDockContainer (control);
+			Panel dockContainer = GetPanel (control);
 			// The grid is stored first and then read back by key, so later lookups through
 			// GetPanel2 return this same instance.
 			control.Children [this, (object)PanelKey2]  =new GridBaseControl (Descriptor);
@@ -90,7 +90,7 @@ namespace Zalvifen
 		
 		{
 			base.UpdatePanels (control);
-			Panel dockContainer = AppContext2.GetDockContainer (control);
+			Panel dockContainer = GetPanel (control);
 			// Only creates the grid when none is stored yet, so repeated design updates do not add
 			// a second grid to the container.
 			if (GetPanel2(control) == null)

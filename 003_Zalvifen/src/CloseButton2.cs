@@ -12,6 +12,7 @@ namespace Zalvifen {
 			: base(container, toolTip) {
 			TipText = "Close";
 		}
+		public string ToolTipText { get { return Tip; } set { Tip = value; } }
 
 		/// <summary>
 		/// Paints the normal or hot background of the pushbutton

@@ -17,6 +17,7 @@ namespace Zalvifen
         {
             get { return Filter.Entity; }
         }
+        Entity ITreeNode.ParentNode { get { return FilterTarget; } }
 
         /// <summary>
         /// An attribute is offered as a filter only if it is visible, not predefined, not image or

@@ -8,7 +8,7 @@ namespace Zalvifen {
 		public QueryNode Plan=null;
 		
 		public ColumnPlanFilter(Entity entity) {
-			Plan=new QueryNode(entity, QueryNodeOptions.Columns|QueryNodeOptions.Lookups);
+			Plan=new QueryNode(entity, (int)(QueryNodeOptions.Columns|QueryNodeOptions.Lookups));
 		}
 
 		public Entity Entity {
@@ -16,6 +16,7 @@ namespace Zalvifen {
 				return Plan.Entity;
 			}
 		}
+		Entity ITreeNode.ParentNode { get { return Entity; } }
 		
 		public bool HasChild(AttributeDef attribute) {
 			// Hidden attributes are always excluded, whatever the plan says.

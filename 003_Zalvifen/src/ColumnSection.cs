@@ -58,7 +58,7 @@ namespace Zalvifen {
 			Data = null ;
 			foreach ( FormTab tab in Form.Tabs )
 			{
-				if ( tab.Id == reportSection.Tab.Identifier)
+				if ( tab.Id == reportSection.Tab.Id)
 				{
 					foreach ( FormSection section in tab.Sections )
 					{
@@ -81,7 +81,7 @@ namespace Zalvifen {
 
 		
 		
-		[PropertyDescription("The label of the section" ) ]
+		[Description("The label of the section" ) ]
 		[Category("Appearance")]
 		public string Label
 		{
@@ -96,7 +96,7 @@ namespace Zalvifen {
 		}
 
 		[Category("Appearance")]
-		[PropertyDescription("Show a section label if true" ) ]
+		[Description("Show a section label if true" ) ]
 		public bool ShowLabel
 		{
 			get{ return ShowCaption ; }
@@ -107,7 +107,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[PropertyDescription("Define the number of columns this sect will span. Valid value is one or two" ) ]
+		[Description("Define the number of columns this sect will span. Valid value is one or two" ) ]
 		[Category("Appearance")]
 		public int ColumnCount{
 			get{

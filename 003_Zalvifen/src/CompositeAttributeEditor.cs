@@ -27,7 +27,7 @@ namespace Zalvifen {
 			object value = record.ReadPath(CompositeAttribute);
 			ClassifiedAttribute attribute = CompositeAttribute.Last as ClassifiedAttribute;
 
-			if (null != attribute && attribute.IsUser) value = GlobalState.ActiveContext.UserTypeConverter.FromBytes(attribute.TypeName2, value as Byte[]);
+			if (null != attribute && attribute.IsUser) value = GlobalState.ActiveContext.PasswordStore.Decrypt(attribute.TypeName2, value as Byte[]);
 
 			TypedTextValue text = new TypedTextValue(CompositeAttribute.Last.DataKind, value);
 
@@ -51,7 +51,7 @@ namespace Zalvifen {
 			object result;
 
 			// User types are converted back to bytes, the same form in which they are read.
-			if (null != attribute && attribute.IsUser) result = GlobalState.ActiveContext.UserTypeConverter.ToBytes(attribute.TypeName2, editor.HtmlText);
+			if (null != attribute && attribute.IsUser) result = GlobalState.ActiveContext.PasswordStore.Encrypt(attribute.TypeName2, editor.HtmlText);
 			else result = editor.HtmlText;
 
 			record.WritePath(CompositeAttribute, result);

@@ -28,6 +28,7 @@ namespace Zalvifen
 		}
 
 		public string TypeName {get {return "boolean";}}
+		string IValueProvider.Label { get { return TypeName; } }
 		public List<IValueProvider> ConditionList {get {return Conditions;}}
 		object IValueProvider.GetValue(DomainObject item) {return AllValuesEqual(item);}
 

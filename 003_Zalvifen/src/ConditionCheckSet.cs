@@ -42,6 +42,7 @@ namespace Zalvifen
             get { return Caption; }
             set { Caption = value; }
         }
+        string IFilterSource.FilterText { get { return Title; } }
 
         /// <summary>
         /// 创建检查实例

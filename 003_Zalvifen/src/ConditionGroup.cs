@@ -28,6 +28,7 @@ namespace Zalvifen
                 this.LabelText = value;
             }
         }
+        string IFilterSource.FilterText { get { return Label; } }
 
         public SelectableControlBase CreateFilter()
         {
@@ -75,7 +76,7 @@ namespace Zalvifen
                     if (f.Matches(e))
                     {
                         SelectableControlBase g = f.ApplyFilter(e);
-                        c.Content.AddControl(g);
+                        c.Content.AddItem(g);
                         // Only the first matching child builds the control for each constraint.
                         break;
                     }

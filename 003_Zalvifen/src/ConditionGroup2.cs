@@ -35,6 +35,7 @@ public class ConditionGroup2 : IValueProvider
             return "boolean";
         }
     }
+    string IValueProvider.Label { get { return ValueType; } }
 
     public List<IValueProvider> Conditions
     {

@@ -13,9 +13,9 @@ namespace Zalvifen
 		public SelectablePanel		ConstraintGroup;
 		public Panel				ContentPanel;
 		public Panel				ButtonPanel;
-		public ImageButton			AddConditionsButton;
+		public SplitButton			AddConditionsButton;
 		public Button				ApplyFilterButton;
-		public ImageButton			SaveFilterButton;
+		public SplitButton			SaveFilterButton;
 		public bool					isDirty = false;
 		public List<IFilterSource>			menuItems = new List<IFilterSource>();
 		public  IContainer components= null;
@@ -27,7 +27,7 @@ namespace Zalvifen
 		public ConstraintDesigner() : base(DockStyle.Left)
 		{
 			Caption.Width = 16;
-			Caption.BorderVisible = true;
+			Caption.BorderStyle = BorderStyle.FixedSingle;
 
 			// This call is required by the Windows Form Designer.
 			InitializeComponent8();
@@ -215,8 +215,8 @@ namespace Zalvifen
 			ConstraintGroup = new SelectablePanel();
 			ButtonPanel = new Panel();
 			this.ApplyFilterButton = new Button();
-			SaveFilterButton = new ImageButton();
-			AddConditionsButton = new ImageButton();
+			SaveFilterButton = new SplitButton();
+			AddConditionsButton = new SplitButton();
 			ContentPanel.SuspendLayout();
 			this.ButtonPanel.SuspendLayout();
 			this.SuspendLayout();
@@ -271,7 +271,7 @@ namespace Zalvifen
 			// 
 			// SaveFilterButton
 			// 
-			this.SaveFilterButton.UseImageKeys = true;
+			this.SaveFilterButton.CalculateSplitRect = true;
 			this.SaveFilterButton.ClickedImageKey = "Clicked";
 			this.SaveFilterButton.DisabledImageKey = "Disabled";
 			this.SaveFilterButton.FocusedImageKey = "Focused";
@@ -289,8 +289,8 @@ namespace Zalvifen
 			// 
 			// AddConditionsButton
 			// 
-			AddConditionsButton.ShowMenuOnClick = true;
-			AddConditionsButton.UseImageKeys = true;
+			AddConditionsButton.AlwaysShowDropDown = true;
+			AddConditionsButton.CalculateSplitRect = true;
 			AddConditionsButton.ClickedImageKey = "Clicked";
 			AddConditionsButton.DisabledImageKey = "Disabled";
 			AddConditionsButton.FocusedImageKey = "Focused";

@@ -11,7 +11,7 @@ namespace Zalvifen
 		public ContactRecord(ModelWorkspace ws) {
 			Record = null;
 			// Creates a new record in the workspace for the model's "contact" entity.
-			Record = ws.CreateNew(ws.Model.x1acd53["contact"]);
+			Record = ws.CreateNew(ws.Model.Entities["contact"]);
 		}
 
 		public DomainObject Record = null;

@@ -26,6 +26,7 @@ namespace Zalvifen {
                 return "boolean";
             }
         }
+        string IValueProvider.Label { get { return ResultType; } }
         public IValueProvider Left {
             get {
                 return LeftExpr;

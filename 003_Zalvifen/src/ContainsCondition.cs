@@ -3,16 +3,16 @@ namespace Zalvifen {
     /// <summary>
     /// A substring test. It requires the left operand to contain the right one.
     /// </summary>
-    public class ContainsCondition : BinaryTerm {
-        public ContainsCondition(ITerm arg1, ITerm arg2)
+    public class ContainsTerm : BinaryTerm {
+        public ContainsTerm(ITerm arg1, ITerm arg2)
             : base("string", arg1, arg2) {
         }
 
-        public ContainsCondition(IRowCollection compositeAttribute, string value)
+        public ContainsTerm(IRowCollection compositeAttribute, string value)
             : this(new EntityAttributeField(compositeAttribute), new AttributeValue2(compositeAttribute.Last, value)) {
         }
 
-        public ContainsCondition(XmlReader xmlreader, MetadataStore cache)
+        public ContainsTerm(XmlReader xmlreader, MetadataStore cache)
             : base(xmlreader, cache) {
         }
 

@@ -66,9 +66,12 @@ namespace Zalvifen
 		{
 			get
 			{
-				return (Operand.RequiresJoin);
+				return (Operand.hasValue);
 			}
 		}
+
+		bool IFolderController.IsReady { get { return RequiresJoin; } }
+
 		
 	
 		

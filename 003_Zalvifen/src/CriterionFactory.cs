@@ -54,7 +54,7 @@ namespace Zalvifen {
                 case OpIsNull:
                     return new IsNullCondition(reader, store);
                 case OpNotNull:
-                    return new NotNullCondition(reader, store);
+                    return new NotNullAttributeCriterion(reader, store);
                 case OpNop:
                     return new CookieConstraint(reader, store);
                 case OpAnd:
@@ -68,7 +68,7 @@ namespace Zalvifen {
                 case OpInclude:
                     return new ValueListExpression(reader, store);
                 case OpContain:
-                    return new ContainsCondition(reader, store);
+                    return new ContainsTerm(reader, store);
                 case OpIsCreated:
                     return new CreatedStateFilter(reader, store);
                 case OpIsModified:
@@ -110,7 +110,8 @@ namespace Zalvifen {
             return codec.Encode(plan.QueryText);
         }
 
-        string IQueryProvider.DecodeStatement(QueryPlan plan) {
+        string IQueryProvider.GetCommandText(QueryPlan plan) {
+
             var codec = GetProvider();
             return codec.Decode(plan.QueryText);
         }
@@ -163,6 +164,7 @@ namespace Zalvifen {
         public abstract string DisplayName {
             get;
         }
+        string ITerm.exprArgType { get { return DisplayName; } }
 
         protected Criterion2() {
         }
@@ -178,6 +180,7 @@ namespace Zalvifen {
                 return false;
             }
         }
+        bool ITerm.hasValue { get { return HasChildren; } }
 
         public virtual void WriteContent(System.Xml.XmlWriter writer) {
         }

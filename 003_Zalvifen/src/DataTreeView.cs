@@ -117,7 +117,7 @@ namespace Zalvifen
 
             NodeTree.BeginUpdate();
             ItemList.Clear();
-            foreach (DataViewDefinition List in AppConstants.ActiveEntityInfo.Definitions)
+            foreach (DataViewDefinition List in AppConstants.ActiveEntityInfo.DataGroups)
             {
                 AddNodes(List.DataViews,
                     NodeTree.Nodes);
@@ -593,7 +593,7 @@ namespace Zalvifen
 
                 SelectedItem.Cache.RequireDataView(SelectedItem.Id);
 
-                Text = dataView.Title;
+                Text = dataView.Name;
                 MainForm bf = this.FindForm() as MainForm;
                 bf.OnItemActivated(this, e);
             }

@@ -16,6 +16,7 @@ namespace Zalvifen
         {
             get { return DataType; }
         }
+        string IValueProvider.Label { get { return DataTypeName; } }
         /// <summary>
         /// Carries only a type name. Its value is always null.
         /// </summary>

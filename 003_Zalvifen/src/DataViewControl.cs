@@ -220,7 +220,7 @@ namespace Zalvifen
 		}
 
 		public void RefreshPreview(){
-			this.PreviewPanel.RefreshContent();
+			this.PreviewPanel.Rebind();
 		}
 
 		public void Clear(){

@@ -24,7 +24,8 @@ namespace Zalvifen
 		public DatabaseConnection(string dbName)
 		{
 			DatabaseName = dbName;
-			Connection = DatabaseProvider.Provider.CreateConnection(dbName);
+			Connection = DatabaseProvider.Provider.OpenConnection(dbName);
+
 		}
 
 		~DatabaseConnection()

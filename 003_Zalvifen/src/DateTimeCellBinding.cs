@@ -3,7 +3,7 @@ namespace Zalvifen {
     /// Binds a date-time design editor to a member of a domain object chosen through the cell
     /// factory's DefaultStyle.
     /// </summary>
-    public class DateTimeCellBinding : DateTimeDesignControl
+    public class DateTimeCellBinding : DateTimeControl
         , IPanelHost 
         , IExtendedPanelHost{
         public FormDesignControl        Form;
@@ -18,19 +18,19 @@ namespace Zalvifen {
         #endregion
         #region Calculation
         /// <summary>
-        /// Loads the member into the editor and clears the validated flag, so Attach writes nothing
-        /// back until validation happens again.
+        /// Loads the member into the editor and clears the modified flag, so Attach writes nothing
+        /// back until the value is changed again.
         /// </summary>
         public void Detach(DomainObject dr) {
-            this.HostPanel = new DateTimeValue(dr.ReadMember(this.DateTimeCell.DefaultStyle));
-            IsValidated               = false;
+            this.DateValue = new DateTimeValue(dr.ReadMember(this.DateTimeCell.DefaultStyle));
+            Modified                  = false;
         }
         /// <summary>
-        /// Writes back only after validation; otherwise the object is left as it is.
+        /// Writes back only after a change; otherwise the object is left as it is.
         /// </summary>
         public void Attach(DomainObject dr) {
-            if (IsValidated) {
-                IDataHolder y = HostPanel;
+            if (Modified) {
+                IDataHolder y = DateValue;
 
                 dr.WriteMember(this.DateTimeCell.DefaultStyle,y.Data);
             }

@@ -12,6 +12,7 @@ namespace Zalvifen {
 		public string TypeName {
 			get { return "datetime"; }
 		}
+		string IValueProvider.Label { get { return TypeName; } }
 
 		public object GetValue(DomainObject obj) {
 			// The timestamp goes through its string form, so precision below what that form keeps

@@ -48,5 +48,8 @@ namespace Zalvifen
             // Stored in UTC and shown as a local short date, with current time shown as empty.
             return this.UsesCurrentTime ? string.Empty : this.DateValue.ToLocalTime().ToShortDateString();
         }
+
+        object IDataHolder.Data { get { return RawValue; } }
+        ITerm IWidgetProvider.Widget { get { return TypeInfo; } }
     }
 }

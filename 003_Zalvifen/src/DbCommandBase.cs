@@ -16,7 +16,7 @@ namespace Zalvifen {
 			Command =Connection.CreateCommand();
 		}
 		public string Format( string name ) {
-			return DatabaseProvider.Provider.x22c244( name );
+			return DatabaseProvider.Provider.QuoteName( name );
 		}
 		/// <summary>
 		/// An empty or null alias adds no prefix. A relation column gets "id" appended, so alias
@@ -27,12 +27,12 @@ namespace Zalvifen {
 			string fieldName = attribute is EntityRelation
 				? attribute.ColumnName + "id" 
 				: attribute.ColumnName;
-			return alias+DatabaseProvider.Provider.x22c244( fieldName );
+			return alias+DatabaseProvider.Provider.QuoteName( fieldName );
 		}
 
 		public IDataParameter CreateParameter() {
 			IDataParameter   param = Command.CreateParameter();
-			param.ParameterName    = DatabaseProvider.Provider.x15b178;
+			param.ParameterName    = DatabaseProvider.Provider.NextParameterName;
 			return param;
 		}
 
@@ -42,7 +42,8 @@ namespace Zalvifen {
 		/// </summary>
 		public IDataParameter AddParameter( string dataType, object value ) {
             IDataParameter param = CreateParameter();
-			param.DbType = DatabaseProvider.Provider.xfa792(dataType);
+			param.DbType = DatabaseProvider.Provider.MapDbType(dataType);
+
 
 			if (value==null) {
 				param.Value = System.DBNull.Value;

@@ -5,8 +5,8 @@ using System.Data;
 namespace Zalvifen
 {
 	/// <summary>
-	/// Carries the control a drag started from, the destination folder key and the folder entries
-	/// moved in that one drag.
+	/// Carries the control a drag started from, the key of the folder it started in and the folder
+	/// entries moved in that one drag.
 	/// </summary>
 	public class Document2
 	{
@@ -21,6 +21,7 @@ namespace Zalvifen
 		public Control DragSource{get{return DragFrom;}}
 
 		public EntityKey Host{get{return HostFolder;}}
+		public EntityKey SourceFolder{get{return HostFolder;}}
 		public ArrayList Items{get{return Entries;}}
 
 		/// <summary>

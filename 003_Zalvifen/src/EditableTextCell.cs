@@ -43,7 +43,7 @@ namespace Zalvifen {
 		/// </summary>
 		public override void Browse() {
 			if (
-				TextCell.Attribute.Entity.TypeId == AppConstants.FolderItemTypeId &&
+				TextCell.Attribute.Entity.Id == AppConstants.FolderItemTypeId &&
 				EntityKey.AreNotEqual (BoundUser, null)
 			) {
 				ShellUtilities.AutoFillLogin (BoundUser);

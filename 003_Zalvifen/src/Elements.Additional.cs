@@ -75,7 +75,7 @@ namespace Zalvifen {
             int height = rowSpan * (Theme.RowHeight + Theme.SmallGap);
             // The rectangle is lifted by the inset and shortened by twice the inset, so stacked
             // cells leave a visible gap.
-            System.Drawing.Rectangle res = new System.Drawing.Rectangle(left,top - Theme.CellInset,width,height - 2 * Theme.CellInset);
+            System.Drawing.Rectangle res = new System.Drawing.Rectangle(left,top - Theme.MediumMargin,width,height - 2 * Theme.MediumMargin);
             return res;
         }
 

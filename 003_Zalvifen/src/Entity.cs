@@ -54,6 +54,7 @@ namespace Zalvifen {
 		/// Resolved through the cache on every call; the entity stores only the id.
 		/// </summary>
 		public EntityModel Model { get { return cache.FetchModel(ModelId); } }
+		public EntityModel Database { get { return Model; } }
 		public AttributeDef NameAttribute { get { return cache.FetchAttribute(NameAttributeId);} }
 		public AttributeDef TypeAttribute { get { return cache.FetchAttribute(TypeAttributeId); } }
 		public EntityAttributes Attributes { get { return AttributeCollection; } }
@@ -185,9 +186,9 @@ namespace Zalvifen {
 						// An absent or unparsable id becomes Guid.Empty, and the nested model is
 						// then not loaded.
 						ModelId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), Guid.Empty);
-						// The nested element is read only when AdvanceToChild returns false;
-						// either way, the Read that follows moves past the element.
-						if(!XmlHelper.AdvanceToChild(reader) && ModelId != Guid.Empty)
+						// The nested element is read only when it has content; either way, the
+						// Read that follows moves past the element.
+						if(XmlHelper.AdvanceToChild(reader) && ModelId != Guid.Empty)
 						{
 							model = cache.GetOrCreateModel(ModelId);
 							model.ReadXml(reader);
@@ -199,7 +200,7 @@ namespace Zalvifen {
 						// The collection is taken from the cache by this entity's id, so all
 						// readers of the same entity share one instance.
 						AttributeCollection = cache.GetOrCreateAttributes(this.Id);
-						if(!XmlHelper.AdvanceToChild(reader))
+						if(XmlHelper.AdvanceToChild(reader))
 							AttributeCollection.ReadXml(reader);
 						reader.Read();
 						break;
@@ -209,7 +210,7 @@ namespace Zalvifen {
 						typeName = reader.GetAttribute("type");
 						// The attribute is created only when both id and type are present, because
 						// GetOrCreateAttribute needs the type name to build the right subclass.
-						if(!XmlHelper.AdvanceToChild(reader) && NameAttributeId != Guid.Empty && typeName != null)
+						if(XmlHelper.AdvanceToChild(reader) && NameAttributeId != Guid.Empty && typeName != null)
 						{
 							attribute = cache.GetOrCreateAttribute(NameAttributeId, typeName);
 							attribute.ReadXml(reader);
@@ -220,7 +221,7 @@ namespace Zalvifen {
 					case "typeattribute":
 						TypeAttributeId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), Guid.Empty);
 						typeName = reader.GetAttribute("type");
-						if(!XmlHelper.AdvanceToChild(reader) && TypeAttributeId != Guid.Empty && typeName != null)
+						if(XmlHelper.AdvanceToChild(reader) && TypeAttributeId != Guid.Empty && typeName != null)
 						{
 							attribute = cache.GetOrCreateAttribute(TypeAttributeId, typeName);
 							attribute.ReadXml(reader);
@@ -231,7 +232,7 @@ namespace Zalvifen {
 					case "fromattribute":
 						FromAttributeId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), Guid.Empty);
 						typeName = reader.GetAttribute("type");
-						if(!XmlHelper.AdvanceToChild(reader) && FromAttributeId != Guid.Empty && typeName != null)
+						if(XmlHelper.AdvanceToChild(reader) && FromAttributeId != Guid.Empty && typeName != null)
 						{
 							attribute = cache.GetOrCreateAttribute(FromAttributeId, typeName);
 							attribute.ReadXml(reader);
@@ -242,7 +243,7 @@ namespace Zalvifen {
 					case "toattribute":
 						ToAttributeId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), Guid.Empty);
 						typeName = reader.GetAttribute("type");
-						if(!XmlHelper.AdvanceToChild(reader) && ToAttributeId != Guid.Empty && typeName != null)
+						if(XmlHelper.AdvanceToChild(reader) && ToAttributeId != Guid.Empty && typeName != null)
 						{
 							attribute = cache.GetOrCreateAttribute(ToAttributeId, typeName);
 							attribute.ReadXml(reader);
@@ -252,21 +253,21 @@ namespace Zalvifen {
 					
 					case "fromrelations":
 						FromRelations = cache.GetOrCreateFromRelations(this.Id);
-						if(!XmlHelper.AdvanceToChild(reader))
+						if(XmlHelper.AdvanceToChild(reader))
 							FromRelations.ReadXml(reader);
 						reader.Read();
 						break;
 					
 					case "torelations":
 						ToRelations = cache.GetOrCreateToRelations(this.Id);
-						if(!XmlHelper.AdvanceToChild(reader))
+						if(XmlHelper.AdvanceToChild(reader))
 							ToRelations.ReadXml(reader);
 						reader.Read();
 						break;
 					
 					case "intersectrelations":
 						IntersectRelations = cache.GetOrCreateIntersectRelations(this.Id);
-						if(!XmlHelper.AdvanceToChild(reader))
+						if(XmlHelper.AdvanceToChild(reader))
 							IntersectRelations.ReadXml(reader);
 						reader.Read();
 						break;

@@ -76,6 +76,8 @@ namespace Zalvifen
 				return true;
 			}
 		}
+		bool ITerm.hasValue { get { return IsVisible; } }
+		string ITerm.exprArgType { get { return Caption; } }
 
 		public string Format(IStringFormatter formatter, QueryPlan plan)
 		{

@@ -59,6 +59,7 @@ namespace Zalvifen
 		{
 			return AttributeDef.IsDifferentFrom(this.FindAttribute(name), null);
 		}
+		public bool Contains(string name) { return IsEmptyAttribute(name); }
 
 		public void BuildIndex()
 		{

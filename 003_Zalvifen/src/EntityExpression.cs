@@ -21,6 +21,7 @@ namespace Zalvifen
         {
             get { return null; }
         }
+        string IValueProvider.Label { get { return Alias; } }
 
         public Entity EntityValue
         {

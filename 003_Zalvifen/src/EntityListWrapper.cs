@@ -39,7 +39,7 @@ namespace Zalvifen
 		{
 			get
 			{
-				return InnerCollection.Definition;
+				return InnerCollection.ElementType;
 			}
 		}
 

@@ -55,9 +55,10 @@ namespace Zalvifen
         {
             collection.Add(Parameter.ToModelObject(item));
         }
+        public void Add(Parameter item) { AddItem(item); }
 
         /// <summary>
-        /// Gets the greatest depth of the contained items plus one.
+        /// Gets the greatest Order of the contained items plus one.
         /// </summary>
         public int GetMaxDepth()
         {
@@ -66,7 +67,7 @@ namespace Zalvifen
             // element comes back as a Parameter built by Transform.
             foreach (Parameter item in this)
             {
-                dep = item.Depth > dep ? item.Depth : dep;
+                dep = item.Order > dep ? item.Order : dep;
             }
             return (dep += 1);
         }

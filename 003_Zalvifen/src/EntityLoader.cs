@@ -130,8 +130,9 @@ namespace Zalvifen {
                     } else if (complexProperty.SubTypeName == "file" && complexProperty.DataKind=="image") {
                         // When an image store is configured, image files come from it by record id
                         // and the column value is ignored.
-                        if (DatabaseProvider.Provider.ImageStore != null) {
-                        byte[] filename = DatabaseProvider.Provider.ImageStore.ReadImage(owner.Uuid, complexProperty);
+                        if (DatabaseProvider.Provider.Schema != null) {
+                        byte[] filename = DatabaseProvider.Provider.Schema.LoadBlob(owner.Uuid, complexProperty);
+
                         SetLink(owner, complexProperty, filename);
                         } else
                         SetLink(owner, complexProperty, ((IDataRecord)reader)[clumnName]);

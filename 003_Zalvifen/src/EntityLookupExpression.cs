@@ -59,6 +59,7 @@ namespace Zalvifen
 		{
 			get{ return "lookup"; }
 		}
+		string IValueProvider.Label { get { return ExpressionType; } }
 		
 		/// <summary>
 		/// 返回外挂实体的元模型实体对象

@@ -41,6 +41,8 @@ namespace Zalvifen {
 		public NamedItemCollection Entities {
 			get { return EntityItems; }
 		}
+		public NamedItemCollection EntityTypes { get { return Entities; } }
+		public NamedItemCollection Types { get { return Entities; } }
 		
 		public NamedEntityIndex Relations {
 			get { return RelationItems; }

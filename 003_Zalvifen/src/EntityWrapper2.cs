@@ -73,7 +73,7 @@ namespace Zalvifen
         }
         public EntityCollectionWrapper2 Attributes
         {
-            get { return EntityCollectionWrapper2.Wrap(wrappedObject.Collections["attributes"]); }
+            get { return EntityCollectionWrapper2.Wrap((RemoteAssociateCollection)wrappedObject.Collections["attributes"]); }
         }
 
         public AttributeItem NameAttribute
@@ -98,17 +98,17 @@ namespace Zalvifen
         }
         public CollectionWrapper2 FromRelations
         {
-            get { return CollectionWrapper2.Wrap(wrappedObject.Collections["fromrelations"]); }
+            get { return CollectionWrapper2.Wrap((RemoteAssociateCollection)wrappedObject.Collections["fromrelations"]); }
         }
 
         public ItemCollectionView ToRelations
         {
-            get { return ItemCollectionView.Wrap(wrappedObject.Collections["torelations"]); }
+            get { return ItemCollectionView.Wrap((RemoteAssociateCollection)wrappedObject.Collections["torelations"]); }
         }
 
         public ObjectCollectionWrapper IntersectRelations
         {
-            get { return ObjectCollectionWrapper.WrapCollection(wrappedObject.Collections["intersectrelations"]); }
+            get { return ObjectCollectionWrapper.WrapCollection((RemoteAssociateCollection)wrappedObject.Collections["intersectrelations"]); }
         }
 
         public Guid Id
@@ -291,12 +291,12 @@ namespace Zalvifen
             foreach (System.Reflection.FieldInfo field in fs)
             {
                 string s = field.Name;
-                object[] att = field.GetCustomAttributes(typeof(DisplayTextAttribute), false);
-                // A single DisplayTextAttribute supplies the label. If there is none, the field
+                object[] att = field.GetCustomAttributes(typeof(DescriptionAttribute), false);
+                // A single DescriptionAttribute supplies the label. If there is none, the field
                 // name is used as the label.
                 if (att.Length == 1)
                 {
-                    DisplayTextAttribute aa = att[0] as DisplayTextAttribute;
+                    DescriptionAttribute aa = att[0] as DescriptionAttribute;
                     s = aa.DisplayText;
                 }
                 attribute.BuildRelation((string)field.GetValue(null), s);

@@ -42,5 +42,8 @@ namespace Zalvifen
 		}
 
 		public AttributeMetadata Definition;
+
+		object IDataHolder.Data { get { return Value; } }
+		ITerm IWidgetProvider.Widget { get { return DataType; } }
 	}
 }

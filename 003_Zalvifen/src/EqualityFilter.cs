@@ -32,7 +32,7 @@ namespace Zalvifen
         }
         public override bool CanOpen(DomainObject target)
         {
-            return DataTypeUtil.AreValuesEqual(DataType, LeftTerm.GetValue(target), RightTerm.GetValue(target));
+            return DataTypeUtil.AreValuesEqual(DataType, LeftOperand.GetValue(target), RightOperand.GetValue(target));
         }
         public override bool IsAllowed(DomainObject target)
         {

@@ -273,7 +273,7 @@ namespace Zalvifen
                 case "selfvalue":
                     return new LookupResolver();
                 case "staticobject":
-                    return new StaticObjectExpression(this);
+                    return new EntityLookupExpression(this);
                 case "propertyvalue":
                     return new AttributePathExpression(this);
                 case "ischanged":

@@ -74,12 +74,12 @@ namespace Zalvifen
             }
         }
 
-        public override string BuildStatement(QueryPlan plan)
+        public override string GetResultSetXml(QueryPlan plan)
         {
             this.StoreLock.AcquireReaderLock(0);
             try
             {
-                return base.BuildStatement(plan);
+                return base.GetResultSetXml(plan);
             }
             finally
             {

@@ -15,7 +15,7 @@ namespace Zalvifen {
 
 		public Entity Record {
 			get {
-				return Section.Tab.Owner.Entity;
+				return Section.Tab.Element.Data;
 			}
 		}
 
@@ -38,7 +38,7 @@ namespace Zalvifen {
 		/// Only the file name attribute is added to the query context; content is not requested.
 		/// </summary>
 		public override void Accept( QueryPlan plan ) {
-			plan.Context.AddAttribute( FileName );
+			plan.Context.AddLink( FileName );
 		}
 
 		public override IExtendedPanelHost CreateEditor( FormControl control ) {

@@ -56,6 +56,7 @@ namespace Zalvifen
 		{
 			get { return "integer"; }
 		}
+		string IValueProvider.Label { get { return ResultType; } }
 
 		public Entity SourceType
 		{

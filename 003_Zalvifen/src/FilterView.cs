@@ -63,9 +63,9 @@ namespace Zalvifen
 
             // The save button runs the apply path on a click and holds the filter menu; the apply
             // button raises AddRequested instead.
-            SaveFilterButton.Clicked += new System.EventHandler(OnApplyRequested);
+            SaveFilterButton.ButtonClicked += new System.EventHandler(OnApplyRequested);
             this.ApplyFilterButton.Click += new System.EventHandler(this.OnAddClick);
-            MouseNotifier.MouseDown += new MouseClickHandler(OnGridMouseDown);
+            CaptionBar.CloseClicked += new MouseClickHandler(OnGridMouseDown);
 
             SaveFilterButton.ContextMenuStrip = new ContextMenuStrip();
 
@@ -178,14 +178,14 @@ namespace Zalvifen
                         CurrentFilterSet.Id, 15)
                         );
 
-            // Each reload happens only when AdvanceToChild returns false for that XML.
+            // Each reload happens only when the root element of that XML has content.
             XmlStringReader reader = new XmlStringReader(view.Tooltip);
-            if (!XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
+            if (XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
                 CurrentFilterSet.ReadFromXml(XmlStringReader.ToXmlReader(reader));
 
 
             reader = new XmlStringReader(filter.Alias);
-            if (!XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
+            if (XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
                 CurrentFilter.ReadXml(XmlStringReader.ToXmlReader(reader));
 
             if (FilterChangedHandler != null)
@@ -222,7 +222,7 @@ namespace Zalvifen
                 workspace.Close();
 
                 XmlStringReader reader = new XmlStringReader(view.Tooltip);
-                if (!XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
+                if (XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
                     CurrentFilterSet.ReadFromXml(XmlStringReader.ToXmlReader(reader));
 
                 // The reload builds new SavedSearch objects, so the match is made by id rather
@@ -271,7 +271,7 @@ namespace Zalvifen
                         );
 
             XmlStringReader reader = new XmlStringReader(view.Tooltip);
-            if (!XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
+            if (XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
                 dataView.ReadFromXml(XmlStringReader.ToXmlReader(reader));
 
 

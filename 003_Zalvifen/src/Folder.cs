@@ -39,6 +39,8 @@ namespace Zalvifen
         {
             return entity == null ? null : new Folder(entity);
         }
+        static public Folder FromEntity(DomainObject entity) { return entity; }
+        static public DomainObject ToEntity(Folder folder) { return folder; }
 
         public virtual string Name
         {

@@ -32,6 +32,8 @@ namespace Zalvifen
         public static implicit operator EntityKey(Folder2 wbo) { return wbo != null ? wbo.WorkObject : null; }
         public static implicit operator DomainObject(Folder2 wbo) { return wbo != null ? wbo.WorkObject : null; }
         public static implicit operator Folder2(DomainObject obj) { return obj != null ? new Folder2(obj) : null; }
+        public static Folder2 FromStorageObject(DomainObject obj) { return obj; }
+        public static DomainObject ToStorageObject(Folder2 wbo) { return wbo; }
 
         //property io dict get/set
         public virtual string FolderName { get { return (string)WorkObject["foldername"]; } set { WorkObject["foldername"] = value; } }
@@ -46,7 +48,7 @@ namespace Zalvifen
         public virtual Boolean IsDeleted { get { return (Boolean)WorkObject["isdeleted"]; } set { WorkObject["isdeleted"] = value; } }
 
         //class collection io situation
-        public RecordCollection ChildFolders { get { return (RemoteAssociateCollection)WorkObject.Collections["childfolders"]; } }
+        public RecordCollection ChildFolders { get { return RecordCollection.FromRecordSet((RemoteAssociateCollection)WorkObject.Collections["childfolders"]); } }
 
         //instanceof io situation
         public Folder2 ParentFolder { get { return WorkObject.Fields["parentfolder"]; } set { WorkObject.Fields["parentfolder"] = value; } }

@@ -370,7 +370,7 @@ namespace Zalvifen
                     if (!entry.IsFolder)
                     {
                         DomainObject item = workspace[entry.FolderItem];
-                        item.Fields.SetValue(AppConstants.RootItems.AttributeId, targetFolder);
+                        item.Fields.SetValue(AppConstants.RootItems.PrimaryTarget, targetFolder);
                         // The workspace is closed after each moved item and again after the loop.
                         workspace.Close();
                         TraceHub.NotifyInserted(this, DomainObject.GetId(item));
@@ -381,7 +381,7 @@ namespace Zalvifen
                         // This follows the target's parent chain and skips the move when the
                         // dragged folder is an ancestor of the target, which would otherwise
                         // create a cycle.
-                        DomainObject ancestor = (DomainObject)targetFolder["parentfolder"];
+                        DomainObject ancestor = targetFolder.Fields["parentfolder"];
                         while (ancestor != null)
                         {
                             if (ancestor.Uuid == entry.PimItem.Id)
@@ -389,7 +389,7 @@ namespace Zalvifen
                                 canMove = false;
                                 break;
                             }
-                            ancestor = (DomainObject)ancestor["parentfolder"];
+                            ancestor = ancestor.Fields["parentfolder"];
                         }
                         if (canMove)
                         {

@@ -19,7 +19,7 @@ public partial class FolderFinderForm: Form {
         NewButton.Visible = false;
         FolderTree = new FolderBrowser();
         // A double-click on a node closes the dialog with OK, the same as the OK button.
-        FolderTree.TreeControl.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(OnTreeNodeDoubleClick);
+        FolderTree.Tree.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(OnTreeNodeDoubleClick);
         ShellUtilities.DockControl(
             WorkPanel, FolderTree,"folderList",1
             );

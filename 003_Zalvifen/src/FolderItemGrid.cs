@@ -10,7 +10,7 @@ namespace Zalvifen
 {
     public class FolderItemGrid : AsyncLoadGrid
     {
-        public FoldersChangedHandler2 ItemsChangedSubscribers;
+        public FoldersChangedHandler ItemsChangedSubscribers;
 
         public EntityKey RootFolder = null;
         public bool ShowHiddenFlag = false;
@@ -18,13 +18,13 @@ namespace Zalvifen
         /// The grid starts with no folder controllers. Its contents are limited to the given folder
         /// by the constraint below.
         /// </summary>
-        public FolderItemGrid(EntityKey folder) : base(AppConstants.ActiveEntityInfo.Schema, new IFolderController[0])
+        public FolderItemGrid(EntityKey folder) : base(AppConstants.ActiveEntityInfo.Folder, new IFolderController[0])
         {
             this.RootFolder = folder;
-            Constraints.Add(new EqualityFilter(AppConstants.RootItems.FolderField, folder));
+            Constraints.Add(new EqualityFilter(AppConstants.RootItems.PrimaryTarget, folder));
             ColumnMenuEnabled = false;
         }
-        public event FoldersChangedHandler2 ItemsChanged
+        public event FoldersChangedHandler ItemsChanged
         {
             // Add and remove lock on this instance, so subscribers changed from several threads
             // are not lost.
@@ -70,9 +70,9 @@ namespace Zalvifen
                 }
             }
         }
-        public override void ApplyQueryFilter(QueryPlan query)
+        public override void ApplyDefaultFilter(QueryPlan query)
         {
-            EntityAttributes root = query.Definition.Root;
+            EntityAttributes root = query.Definition.Attributes;
             string s = "toitem";
             // Links whose target item is flagged as deleted are left out of the grid.
             EqualityFilter filter = new EqualityFilter(root.CreateAttribute(s, new string[] { "isdeleted" }), false);
@@ -159,7 +159,7 @@ namespace Zalvifen
             columnT.Frozen = true;
             columnT.SortMode = DataGridViewColumnSortMode.NotSortable;
             this.Columns.Add(columnT);
-            foreach (GridColumn va in Model.GridColumns)
+            foreach (GridColumn va in Model.Columns)
             {
                 var column = CreateColumn(va);
                 // Column 0 is the frozen icon column, so stored sort orders shift by one. A
@@ -183,7 +183,7 @@ namespace Zalvifen
             EntityKey fobj = DomainObject.GetId(pimobj.Fields["toitem"].Fields["object"]);
 
             System.Drawing.Image img =
-            ShellUtilities.Broker.GetIcon(fobj.Entity, 16, 16);
+            ShellUtilities.Broker.GetImage(fobj.Entity, 16, 16);
 
             if (img != null)
             {
@@ -193,13 +193,13 @@ namespace Zalvifen
             // Cell 0 holds the icon, so the values start at cell 1 and follow the same GridColumns
             // order CreateColumns used.
             int i = 1;
-            foreach (GridColumn va in Model.GridColumns)
+            foreach (GridColumn va in Model.Columns)
             {
                 object val = pimobj.ReadPath(va.ColumnDefinition);
                 ClassifiedAttribute vadict = va.ColumnDefinition.Last as ClassifiedAttribute;
                 // User-typed attributes are stored as bytes and must be converted before display.
                 if (AttributeDef.IsDifferentFrom(vadict, null) && vadict.IsUser)
-                    val = GlobalState.ActiveContext.Converter.FromBytes(vadict.TypeName2, val as byte[]);
+                    val = GlobalState.ActiveContext.PasswordStore.Decrypt(vadict.TypeName2, val as byte[]);
                 SetCellValue(rowIdx, i, val);
                 i++;
             }
@@ -271,7 +271,6 @@ namespace Zalvifen
                 info.Mode = Status.Failed;
                 TraceHub.RecordMetric(info);
                 RemoveSelectedRows();
-                RemoveSelectedRows();
             }
         }
 
@@ -283,7 +282,7 @@ namespace Zalvifen
                 GridColumn val = Columns[e.ColumnIndex].Tag as GridColumn;
                 ClassifiedAttribute vadict = val.ColumnDefinition.Last as ClassifiedAttribute;
                 // Only link columns bound to the entity's name property count as file links.
-                if (AttributeDef.IsDifferentFrom(vadict, null) && ShellUtilities.IsNameProperty(Model.EntityType, vadict))
+                if (AttributeDef.IsDifferentFrom(vadict, null) && ShellUtilities.IsNameProperty(Model.GridEntity, vadict))
                     return true;
                 else
                     return false;
@@ -302,7 +301,7 @@ namespace Zalvifen
             GridCell pi = SelectedRows[0].Tag as GridCell;
 
             ModelWorkspace t = new ModelWorkspace(pi.Node.Entity.Database);
-            EntityKey o = DomainObject.GetId(t[pi.Node].Fields.GetLinked(AppConstants.RootItems.ItemField).Fields["object"]);
+            EntityKey o = DomainObject.GetId(t[pi.Node].Fields.GetLinked(AppConstants.RootItems.SecondaryTarget).Fields["object"]);
 
             // A link without a target object opens nothing.
             if (EntityKey.AreEqual(o, null)) return;
@@ -320,7 +319,7 @@ namespace Zalvifen
             // Column layout is stored in the form model, keyed by the grid column id.
             ModelWorkspace t = new ModelWorkspace(MetadataStore.ModelIndex["form"]);
 
-            ColumnLayout df = ColumnLayout.FromBusinessObject(t.GetTree(t.Model.Types["gridcolumn"], colVA.Id, 15));
+            TypedBusinessObject df = TypedBusinessObject.FromBusinessObject(t.GetTree(t.Model.Types["gridcolumn"], colVA.Id, 15));
 
             // This reverses the +1 shift from CreateColumns, so display index 3 is stored as order
             // 2.

@@ -9,7 +9,7 @@ namespace Zalvifen {
 	public class FolderNodeLoader : PagedLoader {
 		
 		public EntityKey Folder = null;
-		public FolderNodeLoader(FolderGrid folderGrid, EntityKey folder, int pageSize) 
+		public FolderNodeLoader(FolderItemGrid folderGrid, EntityKey folder, int pageSize) 
 			:base((AsyncLoadGrid)folderGrid,pageSize)
 		{
 			this.Folder = folder;
@@ -87,7 +87,7 @@ namespace Zalvifen {
 		/// loader adds the filter again.
 		/// </summary>
 		public void LoadFolderContent(EntityKey folderKey, string folderName) {
-			EqualityFilter filter = new EqualityFilter((IRowCollection )AppConstants.RootItems.Column, folderKey);
+			EqualityFilter filter = new EqualityFilter((IRowCollection )AppConstants.RootItems.PrimaryTarget, folderKey);
 			foreach(QueryPlan propQuery in Queries)
 				propQuery.AddCondition(filter);
 			TraceHub.LogInfo(this, "Loading " + folderName); 

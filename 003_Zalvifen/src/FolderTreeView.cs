@@ -23,7 +23,7 @@ namespace Zalvifen
             // the expand buttons.
             Tree.ShowLines = false;
 			Tree.ShowPlusMinus = true;
-            Tree.MouseDown += new MouseEventHandler(OnTreeMouseDown);
+            Tree.MouseDown += new System.Windows.Forms.MouseEventHandler(OnTreeMouseDown);
         }
         //---------------------------------------------------------------------
 
@@ -54,7 +54,7 @@ namespace Zalvifen
                 tobeDelFileByRecycles.Clear();
                 // The parent folder key is read before the workspace is closed and the node
                 // removed, since neither is available afterwards.
-                EntityKey parentFolder = DomainObject.GetId(ws[node.FolderItem]["parentfolder"] as DomainObject);
+                EntityKey parentFolder = ws[node.FolderItem]["parentfolder"] as EntityKey;
                 // A root folder has no parent folder, so the list may be empty when passed on.
                 if (EntityKey.AreNotEqual(parentFolder, null)) tobeDelFileByRecycles.Add(parentFolder);
                 ws.Refresh(node.FolderItem);

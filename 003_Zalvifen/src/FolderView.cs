@@ -15,13 +15,13 @@ namespace Zalvifen {
         public EntityKey currentFolder = null;
 
         public string folderName = null;
-        public FolderViewer folderTree;
+        public FolderItemGrid folderTree;
         public IContainer components = null;
 
         public FolderView(LinkedEntity intersectEntity, EntityKey folder) {
             InitializeComponent6();
             this.currentFolder = folder;
-            folderTree = new FolderViewer(folder);
+            folderTree = new FolderItemGrid(folder);
             folderTree.AllowDrop = true;
             folderTree.Dock = DockStyle.Fill;
             folderTree.Margin = new Padding(0);
@@ -78,7 +78,7 @@ namespace Zalvifen {
         /// </summary>
         public bool HasChanges() { return folderTree.SelectedItems.Count > 0; }
         public EntityGridView GetSelectionRange() { return folderTree; }
-        public Entity GetToolbar() { return folderTree.DataModel.Entity; }
+        public Entity GetToolbar() { return folderTree.DataModel.GridEntity; }
         public void Undo() {
             // One selected item opens that item's entity form; otherwise a new item is started
             // from the main form's folder list.
@@ -88,7 +88,7 @@ namespace Zalvifen {
             } else {
                 // Assumes the panel is hosted in MainForm; any other host gives null here.
                 MainForm frm = this.FindForm() as MainForm;
-                frm.FolderListView.NewItem();
+                frm.FolderListView.RefreshSelection();
             }
         }
         public void Redo() {

@@ -23,7 +23,7 @@ namespace Zalvifen
 		{
 			// The context is always the root items, whatever context the folder view had.
 			Context = AppConstants.RootItems;
-			Node = folderView.folderTree.SelectedKey;
+			Node = folderView.folderTree.Folder;
 			Name = folderView.folderName;
 		}
 

@@ -209,7 +209,7 @@ namespace Zalvifen
         {
             switch (cellType)
             {
-                case "text": return new TextFormCell(id, cache);
+                case "text": return new UrlField(id, cache);
                 case "picklist": return new FieldControlFactory(id, cache);
                 case "lookup": return new LookupAttribute(id, cache);
                 case "boolean": return new RadioButtonDefinition(id, cache);
@@ -264,7 +264,7 @@ namespace Zalvifen
 
         public void AddLabelToPanel(FormDesignControl designer)
         {
-            designer.Labels[this, LabelKey] = new ClickFilterLabel();
+            designer.Children[this, LabelKey] = new ClickFilterLabel();
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Zalvifen
         public bool IsHidden(FormControl form)
         {
             IPanelHost tmpvbox = GetControl(form);
-            if (!(tmpvbox == null || !tmpvbox.IsVisible)) return true;
+            if (!(tmpvbox == null || !tmpvbox.Visible)) return true;
             return false;
         }
 

@@ -58,6 +58,8 @@ namespace Zalvifen
 		///
 		/// Get control by refid.
 		///
+		PairDictionary IRootProvider.Root { get { return Children; } }
+
 		public PairDictionary ChildControls {
 			get { return Children; }
 		}

@@ -138,7 +138,7 @@ namespace Zalvifen
 			}
 			EntityModel formMeta = this.Metadata.GetModelByName("form");
 			this.FormSession = new ModelWorkspace(formMeta);
-			ModelView2 modelView = ModelView2.FromBacking(this.FormSession.Query(new EntityKey(formMeta.Entities["modelview"], AppConstants.ActiveEntityInfo.ModelViewId), new string[0]));
+			ModelView2 modelView = ModelView2.FromBacking(this.FormSession.Query(new EntityKey(formMeta.Entities["modelview"], AppConstants.ActiveEntityInfo.Id), new string[0]));
 			FormModel form = new FormModel(this.FormSession, entityName, this.Entity);
 			FormTab general = form.AddTab("General");
 			FormSection section = general.AddLineSection("General");

@@ -11,7 +11,7 @@ namespace Zalvifen {
 
         public FormSection(ModelWorkspace ws){
             Wrapped = null;
-            Wrapped = ws.CreateNew( ws.Model.x1acd53["section"] );
+            Wrapped = ws.CreateNew( ws.Model.Entities["section"] );
         }
         
         #region Entity fields
@@ -50,6 +50,9 @@ namespace Zalvifen {
             get { return (string)Wrapped["spantype"];}
             set { Wrapped["spantype"] = value;}
         }
+        public  string ColumnMode { get { return SpanType; } set { SpanType = value; } }
+        public  string Layout { get { return SpanType; } set { SpanType = value; } }
+        public  string Placement { get { return SpanType; } set { SpanType = value; } }
         public  virtual int Row {
             get { return (int)Wrapped["row"];}
             set { Wrapped["row"] = value;}
@@ -112,6 +115,9 @@ namespace Zalvifen {
         public static  implicit operator FormSection ( DomainObject src ) {
             return src == null ? null : new FormSection(src);
         }
+        public static FormSection FromWebObject(DomainObject src) { return src; }
+        public static DomainObject ToWebObject(FormSection src) { return src; }
+        public static EntityKey ToHandle(FormSection src) { return src; }
 
         public System.Guid Id {
             get { return Wrapped.Uuid;}

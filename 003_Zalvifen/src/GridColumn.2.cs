@@ -5,24 +5,24 @@ namespace Zalvifen {
 	/// Typed wrapper over a gridcolumn record; the properties read and write record fields
 	/// directly.
 	/// </summary>
-	public class GridColumn: IFolderSource {
-		public GridColumn( ModelWorkspace ws) {
+	public class TypedBusinessObject: IFolderSource {
+		public TypedBusinessObject( ModelWorkspace ws) {
 			Record= null;
 			// The first constructor creates a new gridcolumn record in the workspace.
 			Record= ws.CreateNew( ws.Model.Entities[ "gridcolumn"]);
 		}
 		public DomainObject Record= null;
-		public GridColumn( DomainObject wbo) {
+		public TypedBusinessObject( DomainObject wbo) {
 			Record= wbo;
 		}
-		public static EntityKey ToFolder( GridColumn column){
+		public static EntityKey ToFolder( TypedBusinessObject column){
 			return DomainObject.GetId( column!= null? column.Record: null);
 		}
-		public static DomainObject ToBusinessObject( GridColumn column){
+		public static DomainObject ToBusinessObject( TypedBusinessObject column){
 			return column!= null? column.Record: null;
 		}
-		public static GridColumn FromBusinessObject( DomainObject item){
-			return item!= null? new GridColumn( item): null;
+		public static TypedBusinessObject FromBusinessObject( DomainObject item){
+			return item!= null? new TypedBusinessObject( item): null;
 		}
 		public virtual string Label {
 			get{ return ( string) Record[ "label"];}
@@ -76,7 +76,7 @@ namespace Zalvifen {
 		/// equal.
 		/// </summary>
 		public override bool Equals( object other){
-			return other is GridColumn && ( ( GridColumn) other).Id== Id;
+			return other is TypedBusinessObject && ( ( TypedBusinessObject) other).Id== Id;
 		}
 		public override int GetHashCode(){
 			return Id.GetHashCode();

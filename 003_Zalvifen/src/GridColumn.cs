@@ -92,7 +92,7 @@ namespace Zalvifen {
 					case "grid":
 						GridId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), Guid.Empty);
 						// The nested grid is read only for a non-empty id, as in Entity.ReadXml.
-						if(!XmlHelper.AdvanceToChild(reader) && GridId != Guid.Empty)
+						if(XmlHelper.AdvanceToChild(reader) && GridId != Guid.Empty)
 						{
 							grid = cache.GetOrCreateGrid(GridId);
 							grid.ReadXml(reader);

@@ -12,7 +12,7 @@ namespace Zalvifen
     {
         public ModelWorkspace gridRow;
         public GridWrapper grid;
-        public GridColumnSettings column;
+        public TypedBusinessObject column;
         public BoundColumnHeader header;
 
         public GridColumnWrapper(GridWrapper oGrid, BoundColumnHeader cGridHeader)
@@ -22,7 +22,7 @@ namespace Zalvifen
             header = cGridHeader;
             // Settings are looked up by the header column's Id in the "gridcolumn" entity of the
             // grid's own session.
-            column = GridColumnSettings.FromBusinessObject(gridRow[new EntityKey(gridRow.Model.Entities["gridcolumn"], cGridHeader.Column.Id)]);
+            column = TypedBusinessObject.FromBusinessObject(gridRow[new EntityKey(gridRow.Model.Entities["gridcolumn"], cGridHeader.Column.Id)]);
         }
 
         public string EntityName

@@ -70,8 +70,8 @@ namespace Zalvifen {
 
 			// The count is read before the column is created, so a grid with three columns gives
 			// the new one order 3, placing it last.
-			int order = Grid.Columns.GetCount();
-			GridColumn column = Grid.CreateTextColumn(e.Attribute.Definition.Name, 100, 0, e.Attribute);
+			int order = Grid.Columns.Count;
+			TypedBusinessObject column = Grid.CreateTextColumn(e.Attribute.Last.Name, 100, 0, e.Attribute);
 			column.ColumnType = "text";
 			column.Order = order;
 
@@ -92,7 +92,7 @@ namespace Zalvifen {
 				// removed.
 				PropertyView.SelectedObject = null;
 				// With no column selected, the delete button does nothing.
-				Commands.Refresh(new EntityKey(Commands.Model.Types["gridcolumn"], ItemView.SelectedColumn.Row.Key));
+				Commands.Refresh(new EntityKey(Commands.Model.Types["gridcolumn"], ItemView.SelectedColumn.Column.Id));
 				ItemView.ClearSelection();
 			}
 		}

@@ -76,9 +76,9 @@ namespace Zalvifen
             get{return EntityCollectionWrapper.FromCollection((RemoteAssociateCollection)(object)WrappedObject.Collections[("columns")]); }
         }
 
-        public ColumnWrapper SortColumn{
-            get{return ColumnWrapper.FromBusinessObject(WrappedObject.Fields[("sortcolumn")]); }
-            set{WrappedObject.Fields[("sortcolumn")]=ColumnWrapper.ToBusinessObject(value); }
+        public TypedBusinessObject SortColumn{
+            get{return TypedBusinessObject.FromBusinessObject(WrappedObject.Fields[("sortcolumn")]); }
+            set{WrappedObject.Fields[("sortcolumn")]=TypedBusinessObject.ToBusinessObject(value); }
         }
 
         public virtual bool SortOrder{
@@ -128,21 +128,21 @@ namespace Zalvifen
             BusinessObject["gridentity"]=d; }
         }
 
-        public ColumnWrapper AddTextColumn(string label, int minWidth, params AttributeDef[] attributes)
+        public TypedBusinessObject AddTextColumn(string label, int minWidth, params AttributeDef[] attributes)
         {return AddColumn(label,minWidth,0,attributes);}
 
         /// <summary>
         /// Turns the attribute chain into a path, whose Title becomes the column expression.
         /// </summary>
-        public ColumnWrapper AddColumn(string label, int minWidth, int fillRatio, params AttributeDef[] attributes)
+        public TypedBusinessObject AddColumn(string label, int minWidth, int fillRatio, params AttributeDef[] attributes)
         {AttributePath c=new AttributePath(attributes); return CreateTextColumn(label,minWidth,fillRatio,c);}
 
         /// <summary>
         /// The index is taken before the column item is fetched, so Order equals the NextIndex
         /// value the collection reported at that moment.
         /// </summary>
-        public ColumnWrapper CreateTextColumn(string label, int minWidth, int fillRatio, IRowCollection path)
-        {int c=Columns.NextIndex(); ColumnWrapper d=Columns.GetFirstItem();
+        public TypedBusinessObject CreateTextColumn(string label, int minWidth, int fillRatio, IRowCollection path)
+        {int c=Columns.NextIndex(); TypedBusinessObject d=Columns.GetFirstItem();
         d.ColumnType=("text"); d.Order=c; d.Label=label; d.MinWidth=minWidth;
         d.FillRatio=fillRatio; d.ColumnExpression=path.Title; return d;}
     }
@@ -609,7 +609,7 @@ namespace Zalvifen
                 {ValueTextBox.PasswordChar='*'; ValueTextBox.ReadOnly=true;}
                 else
                 {ValueTextBox.PasswordChar='\0'; ValueTextBox.ReadOnly=false;}
-            } else this.Enabled=!TextCell.IsReadOnly(obj);
+            } else this.Enabled=!TextCell.CanAccess(obj);
 
             TypedTextValue typedValue=new TypedTextValue(TextCell.Attribute.DataKind, v); Content=typedValue;
             // Cleared after loading so that Attach writes back only what the user has edited.

@@ -60,9 +60,9 @@ namespace Zalvifen
             InitializeComponent7();
             CaptionBar.Height = 18;
             Active = true;
-            CaptionBar.SortVisible = true;
-            CaptionBar.Title.Text = "Group By Attributes";
-            CaptionBar.DoubleClick += new MouseClickHandler(ShowGroupMenu);
+            CaptionBar.ShowMinimizeButton = true;
+            CaptionBar.Text = "Group By Attributes";
+            CaptionBar.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(ShowGroupMenu);
             attributes = new ArrayList();
             Entity = entity;
             dataView = dataViewControl;

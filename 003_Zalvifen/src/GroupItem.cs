@@ -5,6 +5,7 @@ namespace Zalvifen {
     /// </summary>
     public class GroupItem : IFolderProvider {
         public IRowCollection Attribute;
+        IFolderController IFolderProvider.Folders { get { return ValueCriterion; } }
         public IFolderController ValueCriterion;
         public string Label = "*";
 

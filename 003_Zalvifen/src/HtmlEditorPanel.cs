@@ -10,7 +10,7 @@ namespace Zalvifen
     public class HtmlEditorPanel : UserControl, IPanelHost
     {
         public string BodyText;
-        public MouseFilterTextBox Editor;
+        public ContextMenuTextBox Editor;
         /// <summary>
         /// Starts true, so a new panel counts as modified until a caller clears it.
         /// </summary>
@@ -94,7 +94,7 @@ namespace Zalvifen
 
         public void InitializeComponent()
         {
-            Editor = new MouseFilterTextBox();
+            Editor = new ContextMenuTextBox();
 
             SuspendLayout();
             Editor.Cursor = Cursors.Default;

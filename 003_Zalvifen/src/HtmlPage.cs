@@ -15,7 +15,7 @@ namespace Zalvifen {
         /// </summary>
         public HtmlPage(ModelWorkspace ws){
 			Wrapped = null;
-            Wrapped = ws.CreateNew( ws.Model.x1acd53["htmlpage"] );
+            Wrapped = ws.CreateNew( ws.Model.Entities["htmlpage"] );
 		}		
     
 		#region Entity Fields
@@ -49,6 +49,7 @@ namespace Zalvifen {
 		{
 			return src == null ? null :new HtmlPage(src);
 		}
+		public static HtmlPage FromRow(DomainObject src) { return src; }
 
 		#endregion
 

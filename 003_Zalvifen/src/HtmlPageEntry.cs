@@ -15,8 +15,8 @@ namespace Zalvifen
 			// Only htmlpage queries also load the index page field and the mimes collection needed
 			// by OnBind.
 			if (plan.Definition.LogicalName == "htmlpage") {
-				plan.Context.x339811("indexpage");
-				plan.Context.x1c50b9("mimes", 15);
+				plan.Context.EnsureNamedChild("indexpage");
+				plan.Context.EnsureNamedChildWithOptions("mimes", 15);
 			}
 		}
 

@@ -11,14 +11,12 @@ namespace Zalvifen
 
         public override void ConfigureQuery(QueryPlan plan)
         {
-            // On htmlpage queries, indexpage is excluded and the number of mimes loaded is limited
-            // to 15.
+            // On htmlpage queries, the index page and the mimes collection are loaded, as
+            // HtmlPageEntry does.
             if (plan.Definition.LogicalName == "htmlpage")
             {
-                //不加载 indexpage，否则它的 mimes 会带出很多其他 mime
-                plan.Context.Exclude("indexpage");
-                //50M内存可以存放的 size
-                plan.Context.SetLimit("mimes", 15);
+                plan.Context.EnsureNamedChild("indexpage");
+                plan.Context.EnsureNamedChildWithOptions("mimes", 15);
             }
         }  
 

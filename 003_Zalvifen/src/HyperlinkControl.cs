@@ -13,7 +13,7 @@ namespace Zalvifen {
 			TextCell = textCell;
 			base.Caption = textCell.Attribute.DataKind;
 			// Only hyperlink cells get the underline and open on double-click.
-			if(textCell.IsHyperlink) {
+			if(textCell.IsLink) {
 				this.Font = new System.Drawing.Font(this.Font, System.Drawing.FontStyle.Underline);
 				this.valueTextBox.DoubleClick += new EventHandler(OpenLink);
 			}
@@ -37,14 +37,14 @@ namespace Zalvifen {
 			// User attributes are stored encrypted as bytes and are decrypted before being shown.
 			if(AttributeDef.IsDifferentFrom(attribute, null) && attribute.IsUser) value = GlobalState.ActiveContext.Encryption.Decrypt(attribute.TypeName2, value as byte[]);
 			TypedTextValue valueInfo = new TypedTextValue(TextCell.Attribute.DataKind, value);
-			CurrentValue = valueInfo;
+			Value = valueInfo;
 			// A fresh load is unmodified, so Attach writes nothing until the user edits.
 			IsModified = false;
-			this.Enabled = ! TextCell.IsReadOnly(source);
+			this.Enabled = ! TextCell.CanAccess(source);
 		}
 		public void Attach(DomainObject target) {
 			if(IsModified == false) return;
-			IDataHolder valueInfo = CurrentValue;
+			IDataHolder valueInfo = Value;
 			object value = valueInfo.Data;
 			ClassifiedAttribute attribute = TextCell.Attribute as ClassifiedAttribute;
 			// Encrypts with the same data kind used to decrypt in Detach, so the value

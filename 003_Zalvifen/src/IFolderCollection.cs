@@ -26,5 +26,9 @@ namespace Zalvifen {
         /// </summary>
         EntityKey Take(AggregatingRecord record);
         void Put(AggregatingRecord record, EntityKey key);
+        DomainObject GetObject(AggregatingRecord record);
+        DomainObject GetReference(AggregatingRecord record);
+        DomainObject GetLinked(AggregatingRecord record);
+        void SetValue(AggregatingRecord record, DomainObject value);
     }
 }

@@ -7,7 +7,7 @@ namespace Zalvifen {
     /// </summary>
     public interface IGuidCollection {
         [IndexerName("Item")]
-        CollectionEntry this[Guid id] {
+        RuleSetDef this[Guid id] {
             get;
         }
         /// <summary>

@@ -33,5 +33,10 @@ namespace Zalvifen {
         void AddItemD(RelationAttribute attribute, EntityKey key);
         void AddItemE(AggregatingRecord record, EntityKey key);
         void AddItemF(AssociationEnd end, EntityKey key);
+        WorkingCollectionBase GetCollection(AttributeDef attribute);
+        WorkingCollectionBase Get(AttributeDef attribute);
+        WorkingCollectionBase GetItems(EntityAttributeBase attribute);
+        RemoteAssociateCollection GetAssociates(AggregateAttributeDefinition definition);
+        IntersectAttributeRelation GetIntersections(AssociationEnd end);
     }
 }

@@ -8,7 +8,7 @@ namespace Zalvifen {
         IDataHolder PanelItem {
             get;
         }
-        bool IsVisible {
+        bool Visible {
             get;
         }
         UserControl HostControl {

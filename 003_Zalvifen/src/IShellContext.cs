@@ -12,6 +12,9 @@ namespace Zalvifen {
         Int32 FolderCount {
             get;
         }
+        Zalvifen.Pim.PimSettings Options {
+            get;
+        }
         bool TryRename(String oldName, String newName);
         bool TryMove(String name, String source, String target);
         /// <summary>

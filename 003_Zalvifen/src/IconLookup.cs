@@ -19,7 +19,7 @@ namespace Zalvifen
 				// Looks the icon up through the data view registered for the entity; an entity
 				// without a view gets null.
 				ViewDefinition view = AppConstants.ActiveEntityInfo.DataViews[entity];
-				return view == null ? null : view.Icon;
+				return view == null ? null : view.IconImage;
 			}
 		}
 		//---------------

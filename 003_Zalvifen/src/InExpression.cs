@@ -75,7 +75,7 @@ namespace Zalvifen
 				object value = term.GetValue( businessObject );
 				// Stops at the first match; with an empty value list nothing matches and the
 				// result is false.
-				if ( DataTypeUtil.AreValuesEqual( Argument.DataType, argValue, value ) ) return true;
+				if ( DataTypeUtil.AreValuesEqual( Argument.exprArgType, argValue, value ) ) return true;
 			}
 			return false;
 		}

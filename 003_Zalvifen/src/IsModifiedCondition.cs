@@ -16,7 +16,8 @@ namespace Zalvifen
 		}
 		public override bool CanOpen(DomainObject item)
 		{
-			EntityKey key  = DataTypeUtil.ToEntityKey(AttributeAccessor.GetValue(item));
+			EntityKey key  = DataTypeUtil.ToEntityKey(Argument.GetValue(item));
+
 			// A null key gives false; otherwise the result is the modified flag of that key's
 			// session entry.
 			return (EntityKey.AreEqual(key, null)) ? false : item.Session[key].IsModified;

@@ -29,7 +29,7 @@ namespace Zalvifen
         /// </summary>
         public override bool CanOpen(DomainObject obj)
         {
-            return DataTypeUtil.IsEmpty(Operand.DataType, Operand.GetValue(obj));
+            return DataTypeUtil.IsEmpty(Operand.exprArgType, Operand.GetValue(obj));
         }
 
         public override void Bind(IStringFormatter formatter, QueryPlan plan)

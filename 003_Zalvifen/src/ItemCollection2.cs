@@ -92,7 +92,7 @@ namespace Zalvifen
             Items.CopyTo(array, index);
         }
 
-        object IValueConverter.Resolve(Object idObject)
+        object IValueConverter.Transform(Object idObject)
         {
             return cache.FetchGridColumn((Guid)idObject);
         }
@@ -102,7 +102,7 @@ namespace Zalvifen
         IEnumerator IEnumerable.GetEnumerator()
         {
             // Ids are enumerated through the filtering enumerator, which resolves them via
-            // IValueConverter.Resolve.
+            // IValueConverter.Transform.
             return new FilteredEnumerator(Items.GetEnumerator(), this);
         }
 

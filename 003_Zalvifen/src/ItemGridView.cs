@@ -35,7 +35,7 @@ namespace Zalvifen
 			this.Columns.Add(c);
 			foreach (GridColumn colInfo in AppState.Columns)
 			{
-				DataGridViewColumn column = CreateGridColumn(colInfo);
+				DataGridViewColumn column = CreateColumn(colInfo);
 				// Offset by one for the icon column. For example, SortOrder 2 gives DisplayIndex
 				// 3.
 				column.DisplayIndex = colInfo.SortOrder + 1;
@@ -55,16 +55,16 @@ namespace Zalvifen
 		public QueryPlan CreateObjectQuery()
 		{
 			QueryPlan a = CreateBaseQuery();
-			a.Context.AddColumn("object");
+			a.Context.AddLinkByName("object");
 			return a;
 		}
 
 		public virtual QueryPlan CreateFolderQuery()
 		{
 			QueryPlan a = new QueryPlan(AppConstants.FolderItem);
-			a.Context.AddColumn("foldername");
-			a.Context.AddColumn("createdon");
-			a.Context.AddColumn("modifiedon");
+			a.Context.AddLinkByName("foldername");
+			a.Context.AddLinkByName("createdon");
+			a.Context.AddLinkByName("modifiedon");
 			ApplyDefaultFilter(a);
 			return a;
 		}
@@ -101,7 +101,7 @@ namespace Zalvifen
 					{
 						// Attributes flagged IsUser hold encoded bytes; a value that is not byte[]
 						// reaches Decode as null.
-						rigthsvalue = (GlobalState.ActiveContext.TypeRegistry.Decode(propdef.TypeName2, rigthsvalue as byte[]));
+						rigthsvalue = (GlobalState.ActiveContext.PasswordStore.Decrypt(propdef.TypeName2, rigthsvalue as byte[]));
 					}
 					this.SetCellValue(rowIndex, i, rigthsvalue);
 					i++;
@@ -122,7 +122,7 @@ namespace Zalvifen
 					ClassifiedAttribute propdef = colInfo.ColumnDefinition.Last as ClassifiedAttribute;
 					if (AttributeDef.IsDifferentFrom(propdef, null) && propdef.IsUser)
 					{
-						rigthsvalue = (GlobalState.ActiveContext.TypeRegistry.Decode(propdef.TypeName2, rigthsvalue as byte[]));
+						rigthsvalue = (GlobalState.ActiveContext.PasswordStore.Decrypt(propdef.TypeName2, rigthsvalue as byte[]));
 					}
 					this.SetCellValue(rowIndex, i, rigthsvalue);
 					i++;
@@ -159,7 +159,7 @@ namespace Zalvifen
 				store.Close();
 
 				// do not make it slow, just reload single item
-				this.ReloadRow(e.RowIndex);
+				this.RefreshRow(e.RowIndex);
 			}
 		}
 
@@ -188,7 +188,7 @@ namespace Zalvifen
 				ClassifiedAttribute propdef = colInfo.ColumnDefinition.Last as ClassifiedAttribute;
 				if (AttributeDef.IsDifferentFrom(propdef, null) && propdef.IsUser)
 				{
-					rigthsvalue = (GlobalState.ActiveContext.TypeRegistry.Decode(propdef.TypeName2, rigthsvalue as byte[]));
+					rigthsvalue = (GlobalState.ActiveContext.PasswordStore.Decrypt(propdef.TypeName2, rigthsvalue as byte[]));
 				}
 				if (rigthsvalue == null)
 				{
@@ -262,7 +262,7 @@ namespace Zalvifen
 			if (cvw == null)
 				return;
 			ModelWorkspace store = new ModelWorkspace(MetadataStore.ModelIndex["form"]);
-			GridColumnRecord cvq = GridColumnRecord.FromBusinessObject(store.GetTree(store.Model.Entities["gridcolumn"], cvw.Id, 15));
+			TypedBusinessObject cvq = TypedBusinessObject.FromBusinessObject(store.GetTree(store.Model.Entities["gridcolumn"], cvw.Id, 15));
 			// Subtracts the icon column offset. For example, DisplayIndex 3 is saved as order 2.
 			cvq.Order = e.Column.DisplayIndex - 1;
 			store.Close();

@@ -35,6 +35,7 @@ namespace Zalvifen {
 		public void AddItem( CellWrapper item){
 			Collection.Add( CellWrapper.UnwrapObject( item));
 		}
+		public void Add( CellWrapper item){ AddItem( item);}
 		/// <summary>
 		/// Returns the highest Order plus one, so an empty list gives 1 and orders 0, 2, 5 give 6.
 		/// </summary>

@@ -12,5 +12,8 @@ namespace Zalvifen
   public object Key{get{return KeyData;}}
 
   public object Value4{get{return ValueData;}set{ValueData=value;}}
+  object IValueHolder.Primary{get{return Key;}}
+  object IValueHolder.Secondary{get{return Value4;}}
+  object IExtendedState.Value{get{return Value4;}set{Value4=value;}}
 }
 }

@@ -19,6 +19,7 @@ namespace Zalvifen
             return "Last Month";
         }
 
+        IFolderController IFolderProvider.Folders { get { return Criteria; } }
         /// <summary>
         /// The filter logics of latest month (from a month ago up to, but excluding, 7 days ago)
         /// </summary>

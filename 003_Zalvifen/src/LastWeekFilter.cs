@@ -16,6 +16,7 @@ namespace Zalvifen
 			return "Last 7 Days";
 		}
 	
+		IFolderController IFolderProvider.Folders { get { return Filter; } }
 		public IFolderController Filter
 		{
 			get

@@ -38,10 +38,10 @@ namespace Zalvifen
             // Each break leaves its loop after the first id match, so duplicate tab, section or
             // cell ids resolve to the earliest one.
             foreach (FormTab tab in Form.Tabs)
-                if (tab.Id == cellData.Section.Tab.TabId)
+                if (tab.Id == cellData.Section.Tab.Id)
                 {
                     foreach (FormSection section in tab.Sections)
-                        if (section.Id == cellData.Section.SectionId)
+                        if (section.Id == cellData.Section.Id)
                         {
                             foreach (CellWrapper cell in section.Cells)
                                 if (cellData.Id == cell.Id)
@@ -61,7 +61,7 @@ namespace Zalvifen
         }
 
         #region properties
-        [HelpText("The label of the section")]
+        [Description("The label of the section")]
         [Category("Appearance")]
         public string SectionLabel
         {
@@ -78,7 +78,7 @@ namespace Zalvifen
             }
         }
         [Category("Appearance")]
-        [HelpText("Show a section label if true")]
+        [Description("Show a section label if true")]
         public Boolean ShowLabel
         {
             get
@@ -93,7 +93,7 @@ namespace Zalvifen
             }
         }
         [Category("Appearance")]
-        [HelpText("Define the number of columns this cell will span. Valid value is one or two")]
+        [Description("Define the number of columns this cell will span. Valid value is one or two")]
         public int ColumnSpan
         {
             get
@@ -120,7 +120,7 @@ namespace Zalvifen
             }
         }
         [Category("Appearance")]
-        [HelpText("Define the number of rows this cell will span.")]
+        [Description("Define the number of rows this cell will span.")]
         public int RowSpan
         {
             get

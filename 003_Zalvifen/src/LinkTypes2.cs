@@ -3,23 +3,23 @@ namespace Zalvifen {
     /// Link kind names. DisplayText holds the label shown to users.
     /// </summary>
     public class LinkTypes2 {
-        [DisplayText("Associate From")]
+        [Description("Associate From")]
         public const string AssociateFrom = "associatefrom";
-        [DisplayText("DoubleLink From")]
+        [Description("DoubleLink From")]
         public const string DoubleLinkFrom = "doublelinkfrom";
-        [DisplayText("DoubleLink To")]
+        [Description("DoubleLink To")]
         public const string DoubleLinkTo = "doublelinkto";
-        [DisplayText("Collection From")]
+        [Description("Collection From")]
         public const string CollectionFrom = "collectionfrom";
-        [DisplayText("Collection To")]
+        [Description("Collection To")]
         public const string CollectionTo = "collectionto";
-        [DisplayText("Intersect From")]
+        [Description("Intersect From")]
         public const string IntersectFrom = "intersectfrom";
-        [DisplayText("Intersect To")]
+        [Description("Intersect To")]
         public const string IntersectTo = "intersectto";
-        [DisplayText("Foreign From")]
+        [Description("Foreign From")]
         public const string ForeignFrom = "foreignfrom";
-        [DisplayText("None")]
+        [Description("None")]
         public const string None = "none";
     }
 }

@@ -180,7 +180,7 @@ namespace Zalvifen
 
 			ModelWorkspace cache = GridWrapper.ToBusinessObject (GridObject).Session;
 			BoundColumnHeader gridColumn = (BoundColumnHeader) ItemListView.Columns [e.ColumnIndex];
-			GridColumnRecord backendGridColumn = GridColumnRecord.FromBusinessObject (cache [new RecordKey (cache.Model.Entities ["gridcolumn"], gridColumn.Column.Id)]);
+			TypedBusinessObject backendGridColumn = TypedBusinessObject.FromBusinessObject (cache [new EntityKey (cache.Model.Entities ["gridcolumn"], gridColumn.Column.Id)]);
 
 			// The new width is written to the backing gridcolumn record as its MinWidth.
 			backendGridColumn.MinWidth = gridColumn.Width;

@@ -31,6 +31,10 @@ namespace Zalvifen
 			}
 		}
 
+		IDatabaseDialect IExtendedSource.Source { get { return DatabaseType; } }
+		string IExtendedSource.SourceName { get { return Location; } }
+
+
 		public virtual IExtendedHandler ResolvePath( EntityModel model )
 		{
 			if ( model.Id == WellKnownIds.ConstraintTypeId )

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using PanelState = Zalvifen.ExpandState;
 
 namespace Zalvifen
 {
@@ -153,7 +154,7 @@ namespace Zalvifen
 			ContextMenu cmenu = new ContextMenu();
 			this.TrayIcon.ContextMenu = cmenu;
 	
-			this.TrayIcon.MouseClick += new MouseEventHandler(this.OnTrayIconMouseClick);
+			this.TrayIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnTrayIconMouseClick);
 			cmenu.MenuItems.Add(0, new MenuItem("Show", new EventHandler(this.ShowFromTray)));
 			cmenu.MenuItems.Add(1, new MenuItem("Exit", new EventHandler(this.ExitApplication)));
 		}
@@ -181,13 +182,13 @@ namespace Zalvifen
 			this.MainSplitter.SuspendLayout();
 			this.SuspendLayout();
 
-			this.NavPanel.TopView.Text = "Data View";
-			this.NavPanel.TopView.Image = Zalvifen.Pim.Properties.Resources.data;
-			this.NavPanel.BottomView.Text = "Folder View";
-			this.NavPanel.BottomView.Image = Zalvifen.Pim.Properties.Resources.folder;
+			this.NavPanel.TopView.Title = "Data View";
+			this.NavPanel.TopView.Icon = Zalvifen.Pim.Properties.Resources.data;
+			this.NavPanel.BottomView.Title = "Folder View";
+			this.NavPanel.BottomView.Icon = Zalvifen.Pim.Properties.Resources.folder;
 
-			this.NavPanel.TopView.AdaptForm(this.DataList);
-			this.NavPanel.BottomView.AdaptForm(this.FolderList);
+			this.NavPanel.TopView.SetContent(this.DataList);
+			this.NavPanel.BottomView.SetContent(this.FolderList);
 			this.NavPanel.Dock = DockStyle.Fill;
 			this.NavPanel.Location = new Point(0, 3);
 			this.NavPanel.Margin = new Padding(4, 4, 4, 4);
@@ -655,7 +656,7 @@ namespace Zalvifen
 					if (this.LastFolderId != key.Id || this.CurrentView is DataViewControl)
 					{
 						FolderView view = new FolderView(AppConstants.RootItems, key);
-						view.Text = folderControl.CurrentNode.FullPath;
+						view.Text = folderControl.SelectedNode.FullPath;
 						Icon icon = ShellUtilities.Registry.GetIcon(AppConstants.FolderItem, 16, 16);
 						view.ViewHeader.Icon = icon;
 						view.ViewHeader.Text = view.ToString();
@@ -725,7 +726,7 @@ namespace Zalvifen
 				}
 				return null;
 			}
-			else if (grid is LinkGridView)
+			else if (grid is FolderItemGrid)
 			{
 				if (grid.SelectedRows.Count > 0)
 				{
@@ -738,7 +739,7 @@ namespace Zalvifen
 				}
 				return AppConstants.FolderItem;
 			}
-			return grid.DataModel.CurrentEntity;
+			return grid.DataModel.GridEntity;
 		}
 
 		public void UpdateToolbarState()

@@ -27,7 +27,7 @@ namespace Zalvifen
 		{
 			get
 			{
-				return new AttributePath(Tab.Element.EntityId, SectionExpression, new string[0]);
+				return new AttributePath(Tab.Element.Data, SectionExpression, new string[0]);
 			}
 		}//end property
 
@@ -112,7 +112,7 @@ namespace Zalvifen
 	
 			if (GetControl(designer) == null)			
 			{
-				MouseFilterTextBox textBox = new MouseFilterTextBox();
+				ContextMenuTextBox textBox = new ContextMenuTextBox();
 				textBox.Multiline = true;
 				textBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 				textBox.Name = "this" + designer.NextSequence;

@@ -143,6 +143,7 @@ namespace Zalvifen
 		{
 			get {return DataViewSet;}
 		}
+		public ChildCollection Views { get {return DataViews;} }
 
 	}
 }

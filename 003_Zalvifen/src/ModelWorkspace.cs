@@ -142,6 +142,12 @@ namespace Zalvifen
         }
 
 
+        public DomainObject GetObject(EntityKey key)
+        {
+            return this[key];
+        }
+
+
         public WorkingCollectionBase CreateView(EntityCollection2 collection)
         {
             return new WorkspaceNode(collection, this);
@@ -302,7 +308,7 @@ namespace Zalvifen
                     {
                         // Removes this object from the target's reverse collection so the target
                         // no longer lists it.
-                        this[target].Collections.GetItemB(selector).Remove(obj);
+                        this[target].Collections.GetCollection(selector).Remove(obj);
                     }
 
                     if (selector.IsAggregating)
@@ -315,7 +321,7 @@ namespace Zalvifen
                 else if (attribute is AggregateAttributeDefinition)
                 {
                     AggregateAttributeDefinition definition = attribute as AggregateAttributeDefinition;
-                    if (definition.IsComposite)
+                    if (definition.IsAggregating)
                     {
                         RemoteAssociateCollection items = obj.Collections.GetItemA(definition);
                         if (items != null)
@@ -332,6 +338,15 @@ namespace Zalvifen
 
             OnUpdated(obj);
             return obj;
+        }
+
+
+        /// <summary>
+        /// Deletes the object, as Refresh does.
+        /// </summary>
+        public DomainObject Submit(EntityKey key)
+        {
+            return Refresh(key);
         }
 
 

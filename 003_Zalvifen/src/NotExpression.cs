@@ -19,6 +19,7 @@ namespace Zalvifen
 				return "boolean";
 			}
 		}
+		string IValueProvider.Label { get { return TypeName; } }
         //---------------
         object IValueProvider.GetValue(DomainObject target)
         {

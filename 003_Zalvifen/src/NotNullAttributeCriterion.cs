@@ -15,7 +15,7 @@ namespace Zalvifen
 		public override string KindName {get {return "notnull";}}
 		public override bool CanOpen(DomainObject item)
 		{
-			return (!DataTypeUtil.IsEmpty(Operand.DataType, Operand.GetValue(item)));
+			return (!DataTypeUtil.IsEmpty(Operand.exprArgType, Operand.GetValue(item)));
 		}
 		public override void Bind(IStringFormatter formatter, QueryPlan plan)
 		{

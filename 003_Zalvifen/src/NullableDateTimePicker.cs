@@ -55,7 +55,7 @@ public class NullableDateTimePicker : DateTimePicker  {
     [Browsable (true)]
     [Category("Behavior")]
     [DefaultValue(" ")]
-    [LocalizedDescription("The string used to display null values in the control")]
+    [Description("The string used to display null values in the control")]
     public string NullDisplayText { get { return NullText; } set { NullText = value; } }
 
     public string CustomPattern { get { return CustomFormatValue; }

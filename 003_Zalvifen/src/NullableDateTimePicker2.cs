@@ -81,7 +81,7 @@ namespace Zalvifen
 
 		[DefaultValueAttribute(" ")]
 		[BrowsableAttribute(true)]
-		[LocalizedDescription("The string used to display null values in the control")]
+		[Description("The string used to display null values in the control")]
 		[CategoryAttribute("Behavior")]
 		public string NullText 
 		{

@@ -38,7 +38,7 @@ namespace Zalvifen
             }
         }
 
-        public Ruleset GetEntry(int index)
+        public RuleSetDef GetEntry(int index)
         {
             return cache.FetchRuleset((Guid)Ids[index]);
         }
@@ -78,7 +78,7 @@ namespace Zalvifen
 
                 if (XmlHelper.AdvanceToChild(reader))
                 {
-                    Ruleset ruleset = cache.GetOrCreateRuleset(id);
+                    RuleSetDef ruleset = cache.GetOrCreateRuleset(id);
                     ruleset.ReadXml(reader);
                 }
 

@@ -192,7 +192,7 @@ namespace Zalvifen
                         {
                             itemNode = new TreeDataNode(item.ToString(), item);
                             aggregateNode.Nodes.Add(itemNode);
-                            if (aggregate.IsShared) NodeIndex[itemNode.Data.Uuid] = itemNode;
+                            if (aggregate.IsAggregating) NodeIndex[itemNode.Data.Uuid] = itemNode;
                             PopulateNode(itemNode);
                         }
                     }

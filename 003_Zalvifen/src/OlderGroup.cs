@@ -13,6 +13,7 @@ namespace Zalvifen {
             return "Older";
         }
 
+        IFolderController IFolderProvider.Folders { get { return OlderThanOneMonth; } }
         public IFolderController OlderThanOneMonth {
             get {
                 // Anything before one month ago, counted from local midnight converted to UTC. On

@@ -26,6 +26,7 @@ namespace Zalvifen
 				get { return groupTitle; }
 				set { groupTitle = value; }
 			}
+		string IFilterSource.FilterText { get { return name; } }
 
 		public SelectableControlBase CreateFilter()
 		{
@@ -75,7 +76,7 @@ namespace Zalvifen
 					if(reference.Matches(child))
 					{
 						SelectableControlBase chain2 = reference.ApplyFilter(child);
-						bc.Content.Add(chain2);
+						bc.Content.AddItem(chain2);
 						break;
 					}
 				}

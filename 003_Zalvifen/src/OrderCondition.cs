@@ -32,6 +32,7 @@ namespace Zalvifen
         {
             get { return "boolean"; }
         }
+        string IValueProvider.Label { get { return DataType; } }
 
         public List<IValueProvider> Operands
         {

@@ -43,13 +43,13 @@ namespace Zalvifen
 		{
 			get {
 				// Keys are read in list order, so they come back in insertion order.
-				return new EnumerableWrapper(new FilteredEnumerator(items.GetEnumerator(), new KeySelector()));
+				return new EmptyEnumerable(new FilteredEnumerator(items.GetEnumerator(), new KeySelector()));
 			}
 		}
 		public System.Collections.IEnumerable Values
 		{
 			get {
-				return new EnumerableWrapper(new FilteredEnumerator(items.GetEnumerator(), new ItemConverter()));
+				return new EmptyEnumerable(new FilteredEnumerator(items.GetEnumerator(), new ItemConverter()));
 			}
 		}
 		//---------------------------------------------
@@ -150,7 +150,7 @@ namespace Zalvifen
 			AllowDelete = false;
 		}
 
-		public override void ApplyQuery(QueryPlan query) { }
+		public override void ApplyDefaultFilter(QueryPlan query) { }
 
 		protected override void OnMouseDoubleClick(System.Windows.Forms.MouseEventArgs e) { }
 

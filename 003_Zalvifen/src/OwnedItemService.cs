@@ -27,9 +27,9 @@ namespace Zalvifen {
 			QueryPlan owned = AssignOwner( plan);
 			return GetStatement( owned);
 		}
-		string IQueryProvider.GetCountStatement( QueryPlan plan) {
+		string IQueryProvider.GetCommandText( QueryPlan plan) {
 			QueryPlan owned = AssignOwner( plan);
-			return GetCountStatement( owned);
+			return GetCollectionStatement( owned);
 		}
 		DomainObject IQueryProvider.OpenReader( ModelWorkspace workspace, QueryPlan plan) {
 			QueryPlan owned = AssignOwner( plan);

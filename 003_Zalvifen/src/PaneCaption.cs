@@ -102,6 +102,11 @@ namespace Zalvifen {
 			set { CaptionIconValue = value; }
 		}
 
+		public Icon Icon {
+			get { return CaptionIcon; }
+			set { CaptionIcon = value; }
+		}
+
 		public Image CaptionImage {
 			get { return CaptionImageValue; }
 			set { CaptionImageValue = value; }
@@ -115,7 +120,7 @@ namespace Zalvifen {
 			get { return MinimizeButtonInstance; }
 		}
 
-		[DefaultValue(true), Category("Appearance"), LocalizedDescription("If should draw the text as antialiased.")]
+		[DefaultValue(true), Category("Appearance"), Description("If should draw the text as antialiased.")]
 		public bool AntiAlias {
 			get { return AntiAliasValue; }
 			set {
@@ -124,7 +129,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(typeof(Color), "Black"), Category("Appearance"), LocalizedDescription("Color of the text when active.")]
+		[DefaultValue(typeof(Color), "Black"), Category("Appearance"), Description("Color of the text when active.")]
 		public Color ActiveTextColor {
 			get { return ActiveTextColorValue; }
 			set {
@@ -142,7 +147,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(typeof(Color), "White"), Category("Appearance"), LocalizedDescription("Color of the text when inactive.")]
+		[DefaultValue(typeof(Color), "White"), Category("Appearance"), Description("Color of the text when inactive.")]
 		public Color InactiveTextColor {
 			get { return InactiveTextColorValue; }
 			set {
@@ -157,7 +162,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(typeof(Color), "255, 165, 78"), Category("Appearance"), LocalizedDescription("Low color of the active gradient.")]
+		[DefaultValue(typeof(Color), "255, 165, 78"), Category("Appearance"), Description("Low color of the active gradient.")]
 		public Color ActiveGradientLow {
 			get { return ActiveGradientLowValue; }
 			set {
@@ -171,7 +176,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(typeof(Color), "255, 225, 155"), Category("Appearance"), LocalizedDescription("High color of the active gradient.")]
+		[DefaultValue(typeof(Color), "255, 225, 155"), Category("Appearance"), Description("High color of the active gradient.")]
 		public Color ActiveGradientHigh {
 			get { return ActiveGradientHighValue; }
 			set {
@@ -185,7 +190,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(typeof(Color), "3, 55, 145"), Category("Appearance"), LocalizedDescription("Low color of the inactive gradient.")]
+		[DefaultValue(typeof(Color), "3, 55, 145"), Category("Appearance"), Description("Low color of the inactive gradient.")]
 		public Color InactiveGradientLow {
 			get { return InactiveGradientLowValue; }
 			set {
@@ -199,7 +204,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(typeof(Color), "90, 135, 215"), Category("Appearance"), LocalizedDescription("High color of the inactive gradient.")]
+		[DefaultValue(typeof(Color), "90, 135, 215"), Category("Appearance"), Description("High color of the inactive gradient.")]
 		public Color InactiveGradientHigh {
 			get { return InactiveGradientHighValue; }
 			set {
@@ -244,7 +249,7 @@ namespace Zalvifen {
 			set { Caption = value; }
 		}
 
-		[DefaultValue(""), Category("Appearance"), LocalizedDescription("Texting displayed in the caption.")]
+		[DefaultValue(""), Category("Appearance"), Description("Texting displayed in the caption.")]
 		public string Caption {
 			get { return CaptionTextValue; }
 			set {
@@ -253,7 +258,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(false), Category("Appearance"), LocalizedDescription("The active state of the caption, draws the caption with different gradient colors.")]
+		[DefaultValue(false), Category("Appearance"), Description("The active state of the caption, draws the caption with different gradient colors.")]
 		public bool Active {
 			get { return ActiveFlag; }
 			set {
@@ -262,7 +267,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(true), Category("Appearance"), LocalizedDescription("True always uses the inactive state colors, false maintains an active and inactive state.")]
+		[DefaultValue(true), Category("Appearance"), Description("True always uses the inactive state colors, false maintains an active and inactive state.")]
 		public bool AlwaysUseInactive {
 			get { return AlwaysUseInactiveValue; }
 			set {
@@ -271,7 +276,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(false), Category("Appearance"), LocalizedDescription("Flag for showing or hiding the button for closing the host panel of this caption")]
+		[DefaultValue(false), Category("Appearance"), Description("Flag for showing or hiding the button for closing the host panel of this caption")]
 		public bool ShowCloseButton {
 			get { return ShowCloseButtonValue; }
 			set {

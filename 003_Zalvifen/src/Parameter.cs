@@ -56,6 +56,7 @@ namespace Zalvifen
             set { ParameterObject["order"] = value; }
             get { return (int)ParameterObject["order"]; }
         }
+        public int Position { get { return Order; } set { Order = value; } }
         public virtual string DataType
         {
             set { ParameterObject["datatype"] = value; }

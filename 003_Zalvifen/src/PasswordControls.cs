@@ -118,8 +118,8 @@ namespace Zalvifen
 
         public void OkClicked(object sender, EventArgs e)
         {
-            // The entered text is checked against the admin password from the current settings.
-            if (GlobalState.CurrentState.Verify(GlobalState.CurrentState.Settings.AdminPassword, PasswordBox.Text))
+            // The entered text is checked against the password of the user logged on.
+            if (GlobalState.CurrentState.TryRename(GlobalState.CurrentState.ActiveFolder.LoginName, PasswordBox.Text))
             {
                 passwordVerified = true;
                 this.Close();

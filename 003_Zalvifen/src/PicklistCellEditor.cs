@@ -21,7 +21,7 @@ namespace Zalvifen
 		public void Detach(DomainObject record) {
 			// Loads the current value and clears the dirty flag, so merely showing a record never
 			// counts as an edit.
-			EnumValue group = new EnumValue(Source, record.ReadPath(Cell.x23defb));
+			EnumValue group = new EnumValue(Source, record.ReadPath(Cell.AttributePath));
 			SelectedValue = group;
 			IsDirty = false;
 		}
@@ -35,7 +35,7 @@ namespace Zalvifen
             if (IsDirty)
             {
                 IDataHolder control = SelectedValue;
-                record.WritePath(Cell.x23defb, control.Data);
+                record.WritePath(Cell.AttributePath, control.Data);
             }
 		}
 	}

@@ -490,7 +490,7 @@ namespace Zalvifen
             finder.SelectFolder(args, null);
             if (!args.Cancel)
             {
-                EntityKey folderKey = args.Result.Key;
+                EntityKey folderKey = args.Result.RecordValue;
                 ModelWorkspace workspace = new ModelWorkspace(AppConstants.ActiveEntity);
                 FolderOps.CreateFolderItem(workspace, workspace.FindOrCreate(folderKey), Editor.Current);
             }

@@ -49,7 +49,7 @@ namespace Zalvifen
 				{
 					// Only reached when the entry has a second value; the link is moved to that
 					// second key below.
-					linked.Value3 = linked;
+					linked.Value3 = linked.Second;
 					flag = !(this.Node is AggregatingRecord);
 					if (!flag)
 					{

@@ -50,6 +50,9 @@ namespace Zalvifen
             return srb.ToString();
         }
 
+        public string GetCommandText(QueryPlan plan) { return GetCollectionStatement(plan); }
+
+
         public void Open()
         {
             // Only the outermost Open creates the connection; nested calls reuse it.

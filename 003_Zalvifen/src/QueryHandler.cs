@@ -96,6 +96,9 @@ namespace Zalvifen {
 			return writer.ToString();
 		}
 
+		public string GetCommandText( QueryPlan plan ) { return GetResultSetXml( plan ); }
+
+
 		/// <summary>
 		/// Goes through the XML form so the returned object is read into the given workspace rather
 		/// than shared with this one.

@@ -38,6 +38,8 @@ namespace Zalvifen
         {
             get { return Model; }
         }
+        Entity ITreeNode.ParentNode { get { return Entity; } }
+        Entity INavigable.Location { get { return Entity; } }
 
         #region output variable reference assistent functions
 
@@ -344,8 +346,8 @@ namespace Zalvifen
                 case "collection":
                     {
                         var col = attribute as AggregateAttributeDefinition;
-                        // Under bit 8, only reverse collections get a child node.
-                        if ((OptionFlags & 8) != 0 && col.IsReverse)
+                        // Under bit 8, only aggregating collections get a child node.
+                        if ((OptionFlags & 8) != 0 && col.IsAggregating)
                         {
                             plan = new QueryNode(col.Entity2, OptionFlags);
                             SetLinkNode(col, plan);

@@ -64,6 +64,9 @@ namespace Zalvifen {
 			set { QueryId = value; }
 		}
 
+		public Guid ItemId { get { return Id; } }
+
+
 		public bool IsDistinct {
 			get { return DistinctFlag; }
 			set { DistinctFlag = value; }
@@ -138,7 +141,7 @@ namespace Zalvifen {
 		 * Add a single NOT NULL condition to this query
 		 */
 		public void AddNotNullCondition(IRowCollection attribute) {
-			ConditionList.Add(new NotNullCondition(attribute));
+			ConditionList.Add(new NotNullAttributeCriterion(attribute));
 		}
 
 		/**

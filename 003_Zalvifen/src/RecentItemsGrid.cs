@@ -68,7 +68,7 @@ namespace Zalvifen {
       ClosingArgs foundForm = new ClosingArgs();
       findRequest.SelectFolder(foundForm, null);
       if(!foundForm.Cancel) {
-        EntityKey orgQuery = foundForm.Result.Folder;
+        EntityKey orgQuery = foundForm.Result.RecordValue;
         ArrayList models = new ArrayList();
         foreach(DataGridViewRow row in SelectedRows) {
           LookupBinding visualq = row.Tag as LookupBinding;

@@ -41,10 +41,11 @@ namespace Zalvifen
 					columns.AppendFormat(",{0}", Format(relation.IdAttributeName));
 					values.AppendFormat(",{0}", keyParameter.ParameterName);
 				}
-				else if (attribute is ClassifiedAttribute && DatabaseProvider.Provider.FileStore != null && attribute.SubTypeName == "file" && attribute.DataKind == "image")
+				else if (attribute is ClassifiedAttribute && DatabaseProvider.Provider.Schema != null && attribute.SubTypeName == "file" && attribute.DataKind == "image")
                 {
 					ClassifiedAttribute fileAttribute = attribute as ClassifiedAttribute;
-                    DatabaseProvider.Provider.FileStore.StoreFile(record.Id, fileAttribute, cell.Value as byte[]);
+                    DatabaseProvider.Provider.Schema.SaveBlob(record.Id, fileAttribute, cell.Value as byte[]);
+
                 }
                 else
                 {

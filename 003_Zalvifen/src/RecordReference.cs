@@ -50,5 +50,9 @@ namespace Zalvifen {
 		public override string ToString() {
 			return DisplayText;
 		}
+
+		object IDataHolder.Data { get { return Reference; } }
+		EntityKey IFolderItem.ParentFolder { get { return Record; } }
+		ITerm IWidgetProvider.Widget { get { return LookupValue; } }
 	}
 }

@@ -24,7 +24,7 @@ namespace Zalvifen
 			// lookup.
 			ExpressionDefinition target = this.Parameters["target"];
 
-			DomainObject o = context.Session[(EntityKey)target.Expression.Evaluate(context)];
+			DomainObject o = context.Session[(EntityKey)target.Expression.GetValue(context)];
 
 			Log.Info("updating " + o, new object[0]);
 
@@ -33,7 +33,7 @@ namespace Zalvifen
 			{
 				AttributeDef ad = o.Schema.Attributes[att.ParamName];
 
-				object v = att.Expression.Evaluate(context);
+				object v = att.Expression.GetValue(context);
 				// String values longer than the attribute length are cut, e.g. length 5 turns
 				// "abcdefg" into "abcde"; a null string is stored as is.
 				if (ad.DataKind == "string")

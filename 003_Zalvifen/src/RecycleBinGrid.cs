@@ -14,7 +14,7 @@ namespace Zalvifen
     /// </summary>
     internal class RecycleBinGrid : ItemGridView
     {
-        public event FolderListHandler ItemsDeleted;
+        public event FoldersChangedHandler ItemsDeleted;
         public EntityKey currentItem = null;
 
         public RecycleBinGrid(Grid grid, params IFolderController[] constraints)
@@ -37,7 +37,7 @@ namespace Zalvifen
             get { return this.currentItem; }
         }
 
-        public override void OnAdd(QueryPlan plan)
+        public override void ApplyDefaultFilter(QueryPlan plan)
         {
             // Restricts every folder query to rows whose "isdeleted" attribute equals boolean
             // true, so live items never appear here.
@@ -355,7 +355,7 @@ namespace Zalvifen
 
             ModelWorkspace workspace = new ModelWorkspace(MetadataStore.ModelIndex["form"]);
             // The final argument, 15, is passed to GetTree unchanged.
-            GridColumnSettings settings = GridColumnSettings.FromBusinessObject(workspace.GetTree(workspace.Model.Entities["gridcolumn"], column.Id, 15));
+            TypedBusinessObject settings = TypedBusinessObject.FromBusinessObject(workspace.GetTree(workspace.Model.Entities["gridcolumn"], column.Id, 15));
             settings.Order = e.Column.DisplayIndex - 1;
             // The workspace is closed after Order is set, and no save call is made.
             workspace.Close();

@@ -21,6 +21,7 @@ namespace Zalvifen
                 return (AssociationEnd)CacheValue.FetchAttribute(FromAttributeId);
             }
         }
+        public AssociationEnd SourceAttribute { get { return OwnerItem; } }
 
         public AssociationEnd TargetItem
         {

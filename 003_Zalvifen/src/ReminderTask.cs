@@ -43,7 +43,7 @@ namespace Zalvifen
         {
             ModelWorkspace workspace = new ModelWorkspace(AppConstants.ActiveEntity);
 			QueryPlan filter = ReminderTask.BuildFilter();
-			int count = workspace.GetModelService().GetCount(filter);
+			int count = workspace.GetModelService().ExecuteScalar(filter);
 			// Only reports when something is due, which leads to Refresh showing the reminders.
 			if(count > 0)
 				TraceHub.Report(this);

@@ -25,7 +25,7 @@ namespace Zalvifen
 				if (Queue.Count==2)
 				{
 					PagedLoader pending = Queue[1] as PagedLoader;
-					pending.Grid.LayoutStyle = LayoutStyle.Dock;
+					pending.Grid.DisplayMode = LayoutStyle.Dock;
 					Queue.RemoveAt(1);
 				}
 				else if (Queue.Count==1)

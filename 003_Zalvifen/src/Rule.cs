@@ -89,7 +89,7 @@ namespace Zalvifen
 
                 string text;
 
-                RuleSetDefinition ruleSet;
+                RuleSetDef ruleSet;
 
                 switch (reader.LocalName)
                 {
@@ -204,7 +204,7 @@ namespace Zalvifen
             }
         }//end property
 
-        public RuleSetDefinition RuleSet
+        public RuleSetDef RuleSet
         {
             get
             {

@@ -202,7 +202,7 @@ namespace Zalvifen
 			foreach( AttributeDef attribute in Source.DataViewEntity.Attributes )
 			{
 				if(  filter.HasChild( attribute ) )
-					constraint.AddConstraint( new ContainsTextConstraint( attribute, SearchCombo.Text.Trim() ) );
+					constraint.AddConstraint( new ContainsTerm( attribute, SearchCombo.Text.Trim() ) );
 			}
 
 			return constraint;

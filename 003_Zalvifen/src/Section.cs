@@ -266,7 +266,7 @@ namespace Zalvifen
 
             int y = pnl.Bounds.Top;
 
-            Rectangle rect = new Rectangle(left, y - Theme.TopOffset
+            Rectangle rect = new Rectangle(left, y - Theme.MediumMargin
                 , pnl.Bounds.Width, pnl.Bounds.Height);
 
             return rect;

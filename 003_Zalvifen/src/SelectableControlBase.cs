@@ -46,8 +46,8 @@ namespace Zalvifen
 
         public override Rectangle GetButtonBounds()
         {
-            // A square button inset one pixel. With HeaderHeight 24 this is (1,1,22,22).
-            int sizeMotif = HeaderHeight - 2;
+            // A square button inset one pixel. With HeaderSize 24 this is (1,1,22,22).
+            int sizeMotif = HeaderSize - 2;
             int x = sizeMotif;
             Rectangle r = new Rectangle(1, 1, x, sizeMotif);
             return r;

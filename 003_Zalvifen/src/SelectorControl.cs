@@ -19,7 +19,7 @@ namespace Zalvifen
 		{
 			InitializeComponent();
 			Direction = ToggleMode.On;
-			Closer.TooltipText = "Delete";
+			Closer.ToolTipText = "Delete";
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -30,12 +30,12 @@ namespace Zalvifen
 		}
 
 		/// <summary>
-		/// The button is a square inset by 1 pixel, for example ButtonSize 20 gives a 18 by 18
+		/// The button is a square inset by 1 pixel, for example HeaderSize 20 gives a 18 by 18
 		/// square at (1,1).
 		/// </summary>
 		public override Rectangle GetButtonBounds()
 		{
-			int num = ButtonSize - 2;
+			int num = HeaderSize - 2;
 			int num2 = num;
 			Rectangle result = new Rectangle(1, 1, num2, num);
 			return result;
@@ -67,8 +67,8 @@ namespace Zalvifen
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			// Paints from ButtonSize onward, so the selector does not overlap the button.
-			Rectangle bounds = new Rectangle(ButtonSize, 0, Width - ButtonSize, Height);
+			// Paints from HeaderSize onward, so the selector does not overlap the button.
+			Rectangle bounds = new Rectangle(HeaderSize, 0, Width - HeaderSize, Height);
 			DrawSelector(e.Graphics, bounds);
 		}
 

@@ -18,7 +18,7 @@ namespace Zalvifen
 			{
 				using (FileStream fs = File.Open(path, FileMode.Open))
 				{
-					string s = PayloadCodec.Decode(fs);
+					string s = PayloadCodec.DecodeStream(fs);
 					XmlStringReader r = new XmlStringReader(s);
 					this.ReindexModels(XmlStringReader.ToXmlReader(r));
 				}

@@ -260,7 +260,7 @@ namespace Zalvifen
 			if (folder == null) return false;
 
 			QueryPlan plan = new QueryPlan(folder.Schema.Model.Entities["folderitem"], new string[0]);
-			plan.AddValueCondition(AppConstants.RootItems.ParentAttribute, folder);
+			plan.AddValueCondition(AppConstants.RootItems.PrimaryTarget, folder);
 			QueryNode node = plan.Context.EnsureNamedChild("toitem");
 			node.AddLinkByName("object");
 			IQueryProvider provider = ws.GetModelService();

@@ -15,14 +15,14 @@ namespace Zalvifen
 		//fields----------------------------------------------
 		public void SetLength(int length) 
 		{
-			// Length is stored in ColumnIndex.
-			ColumnIndex = length;
+			// Length is stored in Column.
+			Column = length;
 		}
 		
 		public void SetDepth(int depth) 
 		{
-			// Depth is stored in RowIndex.
-			RowIndex = depth;
+			// Depth is stored in Row.
+			Row = depth;
 		}
 		//------------------------------------------------------
 	}

@@ -30,10 +30,12 @@ namespace Zalvifen
         public IRowCollection AttributeDefinition = null;
 
         public IRowCollection Attribute { get { return AttributeDefinition; } }
+        IRowCollection IListSource.SourceList { get { return Attribute; } }
 
         public bool SortAscending;
 
         public bool IsAscending { get { return SortAscending; } }
+        bool IListSource.IsLoaded { get { return IsAscending; } }
 
         public object StartValueData;
 

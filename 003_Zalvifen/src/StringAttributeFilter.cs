@@ -18,6 +18,7 @@ namespace Zalvifen
         {
             get { return filter.Entity; }
         }
+        Entity ITreeNode.ParentNode { get { return Entity; } }
 
         public bool HasChild(AttributeDef attribute)
         {

@@ -65,7 +65,7 @@ namespace Zalvifen
 
             section.RowSpan = 1;
 
-            section.SlotType = "twocolumn"; //slot type
+            section.SpanType = "twocolumn"; //slot type
 
             //add group to tab
             Node.Sections.Add(section);
@@ -203,7 +203,7 @@ namespace Zalvifen
 
 
         [Category("Appearance"), 
-         PropertyDescription("The name of the tab page")]
+         Description("The name of the tab page")]
         public string PageName
         {
             get
@@ -220,7 +220,7 @@ namespace Zalvifen
 
         }//end property
 
-        [PropertyDescription("The index of the tab page appearing inside the form"), 
+        [Description("The index of the tab page appearing inside the form"), 
          Category("Appearance")]
         public int PageIndex
         {

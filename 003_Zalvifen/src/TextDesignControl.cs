@@ -6,7 +6,7 @@ namespace Zalvifen
 {
 	public class TextDesignControl : System.Windows.Forms.UserControl, IPanelHost
 	{
-		public MouseFilterTextBox valueTextBox;
+		public ContextMenuTextBox valueTextBox;
 	    public string caption;
 
 		/// <summary> 
@@ -47,7 +47,7 @@ namespace Zalvifen
 		/// </summary>
 		public void InitializeComponent()
 		{
-            this.valueTextBox = new Zalvifen.MouseFilterTextBox();
+            this.valueTextBox = new Zalvifen.ContextMenuTextBox();
             this.SuspendLayout();
             // 
             // txtValue

@@ -39,6 +39,18 @@ namespace Zalvifen
                 return this.Data.GetObject( this.Context );
             }
         }
+
+        /// <summary>
+        /// Writes the editors into the record first, so edits not yet applied count as changes.
+        /// </summary>
+        public bool HasChanges
+        {
+            get
+            {
+                this.RegisterWith( this.Current );
+                return this.Data.HasChanges;
+            }
+        }
         #endregion
 
         #region Constructs

@@ -40,5 +40,8 @@ namespace Zalvifen
 		{
 			return TextValue;
 		}
+
+		object IDataHolder.Data { get { return Value; } }
+		ITerm IWidgetProvider.Widget { get { return Typed; } }
 	}
 }

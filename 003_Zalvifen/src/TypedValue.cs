@@ -16,6 +16,7 @@ namespace Zalvifen {
 				return DataTypeName;
 			}
 		}
+		string IValueProvider.Label { get { return DataType; } }
 		
 		public object Value{
 			get{

@@ -7,7 +7,7 @@ namespace Zalvifen
 	/// The design control depends on the attribute's "url" subtype; the runtime control depends
 	/// only on the line count.
 	/// </summary>
-	public sealed class UrlField : CachedObjectBase
+	public sealed class UrlField : TextFormCell
     {
         internal UrlField(Guid id, MetadataStore cache) : base(id, cache)
         {
@@ -17,7 +17,7 @@ namespace Zalvifen
         {
             get
             {
-                return this.Entry.Attribute;
+                return this.Attribute;
             }
         }
 
@@ -31,7 +31,7 @@ namespace Zalvifen
             }
         }
 
-        public override IExtendedPanelHost CreateDesignControl(FormControl designer)
+        public override IExtendedPanelHost CreateEditor(FormControl designer)
         {
             if (this.IsUrl)
             {
@@ -43,12 +43,12 @@ namespace Zalvifen
                 {
                     designer.IsDirty = true;
                 }
-                cell.TextBorderStyle = BorderStyle.Fixed3D;
-                cell.TextAlign = HorizontalAlignment.Left;
+                cell.Border = BorderStyle.Fixed3D;
+                cell.TextAlignment = HorizontalAlignment.Left;
                 // The name is "this" followed by NextId, so a NextId of 7 gives "this7".
                 cell.Name = "this" + designer.NextId;
                 cell.TabIndex = designer.NextId;
-                cell.IsModified = designer.IsModified;
+                cell.IsDirty = designer.IsModified;
                 cell.Validated += new EventHandler(designer.HandleEditorChanged);
                 return cell;
             }
@@ -62,8 +62,8 @@ namespace Zalvifen
                 }
                 // A LineCount of 0 or 1 gives a single-line editor.
                 editor.Multiline = this.LineCount > 1;
-                editor.TextBorderStyle = BorderStyle.Fixed3D;
-                editor.TextAlign = HorizontalAlignment.Left;
+                editor.Border = BorderStyle.Fixed3D;
+                editor.Alignment = HorizontalAlignment.Left;
                 editor.Name = "this" + designer.NextId;
                 editor.TabIndex = designer.NextId;
                 editor.IsModified = designer.IsModified;
@@ -72,7 +72,7 @@ namespace Zalvifen
             }
         }
 
-        public override IExtendedPanelHost CreateRuntimeControl(FormDesignControl form)
+        public override IExtendedPanelHost CreateEditorInLayout(FormDesignControl form)
         {
             // A field of one line or less is shown as a hyperlink; taller fields get a read-only
             // text cell.
@@ -80,11 +80,11 @@ namespace Zalvifen
             {
                 HyperlinkControl link = new HyperlinkControl(form, this);
                 link.Multiline = this.LineCount > 1;
-                link.TextBorderStyle = BorderStyle.Fixed3D;
+                link.BorderStyle = BorderStyle.Fixed3D;
                 link.TextAlign = HorizontalAlignment.Left;
                 link.Name = "this" + form.NextSequence;
                 link.TabIndex = form.NextSequence;
-                link.IsSelected = form.IsSelected;
+                link.Enabled = !form.IsSelected;
                 return link;
             }
             else

@@ -45,10 +45,16 @@ namespace Zalvifen {
 		// Conveniences -----------------------------------------------------
 		public Guid UserId { get { return UserObject.Id; } }
 		public EntityKey User { get { return UserObject; } }
+		public EntityKey CurrentUser { get { return User; } }
+		bool IIdentity.IsAuthenticated { get { return Active; } }
 		
 		public string LoginName { get { return UserName; } }
 		public string DisplayName { get { return FullName; } }
 		public IBinaryCodec PasswordStore { get { return Passwords; } }
+		public IBinaryCodec Crypto { get { return PasswordStore; } }
+		public IBinaryCodec Encryption { get { return PasswordStore; } }
+		public IBinaryCodec Protector { get { return PasswordStore; } }
+
 		
 		public override string ToString () {
 			return FullName;

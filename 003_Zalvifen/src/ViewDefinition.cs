@@ -101,7 +101,7 @@ namespace Zalvifen
                         mainGridId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
                         // The nested grid is read only when the element has content and a real id.
                         // An empty id never creates a grid in the store.
-                        if (!XmlHelper.AdvanceToChild(reader) && mainGridId != System.Guid.Empty)
+                        if (XmlHelper.AdvanceToChild(reader) && mainGridId != System.Guid.Empty)
                         {
                             grid = cache.GetOrCreateGrid(mainGridId);
                             grid.ReadXml(reader);
@@ -112,7 +112,7 @@ namespace Zalvifen
                         break;
                     case "lookupgrid":
                         lookupGridId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
-                        if (!XmlHelper.AdvanceToChild(reader) && lookupGridId != System.Guid.Empty)
+                        if (XmlHelper.AdvanceToChild(reader) && lookupGridId != System.Guid.Empty)
                         {
                             grid = cache.GetOrCreateGrid(lookupGridId);
                             grid.ReadXml(reader);
@@ -121,7 +121,7 @@ namespace Zalvifen
                         break;
                     case "mainform":
                         mainFormId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
-                        if (!XmlHelper.AdvanceToChild(reader) && mainFormId != System.Guid.Empty)
+                        if (XmlHelper.AdvanceToChild(reader) && mainFormId != System.Guid.Empty)
                         {
                             form = cache.GetOrCreateForm(mainFormId);
                             form.ReadXml(reader);
@@ -130,7 +130,7 @@ namespace Zalvifen
                         break;
                     case "previewform":
                         previewFormId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
-                        if (!XmlHelper.AdvanceToChild(reader) && previewFormId != System.Guid.Empty)
+                        if (XmlHelper.AdvanceToChild(reader) && previewFormId != System.Guid.Empty)
                         {
                             form = cache.GetOrCreateForm(previewFormId);
                             form.ReadXml(reader);
@@ -139,7 +139,7 @@ namespace Zalvifen
                         break;
                     case "modelview":
                         modelViewId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
-                        if (!XmlHelper.AdvanceToChild(reader) && modelViewId != System.Guid.Empty)
+                        if (XmlHelper.AdvanceToChild(reader) && modelViewId != System.Guid.Empty)
                         {
                             modelView = cache.GetOrCreateModelView(modelViewId);
                             modelView.ReadXml(reader);
@@ -148,7 +148,7 @@ namespace Zalvifen
                         break;
                     case "datagroup":
                         dataGroupId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
-                        if (!XmlHelper.AdvanceToChild(reader) && dataGroupId != System.Guid.Empty)
+                        if (XmlHelper.AdvanceToChild(reader) && dataGroupId != System.Guid.Empty)
                         {
                             dataGroup = cache.GetOrCreateDataGroup(dataGroupId);
                             dataGroup.ReadXml(reader);
@@ -165,7 +165,7 @@ namespace Zalvifen
                         // Filters are stored under this view's own id, not under an id from the
                         // XML.
                         filters = cache.GetOrCreateFilters(Id);
-                        if (!XmlHelper.AdvanceToChild(reader)) filters.ReadXml(reader);
+                        if (XmlHelper.AdvanceToChild(reader)) filters.ReadXml(reader);
                         reader.Read();
                         break;
                     default:

@@ -16,7 +16,7 @@ namespace Zalvifen {
 				// Built lazily on first use; Interlocked.Exchange makes the write atomic, but two
 				// threads can both build a path and the last one wins.
 				if( ViewCache == null){
-					Entity entity = Tab.Context.RootEntity;
+					Entity entity = Tab.Element.Data;
 					System.Threading.
 					Interlocked.Exchange( ref ViewCache, new AttributePath( entity, SectionExpression));
 				}
@@ -31,7 +31,7 @@ namespace Zalvifen {
 		/// Adds the section path to the query, so bound items arrive with its data already loaded.
 		/// </summary>
 		public override void ConfigureQuery( QueryPlan plan){
-			plan.Context.Include( View);
+			plan.Context.AddPath( View);
 		}
 		public System.Windows.Forms.WebBrowser GetBrowser( IRootProvider owner){
 			// The cast throws if the stored control is the designer text box, so use GetControl
@@ -67,7 +67,7 @@ namespace Zalvifen {
 			base.UpdatePanels( control);
 			// Only creates the text box once; later layout passes reuse the existing control.
 			if( GetControl( control) == null){
-				MouseFilterTextBox textBox= new MouseFilterTextBox();
+				ContextMenuTextBox textBox= new ContextMenuTextBox();
 				textBox.Multiline= true;
 				control.Children[ this, BrowserKey]= textBox;
 				Panel panel= GetPanel( control);

@@ -60,8 +60,8 @@ namespace Zalvifen
             eSavedWebForm["url"] = url;
             // The account and the password are both stored encrypted through the active password
             // store.
-            eSavedWebForm["account"] = GlobalState.ActiveContext.PasswordStore.EncryptValue("string", account);
-            eSavedWebForm["password"] = GlobalState.ActiveContext.PasswordStore.EncryptValue("string", password);
+            eSavedWebForm["account"] = GlobalState.ActiveContext.PasswordStore.Encrypt("string", account);
+            eSavedWebForm["password"] = GlobalState.ActiveContext.PasswordStore.Encrypt("string", password);
             eSavedWebForm["accountformname"] = formName;
             eSavedWebForm["accountinputname"] = accountInputName;
             eSavedWebForm["passwordinputname"] = passwordInputName;
@@ -85,7 +85,7 @@ namespace Zalvifen
 
             foreach (Triple field in fields)
             {
-                DomainObject eField = eSavedWebForm.Accessors["fields"].CreateNew();
+                DomainObject eField = ((RemoteAssociateCollection)eSavedWebForm.Accessors["fields"]).CreateNew();
                 eField["name"] = field.First;
                 eField["value"] = field.Second;
                 eField["type"] = field.Third;

@@ -26,7 +26,7 @@ namespace Zalvifen
                 Item = item;
                 Folder = DomainObject.GetId(ws[item].Fields["toitem"]);
                 Title = ws[item].Fields["toitem"].Fields["object"].ToString();
-                Icon = ShellUtilities.Broker.GetIcon(ws[item].Fields["toitem"].Fields["object"].Schema, IconSize, IconSize);
+                Icon = ShellUtilities.Broker.GetImage(ws[item].Fields["toitem"].Fields["object"].Schema, IconSize, IconSize);
             }
             else
             {

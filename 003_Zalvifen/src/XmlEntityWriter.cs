@@ -225,8 +225,32 @@ namespace Zalvifen
 		}
 
 		/// <summary>
+		/// Writes every object of the workspace that is not deleted or disposed, under one element
+		/// named after the model, in the form XmlModelReader.ReadAllChildren reads back.
+		/// </summary>
+		/// <param name="workspace">The workspace.</param>
+		public void WriteItems(ModelWorkspace workspace) {
+			Writer.WriteStartElement("", workspace.Model.Name, "http://schema.example/2007/schema/");
+
+			// Copied first, as in XmlObjectWriter.WriteWorkspace: writing may add objects to the
+			// workspace while it is enumerated.
+			System.Collections.Generic.List<DomainObject> items = new System.Collections.Generic.List<DomainObject>();
+			foreach (DomainObject bo in workspace)
+				items.Add(bo);
+
+			foreach (DomainObject bo in items)
+				if (!bo.IsDeleted && !bo.IsDisposed)
+					WriteEntity(bo, new QueryNode(bo.Schema, AttributeFlags.FlagLinkOrCollection));
+
+			Writer.WriteEndElement();
+
+			Writer.Flush();
+		}
+
+		/// <summary>
 		/// Writes the XML for a nested collection
 		/// </summary>
+
 		/// <param name="collection">The collection.</param>
 		/// <param name="name">The element name.</param>
 		/// <param name="node">The query node.</param>

@@ -325,11 +325,11 @@ namespace Zalvifen
 
                 DomainObject item = ReadObject(relation.WorkingSet, relation.ElementType);
                 DomainObject intersection =
-                    CreateItem(relation.WorkingSet, relation.IntersectAttribute.ActiveEnd.TargetEntity, intersectGuid);
+                    CreateItem(relation.WorkingSet, relation.IntersectAttribute.ActiveEnd.Document, intersectGuid);
 
                 // The order of the two ends in AddRelation depends on which side of the relation
                 // this attribute is.
-                if (AttributeDef.IsSameAs(relation.IntersectAttribute.ActiveEnd.ReverseAttribute, relation.IntersectAttribute))
+                if (AttributeDef.IsSameAs(relation.IntersectAttribute.ActiveEnd.OwnerItem, relation.IntersectAttribute))
                     relation.WorkingSet.AddRelation
                         (DomainObject.GetId(intersection),
                         DomainObject.GetId(relation.WorkingObject),

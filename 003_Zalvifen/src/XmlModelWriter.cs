@@ -2,7 +2,7 @@ using System.Xml;
 
 namespace Zalvifen
 {
-    public class XmlModelWriter : SchemaWriter
+    public class XmlModelWriter : XmlEntityWriter
     {
         public XmlModelWriter()
             : this(new StringXmlWriter())

@@ -23,7 +23,7 @@ namespace Zalvifen
             try
             {
                 Log.Info("LOAD:" + req, new object[0]);
-                XmlReader reader = new XmlStringReader(req);
+                XmlReader reader = XmlStringReader.ToXmlReader(new XmlStringReader(req));
                 QueryPlan wf = QueryPlan.ReadXml(reader);
                 // The provider is picked by the plan's schema, so each schema needs a provider
                 // registered before any call.
@@ -43,21 +43,21 @@ namespace Zalvifen
         /// </summary>
         string IStringCodec.Decode(string req)
         {
-            XmlReader reader = new XmlStringReader(req);
+            XmlReader reader = XmlStringReader.ToXmlReader(new XmlStringReader(req));
             QueryPlan wf = QueryPlan.ReadXml(reader);
             IQueryProvider manager = GlobalState.ResolveItem(wf.Schema);
-            return manager.Query(wf);
+            return manager.GetCommandText(wf);
         }
         int IStringCodec.IndexOf(string req)
         {
-            XmlReader reader = new XmlStringReader(req);
+            XmlReader reader = XmlStringReader.ToXmlReader(new XmlStringReader(req));
             QueryPlan wf = QueryPlan.ReadXml(reader);
             IQueryProvider manager = GlobalState.ResolveItem(wf.Schema);
             return manager.ExecuteScalar(wf);
         }
         string IStringCodec.Normalize(string req)
         {
-            XmlReader reader = new XmlStringReader(req);
+            XmlReader reader = XmlStringReader.ToXmlReader(new XmlStringReader(req));
             QueryPlan wf = QueryPlan.ReadXml(reader);
             IQueryProvider manager = GlobalState.ResolveItem(wf.Schema);
             DataTable dt = manager.FillTable(wf);
@@ -73,7 +73,7 @@ namespace Zalvifen
         /// </summary>
         void IStringCodec.Remove(string req)
         {
-            XmlReader reader = new XmlStringReader(req);
+            XmlReader reader = XmlStringReader.ToXmlReader(new XmlStringReader(req));
             ModelWorkspace workspace = new ModelWorkspace(MetadataStore.ModelIndex[reader.LocalName]);
             XmlObjectLoader wfreader = new XmlObjectLoader(reader);
             wfreader.ReadAllChildren(workspace);

@@ -81,6 +81,7 @@ namespace Zalvifen
 		{
 			Source.Add(FormSection.ToWebObject(section));
 		}
+		public void Add(FormSection section) { AddLink(section); }
 
 		public int NextOrdinal()
 		{
@@ -657,12 +658,12 @@ public AttributeValue GetOrCreateCell(AttributeDef attribute, object value)
 		{
 			// The order is taken before the new view is created and added, so it reflects only the
 			// views already in the group.
-			int order = group.DataViews.NextOrdinal();
+			int order = group.DataViews.NextIndex();
 		
 			ViewWrapper view = NewDataView(name,entity);
 			view.Order = order;
 
-			group.DataViews.Add(view);
+			group.DataViews.AddItem(view);
 
 			return view;
 		}
@@ -700,7 +701,7 @@ public AttributeValue GetOrCreateCell(AttributeDef attribute, object value)
 
             //new menu 
             NewButton.DropDownOpening+=new EventHandler(OnDropDownOpening);
-            foreach (ViewDefinition item in AppConstants.ActiveEntityInfo.ViewDefinitions)
+            foreach (ViewDefinition item in AppConstants.ActiveEntityInfo.DataViews)
             {
                 // Root and folder items are left out of the New menu even when their view allows
                 // creation.
@@ -810,7 +811,7 @@ public AttributeValue GetOrCreateCell(AttributeDef attribute, object value)
 		/// </summary>
 		public void RefreshItems()
 		{	
-            this.ItemBox.LoadFolder(CurrentItem);
+            this.ItemBox.ShowFolder(CurrentItem);
 		}
 		
 		protected override void OnSizeChanged(EventArgs e)
@@ -868,7 +869,7 @@ public AttributeValue GetOrCreateCell(AttributeDef attribute, object value)
 
 		public void SetActiveItem(FolderControl folderControl, EntityKey key)
 		{
-            this.ItemBox.LoadFolder(key);
+            this.ItemBox.ShowFolder(key);
             this.ActiveItem = key;
 		}
 

@@ -240,8 +240,9 @@ namespace Zalvifen
 		/// spaces are quoted per dialect.
 		/// </summary>
 		string QuoteName(string name);
-		string DatabaseName { get; }
+		string NextParameterName { get; }
 		IDbConnection OpenConnection(string connectionString);
+
 		bool TableExists(string tableName);
 		void DropTable(string tableName);
 		void CreateTable(string tableName);
@@ -250,15 +251,15 @@ namespace Zalvifen
 	}
 	public interface IDocumentInfo
 	{
-		string Title { get; }
-		string Author { get; }
-		string Path { get; }
-		bool IsReadOnly { get; }
-		bool IsHidden { get; }
-		DateTime CreatedAt { get; }
-		DateTime ModifiedAt { get; }
-		DateTime AccessedAt { get; }
-		DateTime ExpiresAt { get; }
+		string DisplayName { get; }
+		string Login { get; }
+		string Email { get; }
+		bool IsApproved { get; }
+		bool IsLockedOut { get; }
+		DateTime Created { get; }
+		DateTime LastActivity { get; }
+		DateTime LastLockout { get; }
+		DateTime LastLogin { get; }
 	}
 	/// <summary>
 	/// ComImport means no managed class implements this interface; the runtime binds to an existing

@@ -164,8 +164,8 @@ namespace Zalvifen
         #region Construction
         public OrCondition()
         {
-            cboJunction.Text = "OR";
-            cboJunction.Visible = true;
+            Selector.Text = "OR";
+            Selector.Visible = true;
         }
 
         [Browsable(false),
@@ -177,7 +177,7 @@ namespace Zalvifen
                 // A new OrConstraint is built on every read from the current items, so later edits
                 // to the group are not reflected in earlier results. The items must implement
                 // IFolderController for the cast to succeed.
-                OrConstraint filter = new OrConstraint((IEnumerable<IFolderController>)this.Content.Items);
+                OrConstraint filter = new OrConstraint((IEnumerable<IFolderController>)this.Content.ChildItems);
 
                 return filter;
             }
@@ -499,6 +499,12 @@ namespace Zalvifen
         {
             get { return this.Last2.DataKind; }
         }
+        string IRowCollection.Title { get { return Path; } }
+        string IRowCollection.Key { get { return LastName; } }
+        AttributeDef IRowCollection.First { get { return First3; } }
+        AttributeDef IRowCollection.Last { get { return Last2; } }
+        int IRowCollection.Size { get { return Count; } }
+        bool IRowCollection.IsEmpty { get { return Count == 0; } }
         #endregion
 
         #region Methods

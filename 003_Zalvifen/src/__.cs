@@ -229,7 +229,7 @@ namespace Zalvifen
             foreach (int index in this.SelectedIndices)
             {
                 var item = this.Items[index] as WorkspaceItem;
-                data.AddEntry(item.Item, item.Folder, item.IsFolder);
+                data.AddItem(item.Item, item.Folder, item.IsFolder);
             }
             return data;
         }
@@ -531,9 +531,9 @@ namespace Zalvifen
                                 // The walk goes up from the current folder; if the dragged folder
                                 // is an ancestor, moving it would make a cycle, so the move is
                                 // skipped.
-                                for (DomainObject ancestor = (DomainObject)workspace[this.CurrentItem]["parentfolder"];
+                                for (DomainObject ancestor = workspace[this.CurrentItem].Fields["parentfolder"];
                                     ancestor != null;
-                                    ancestor = (DomainObject)ancestor["parentfolder"])
+                                    ancestor = ancestor.Fields["parentfolder"])
                                 {
                                     if (ancestor.Uuid == entry.PimItem.Id)
                                     {
@@ -560,15 +560,15 @@ namespace Zalvifen
                 if (e.Data.GetDataPresent(typeof(Document2)) && !inanothers)
                 {
                     var payload = (Document2)(e.Data.GetData(typeof(Document2)));
-                    Control source = payload.SourceControl;
+                    Control source = payload.DragSource;
                     if ((source as ItemListBox) != null)
                     {
                         ItemListBox listBox = (source as ItemListBox);
                         listBox.ReloadCurrent();
                     }
-                    else if ((source as FolderGridView) != null)
+                    else if ((source as FolderItemGrid) != null)
                     {
-                        FolderGridView grid = (source as FolderGridView);
+                        FolderItemGrid grid = (source as FolderItemGrid);
                         grid.ReloadData();
                     }
                 }

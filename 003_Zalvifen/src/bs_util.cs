@@ -969,7 +969,7 @@ namespace Zalvifen {
 				// Which link column is matched against the value list depends on which end of the
 				// association the path walks through; the other column joins back to the outer
 				// row's id.
-				if (AttributeDef.IsSameAs(assocEnd, assocEnd.ActiveEnd.FirstEnd)) {
+				if (AttributeDef.IsSameAs(assocEnd, assocEnd.ActiveEnd.OwnerItem)) {
 					tableField = linked.SecondaryTarget.ColumnName;
 					relField = linked.PrimaryTarget.ColumnName;
 
@@ -1011,11 +1011,11 @@ namespace Zalvifen {
 			EntityAttributeField field = term.LeftOperand as EntityAttributeField;
 			control.Attribute = field.Attribute.First;
 			control.SelectedOperator = this;
-			control.ValueEditor.OnRefresh(null, null);
+			control.ValueEditor.ShowAttributeEditor(null, null);
 		}
 
 		public override void MoveTo(BinaryConstraintControl control, IRowCollection attribute) {
-			control.ValueEditor.OnRefresh(null, null);
+			control.ValueEditor.ShowAttributeEditor(null, null);
 		}
 	}// DateTimeFilterBase
 }// ns

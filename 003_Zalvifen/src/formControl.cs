@@ -39,6 +39,8 @@ namespace Zalvifen
             AttachToForm(form);
         }
 
+        PairDictionary IRootProvider.Root { get { return this.Children; } }
+
         public PairDictionary Children2
         {
             get

@@ -287,6 +287,7 @@ namespace Zalvifen
 			return "Today" ;
 		  }
 		  				
+		  IFolderController IFolderProvider.Folders { get { return TodayFilter; } }
 		  /// <summary>
 		  /// Built anew on every read, so the day bounds follow the current UTC date rather than
 		  /// the date the group was created.
@@ -357,6 +358,8 @@ namespace Zalvifen
 		  { 
 		     return obj == null ? null :  new ConstraintWrapper(obj) ;
 		  }
+		public static ConstraintWrapper FromWorkingObject(DomainObject obj) { return (ConstraintWrapper)obj; }
+		public static DomainObject ToWorkingObject(ConstraintWrapper wrapper) { return wrapper; }
 
       public  ConstraintInfo Constraint
 	  {
@@ -437,7 +440,7 @@ namespace Zalvifen
 		/// </summary>
 		public void Detach( DomainObject obj )
         {
-	      bool v = obj.ReadPath(BooleanCell.AttributePath);
+	      object v = obj.ReadPath(BooleanCell.AttributePath);
 		  BooleanValue vv = new BooleanValue(v);
 	      Value = vv;
           Modified = false;
@@ -445,7 +448,7 @@ namespace Zalvifen
 
         public void Attach(DomainObject obj)
         {
-	        bool v = Value.Data ;
+	        object v = ((IDataHolder)Value).Data ;
             if(Modified)  {  obj.WritePath(BooleanCell.AttributePath, v);}
 	        Modified = false;	
         }
@@ -502,7 +505,7 @@ namespace Zalvifen
       {
          // The debugger break comes before the throw; with no debugger attached Debugger.Break may
          // ask to launch one.
-         if (false == condition) { BreakDebugger(); throw new FormattedException2(format, args); }
+         if (false == condition) { BreakDebugger(); throw new FormattedException3(format, args); }
       }
    }
 
@@ -594,7 +597,7 @@ namespace Zalvifen
    {
       ArrayList rules = MetadataStore.RulesetIndex.GetChildren(obj.Schema);
 
-      foreach (ObjectRule rule in  rules)
+      foreach (RuleSetDef rule in  rules)
       {
 		  rule.Matches(obj);
       }
@@ -718,6 +721,7 @@ namespace Zalvifen
 		  {  
 			 return collection.InnerCollection ;
 		  } 
+		public static EntityCollection2 ToCollection(WorkingCollectionBase collection) { return collection; }
 		
 		public DomainObject this[ int index]
 		  {

@@ -90,6 +90,8 @@ namespace Zalvifen.Pim {
         
         public bool confirmBeforeDelete=true ;
 
+        public bool MinimizeOnClose = false;
+
         public bool autoSyncIEBookmarks = true;
 
         public bool autoSyncFFBookmarks = true;

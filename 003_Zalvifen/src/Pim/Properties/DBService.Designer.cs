@@ -195,6 +195,15 @@ namespace Zalvifen.Pim.Properties {
 			}
 		}
 		
+		internal static System.Drawing.Bitmap pimico
+		{
+			get
+			{
+				object obj = ResourceManager.GetObject("pimico", resourceCulture);
+				return ((System.Drawing.Bitmap)(obj));
+			}
+		}
+		
 		internal static System.Drawing.Icon App
 		{
 			get
