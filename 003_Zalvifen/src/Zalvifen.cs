@@ -504,7 +504,7 @@ namespace Zalvifen
         AttributeDef IRowCollection.First { get { return First3; } }
         AttributeDef IRowCollection.Last { get { return Last2; } }
         int IRowCollection.Size { get { return Count; } }
-        bool IRowCollection.IsEmpty { get { return Count == 0; } }
+        bool IRowCollection.IsEmpty { get { return IsStaticChain; } }
         #endregion
 
         #region Methods

@@ -124,6 +124,10 @@ public static class obProgram {
       SettingsLoader appCache = new SettingsLoader();
       appCache.LoadFromFolder(home);
       MetadataStore.Current = appCache;
+      // The database of the items is made from the pim model the first time.
+      EntityModel model = MetadataStore.ModelIndex[name];
+      if (!db.TableExists(model.DbName))
+        new SqlScriptExecutor().ExecuteScript(model);
       // Must run before any control is created, or the rendering defaults throw or do not apply.
       Application.EnableVisualStyles();
       Application.SetCompatibleTextRenderingDefault(false);
