@@ -348,8 +348,8 @@ namespace Zalvifen {
                 try {
                     while (reader.Read()) {
                         EntityKey linkKey = DomainObject.GetId(CreateEntity(owner.Session, link, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.IdAttributeName])));
-                        EntityKey leftKey = DomainObject.GetId(CreateEntity(owner.Session, left, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.PrimaryTarget])));
-                        EntityKey rightKey = DomainObject.GetId(CreateEntity(owner.Session, right, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.SecondaryTarget])));
+                        EntityKey leftKey = DomainObject.GetId(CreateEntity(owner.Session, left, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.PrimaryTarget.Name])));
+                        EntityKey rightKey = DomainObject.GetId(CreateEntity(owner.Session, right, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.SecondaryTarget.Name])));
                         owner.Session.AddRelation(linkKey, leftKey, rightKey);
                     }
                 } finally {
@@ -375,8 +375,8 @@ namespace Zalvifen {
                 try {
                     while (reader.Read()) {
                         DomainObject linkins = CreateEntity(owner.Session, link, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.IdAttributeName]));
-                        DomainObject leftins = CreateEntity(owner.Session, left, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.PrimaryTarget]));
-                        DomainObject rightins = CreateEntity(owner.Session, right, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.SecondaryTarget]));
+                        DomainObject leftins = CreateEntity(owner.Session, left, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.PrimaryTarget.Name]));
+                        DomainObject rightins = CreateEntity(owner.Session, right, DataTypeUtil.ToGuid(((IDataRecord)reader)[plan.ContextName + "_" + link.SecondaryTarget.Name]));
                         owner.Session.AddRelation(DomainObject.GetId(linkins), DomainObject.GetId(leftins), DomainObject.GetId(rightins));
                         // The child is whichever end is not owner; for a link from owner to
                         // itself, the left end is taken.
