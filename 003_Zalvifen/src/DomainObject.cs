@@ -318,8 +318,15 @@ namespace Zalvifen
 
 		#endregion
 
+		/// <summary>
+		/// The value of the entity's name attribute (a folder's name for its tree node); the
+		/// logical name and id where the entity has none or the value is empty.
+		/// </summary>
 		public override string ToString()
 		{
+			object name = Schema.NameAttribute == null ? null : ReadMember(Schema.NameAttribute);
+			if (name != null && name.ToString().Length > 0)
+				return name.ToString();
 			return Schema.LogicalName + "(" + Uuid.ToString("B") + ")";
 		}
 	}

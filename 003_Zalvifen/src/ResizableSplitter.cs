@@ -98,8 +98,8 @@ namespace Zalvifen
 
         protected override void OnSizeChanged(EventArgs e)
         {
-            // Fix the panels.
-            if ( IsSplitterFixed == false )
+            // Fix the panels: a collapsed pane (the splitter is fixed then) keeps its header size.
+            if ( IsSplitterFixed )
             {
                 // If Top Control is expanded adjust the size before resizing the form.
                 if ( TopView.CurrentState == PanelState.Expanded )

@@ -10,6 +10,7 @@ namespace Zalvifen
 		public static RequestQueue Scheduler = null;
 		public static BackgroundTaskScheduler Monitor = null;
 		public static ManualResetEvent ShutdownSignal;
+		public static bool Exiting;
 		/// <summary>
 		/// A second call replaces Sink and the shutdown event, but the workers are created only if
 		/// they do not already exist.
@@ -57,7 +58,18 @@ namespace Zalvifen
 			catch
 			{
 			}
-			System.Windows.Forms.Application.Exit();
+			// Application.Exit raises the forms' closing events, and MainForm's comes back here;
+			// .NET's Exit ignores a nested call, Mono's does not, so the nested call is skipped here.
+			if (Exiting) return;
+			Exiting = true;
+			try
+			{
+				System.Windows.Forms.Application.Exit();
+			}
+			finally
+			{
+				Exiting = false;
+			}
 		}
 
 		/// <summary>

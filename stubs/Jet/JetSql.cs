@@ -40,7 +40,9 @@ namespace Zalvifen
 		///   as Jet's do (SQLite gives "memo" numeric affinity, so "0012" would read back as 12);
 		///   integer becomes int, which reads back as Int32 as Jet's does (integer reads as Int64);
 		///   "integer Identity" also gets a trigger that numbers each row inserted without a value,
-		///   as Jet's autonumber does, since SQLite numbers only an integer primary key.
+		///   as Jet's autonumber does, since SQLite numbers only an integer primary key;
+		///   bit (Jet's Yes/No) is never null: a row inserted without it, or a null written to
+		///   it, holds 0 (false), as in Jet.
 		/// guid, bit, datetime, decimal and image columns already read back as Guid, Boolean,
 		/// DateTime, Decimal and byte[].
 		/// </summary>
@@ -90,6 +92,8 @@ namespace Zalvifen
 					table = t[Next(t, i)];
 				else if (tableStatement && w == "memo")
 					t[i] = "text collate nocase";
+				else if (tableStatement && w == "bit")
+					t[i] = "bit not null on conflict replace default 0";
 				else if (tableStatement && w == "text")
 				{
 					int j = Next(t, i);
