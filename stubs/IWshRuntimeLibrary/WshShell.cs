@@ -22,8 +22,6 @@ namespace IWshRuntimeLibrary
             new Dictionary<string, Environment.SpecialFolder>(StringComparer.OrdinalIgnoreCase)
         {
             { "AllUsersDesktop", Environment.SpecialFolder.CommonDesktopDirectory },
-            { "Desktop", Environment.SpecialFolder.DesktopDirectory },
-            { "Startup", Environment.SpecialFolder.Startup },
         };
 
         /// <summary>Answers the folder of this machine for a WSH special folder name, or "" as WSH does.</summary>
