@@ -235,8 +235,8 @@ namespace Zalvifen
         {
             ModelWorkspace workspace = new ModelWorkspace(key.Entity.Model);
             DomainObject folder = workspace.Query(key, "isdeleted", "foldername");
-            // Returns early unless IsDeleted reports true for the folder. The same guard is used
-            // in UpdateFolder.
+            // Returns early unless IsDeleted reports true for the folder. UpdateFolder uses the
+            // opposite guard.
             if (!ShellUtilities.IsDeleted(folder)) return;
 
             // A folder with no parent is looked up among the root nodes. Otherwise it is searched
@@ -263,7 +263,7 @@ namespace Zalvifen
         {
             ModelWorkspace workspace = new ModelWorkspace(key.Entity.Model);
             DomainObject folder = workspace.Query(key, "isdeleted", "foldername");
-            if (!ShellUtilities.IsDeleted(folder)) return;
+            if (ShellUtilities.IsDeleted(folder)) return;
             System.Windows.Forms.TreeNode node = this.FindNodeByGuid(folder, null);
             // An existing node is only renamed. A missing node is created under its parent, or at
             // the root when there is no parent, and is skipped if the parent node is absent.
