@@ -12,6 +12,12 @@ namespace Zalvifen
 	{
 		public TreeView Tree;
 
+		/// <summary>
+		/// The node AfterSelect last reported. Mono's TreeView reports no selection once its handle
+		/// is destroyed (a closed dialog's tree); Windows' still reports it.
+		/// </summary>
+		TreeNode lastSelected;
+
 		public FolderBrowser()
 		{
 			Tree = new TreeView();
@@ -21,6 +27,7 @@ namespace Zalvifen
 			Tree.Name = "folderTree";
 			Tree.TabIndex = 0;
 			Tree.BeforeExpand += new TreeViewCancelEventHandler(OnBeforeExpand);
+			Tree.AfterSelect += new TreeViewEventHandler(OnAfterSelect);
 			this.Controls.Add(Tree);
 			this.Name = "FolderBrowser";
 			this.ResumeLayout(false);
@@ -28,7 +35,7 @@ namespace Zalvifen
 
 		public TreeNode SelectedNode
 		{
-			get { return Tree.SelectedNode; }
+			get { return Tree.SelectedNode != null || Tree.IsHandleCreated ? Tree.SelectedNode : lastSelected; }
 		}
 
 		/// <summary>
@@ -38,7 +45,7 @@ namespace Zalvifen
 		{
 			get
 			{
-				FolderTreeNode node = Tree.SelectedNode as FolderTreeNode;
+				FolderTreeNode node = SelectedNode as FolderTreeNode;
 				return node == null ? null : node.FolderItem;
 			}
 		}
@@ -68,7 +75,7 @@ namespace Zalvifen
 
 		/// <summary>
 		/// The folders directly under a folder, or the top-level folders for a null key; folders
-		/// tied to an item are left out.
+		/// tied to an item and deleted folders are left out.
 		/// </summary>
 		public virtual WorkingCollectionBase GetChildFolders(EntityKey parent)
 		{
@@ -78,6 +85,7 @@ namespace Zalvifen
 			else
 				plan.AddValueCondition(AppConstants.ParentFolder, parent.Id);
 			plan.AddNullCondition(AppConstants.ParentItem);
+			plan.AddValueCondition((IRowCollection)AppConstants.FolderItem.Attributes["isdeleted"], false);
 			ModelWorkspace workspace = new ModelWorkspace(AppConstants.ActiveEntity);
 			return workspace.Compile(plan);
 		}
@@ -114,6 +122,11 @@ namespace Zalvifen
 		public void OnBeforeExpand(object sender, TreeViewCancelEventArgs e)
 		{
 			ExpandNodes(e.Node.Nodes);
+		}
+
+		public void OnAfterSelect(object sender, TreeViewEventArgs e)
+		{
+			lastSelected = e.Node;
 		}
 
 		/// <summary>
