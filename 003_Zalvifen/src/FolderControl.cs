@@ -48,7 +48,9 @@ namespace Zalvifen
             if (Tree.SelectedNode != null)
             {
                 draggedNode = (FolderTreeNode)Tree.SelectedNode;
-                Tree.SelectedNode = null;
+                // Mono's TreeView reads the cleared node's bounds on the drag's next mouse move
+                // and throws, so the selection is cleared on Windows only.
+                if (Type.GetType("Mono.Runtime") == null) Tree.SelectedNode = null;
             }
             // The first drag-over pass runs at once so the effect and highlight are set as the
             // drag enters.
@@ -139,9 +141,9 @@ namespace Zalvifen
                 // Retrieve the node that was dragged.
                 FolderTreeNode sourceNode = (FolderTreeNode)e.Data.GetData(typeof(FolderTreeNode));
 
-                // Bit 8 of KeyState is the Ctrl key; with Ctrl held a folder drag offers a copy,
-                // otherwise a move.
-                if ((e.KeyState & 8) != 0)
+                // With Ctrl held a folder drag offers a copy, otherwise a move. Ctrl is read from
+                // ModifierKeys: Mono's X11 drag always reports KeyState 0, Windows' gives both.
+                if ((Control.ModifierKeys & Keys.Control) != 0)
                 {
                     e.Effect = CanMoveBetween(targetNode,
                         sourceNode) ? DragDropEffects.Copy : DragDropEffects.None;
@@ -326,7 +328,7 @@ namespace Zalvifen
             {
                 // Retrieve the node that was dragged.
                 FolderTreeNode sourceNode = (FolderTreeNode)e.Data.GetData(typeof(FolderTreeNode));
-                MoveNode(targetNode, sourceNode, (e.KeyState & 8) != 0);
+                MoveNode(targetNode, sourceNode, (Control.ModifierKeys & Keys.Control) != 0);
             }
             else if (e.Data.GetDataPresent(typeof(Document2)))
             {
@@ -413,7 +415,9 @@ namespace Zalvifen
             if (Tree.SelectedNode != null)
             {
                 draggedNode = (FolderTreeNode)Tree.SelectedNode;
-                Tree.SelectedNode = null;
+                // Mono's TreeView reads the cleared node's bounds on the drag's next mouse move
+                // and throws, so the selection is cleared on Windows only.
+                if (Type.GetType("Mono.Runtime") == null) Tree.SelectedNode = null;
                 draggedNode.BackColor = Tree.BackColor;
                 draggedNode.ForeColor = Tree.ForeColor;
             }
