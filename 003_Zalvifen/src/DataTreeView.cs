@@ -462,8 +462,9 @@ namespace Zalvifen
                 // node, or data that is not a file list, gets no drop effect.
                 if (selData.DataViewEntity.LogicalName.ToLower() == "file")
                 {
-                    // Bit 8 of KeyState is the Ctrl key, which turns a move into a copy.
-                    if ((e.KeyState & 8) != 0) // Ctrl key is pressed
+                    // Bit 8 of KeyState is the Ctrl key, which turns a move into a copy. A drag
+                    // that allows no move (from another program under Mono) gets a copy too.
+                    if ((e.KeyState & 8) != 0 || (e.AllowedEffect & DragDropEffects.Move) == 0) // Ctrl key is pressed, or no move allowed
                     {
                         e.Effect = DragDropEffects.Copy;
                     }
