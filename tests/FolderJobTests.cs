@@ -1,0 +1,120 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using Zalvifen;
+
+/// <summary>Folder jobs in the folder tree, the folder picker and the data tree, on a shown form.</summary>
+public class FolderJobTests : IDisposable
+{
+    readonly string home = Path.Combine(Path.GetTempPath(), "pimfolders-" + Guid.NewGuid().ToString("N"));
+    readonly Form form = new Form();
+    readonly FolderTreeControl tree = new FolderTreeControl();
+    readonly EntityKey alpha, beta, gamma;
+
+    /// <summary>Joins the parts as DataLayerTests does; Alpha and Gamma are shown, Beta is deleted.</summary>
+    public FolderJobTests()
+    {
+        Directory.CreateDirectory(Path.Combine(home, "data"));
+        SettingsLoader store = new SettingsLoader();
+        store.LoadFromFolder(DataLayerTests.PimFolder);
+        MetadataStore.Current = store;
+        AppConstants.ActiveEntityKey = "pim";
+        GlobalState.Provider = new StoreFactory(DatabaseProvider.CurrentProvider(), home);
+        new SqlScriptExecutor().ExecuteScript(AppConstants.ActiveEntity);
+        GlobalState.CurrentState = new AccountService();
+        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "secret", "ann@example.org");
+        Assert.True(GlobalState.CurrentState.TryRename("ann", "secret"));
+        alpha = NewFolder("Alpha");
+        beta = NewFolder("Beta");
+        gamma = NewFolder("Gamma");
+        FolderOps.PurgeFolder(beta);
+        tree.Dock = DockStyle.Fill;
+        form.Controls.Add(tree);
+        form.Show();
+    }
+
+    public void Dispose()
+    {
+        form.Dispose();
+        Directory.Delete(home, true);
+    }
+
+    static EntityKey NewFolder(string name)
+    {
+        ModelWorkspace ws = new ModelWorkspace(AppConstants.ActiveEntity);
+        DomainObject folder = ws.CreateNew(AppConstants.FolderItem);
+        FolderOps.InitializeFolder(folder);
+        folder["foldername"] = name;
+        ws.Close();
+        return DomainObject.GetId(folder);
+    }
+
+    FolderTreeNode Node(EntityKey folder) => (FolderTreeNode)tree.FindNode(tree.Tree.Nodes, folder);
+
+    static DragEventArgs Drag(IDataObject data, TreeView view, TreeNode at, DragDropEffects allowed)
+    {
+        Point p = view.PointToScreen(new Point(at.Bounds.X + 2, at.Bounds.Y + 2));
+        return new DragEventArgs(data, 0, p.X, p.Y, allowed, DragDropEffects.None);
+    }
+
+    [Fact]
+    public void DeletedFolderStaysOutOfTheTreeAfterRefresh()
+    {
+        tree.RefreshTree();
+        Assert.Equal(2, tree.Tree.Nodes.Count);
+        Assert.Null(Node(beta));
+    }
+
+    [Fact]
+    public void RestoredFolderIsAddedToTheTreeAtOnce()
+    {
+        FolderOps.RestoreFolder(beta);
+        tree.UpdateFolder(null, beta);
+        Assert.Equal("Beta", Node(beta).Text);
+    }
+
+    [Fact]
+    public void FolderPickedInTheFinderIsReportedAfterTheDialogCloses()
+    {
+        FolderFinderForm finder = new FolderFinderForm();
+        ClosingArgs args = new ClosingArgs();
+        finder.Shown += delegate
+        {
+            finder.FolderTree.Tree.SelectedNode = finder.FolderTree.FindNode(finder.FolderTree.Tree.Nodes, gamma);
+            finder.OnOkClick(null, null);
+        };
+        finder.SelectFolder(args, null);
+        Assert.False(args.Cancel);
+        Assert.Equal(gamma.Id, args.Result.RecordValue.Id);
+    }
+
+    [Fact]
+    public void FolderDraggedOntoAnotherBecomesItsChild()
+    {
+        tree.Tree.SelectedNode = Node(gamma);
+        DragEventArgs e = Drag(new DataObject(Node(gamma)), tree.Tree, Node(alpha), DragDropEffects.All);
+        tree.OnTreeDragEnter(tree.Tree, e);
+        // Mono's tree (the tests run under Mono) throws on the drag's next mouse move without it.
+        Assert.Same(Node(gamma), tree.Tree.SelectedNode);
+        tree.OnTreeDragDrop(tree.Tree, e);
+        Assert.Same(Node(alpha), Node(gamma).Parent);
+        Assert.Equal(alpha.Id, ((EntityKey)new ModelWorkspace(AppConstants.ActiveEntity).Query(gamma)["parentfolder"]).Id);
+    }
+
+    [Fact]
+    public void FilesFromAnotherProgramAreTakenOnTheFileNode()
+    {
+        DataTreeView data = new DataTreeView();
+        data.Dock = DockStyle.Fill;
+        form.Controls.Add(data);
+        data.LoadTree(null, null);
+        TreeNode file = null;
+        foreach (TreeNode node in data.NodeTree.Nodes)
+            if (((ViewDefinition)node.Tag).DataViewEntity.LogicalName == "file") file = node;
+        DragEventArgs e = Drag(new DataObject(DataFormats.FileDrop, new string[] { "a.txt" }), data.NodeTree, file, DragDropEffects.Copy);
+        data.HandleDragOver(data.NodeTree, e);
+        Assert.Equal(DragDropEffects.Copy, e.Effect);
+    }
+}
