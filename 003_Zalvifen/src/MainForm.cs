@@ -398,6 +398,9 @@ namespace Zalvifen
 		public void OnPasswordUnlocked(object sender, EventArgs e)
 		{
 			SetNavigationVisible(false);
+			// Mono passes the focus nowhere when the focused log-on control hides (Windows moves it
+			// on); the data tree takes it, as after a remembered log-on, and opens its first view.
+			this.DataList.Focus();
 			TraceHub.Start(this);
 
 			string Text = this.BaseTitle + "-" +
