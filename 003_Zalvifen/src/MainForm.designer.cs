@@ -130,7 +130,8 @@ namespace Zalvifen
             this.ToolsButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ImportBookmarksItem,
             this.ImportFolderItem,
-            this.SettingsItem});
+            this.SettingsItem,
+            this.ChangePasswordItem});
             this.ToolsButton.Image = global::Zalvifen.Pim.Properties.Resources.tools32;
             this.ToolsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ToolsButton.Name = "tbtnImport";

@@ -115,6 +115,8 @@ public static class obProgram {
       // Instantiate, initialize and register core infrastructure components
       string name = "pim";
       Log.FormatMessage("1", new object[0]);
+      // Command-line switches lay over the appSettings, e.g. /database:other for data\other.mdb.
+      GlobalState.Registry.ImportValues(argList);
       IDatabaseDialect db = DatabaseProvider.CurrentProvider();
       string home = AppHelpers.EntryAssemblyDirectory;
       Log.FormatMessage("2", new object[0]);
