@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zalvifen;
+
+/// <summary>After log-on: the current view, Tools ▸ Change Password, switches, visible placeholders.</summary>
+public class LogOnJobTests : IDisposable
+{
+    readonly string home = Path.Combine(Path.GetTempPath(), "pimlogon-" + Guid.NewGuid().ToString("N"));
+    readonly MainForm form;
+
+    /// <summary>Joins the parts as obProgram.SetupPim does, with the account "ann", and shows the log-on.</summary>
+    public LogOnJobTests()
+    {
+        Directory.CreateDirectory(Path.Combine(home, "data"));
+        SettingsLoader store = new SettingsLoader();
+        store.LoadFromFolder(DataLayerTests.PimFolder);
+        MetadataStore.Current = store;
+        IDatabaseDialect db = DatabaseProvider.CurrentProvider();
+        GlobalState.Provider = new StoreFactory(db, home);
+        EntityModel pim = MetadataStore.ModelIndex["pim"];
+        if (!db.TableExists(pim.DbName))
+            new SqlScriptExecutor().ExecuteScript(pim);
+        GlobalState.CurrentState = new AccountService();
+        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "old", string.Empty);
+        form = new MainForm("pim");
+        form.Show();
+        Application.DoEvents();
+    }
+
+    public void Dispose()
+    {
+        TraceHub.Stop();
+        form.Dispose();
+        Directory.Delete(home, true);
+    }
+
+    void LogOn()
+    {
+        form.PasswordControl.PasswordBox.Text = "old";
+        form.PasswordControl.OkButton.PerformClick();
+        Application.DoEvents();
+    }
+
+    [Fact]
+    public void TypedLogOnOpensTheFirstDataViewSoTheToolbarHasAView()
+    {
+        Assert.Null(form.CurrentView);
+        LogOn();
+        Assert.IsType<DataViewControl>(form.CurrentView);
+        Assert.True(form.DataList.ContainsFocus);
+    }
+
+    [Fact]
+    public void ToolsChangePasswordChangesItForTheNextStart()
+    {
+        LogOn();
+        Assert.Contains(form.ChangePasswordItem, form.ToolsButton.DropDownItems.Cast<ToolStripItem>());
+        form.ChangePasswordItem.PerformClick();
+        Assert.Equal(ItemState.Selected, form.PasswordControl.Mode);
+        form.PasswordControl.OldPasswordBox.Text = "old";
+        form.PasswordControl.PasswordBox.Text = "new";
+        form.PasswordControl.RetypeBox.Text = "new";
+        form.PasswordControl.OkButton.PerformClick();
+
+        AccountService next = new AccountService(new StoreFactory(DatabaseProvider.CurrentProvider(), home));
+        Assert.False(next.TryRename("ann", "old"));
+        Assert.True(next.TryRename("ann", "new"));
+    }
+
+    [Fact]
+    public void DatabaseSwitchPicksTheItemsDatabaseAndAnEmptyOneKeepsTheSetting()
+    {
+        string app = Path.Combine(home, "app");
+        Directory.CreateDirectory(Path.Combine(app, "data"));
+        foreach (string file in Directory.GetFiles(DataLayerTests.PimFolder))
+            File.Copy(file, Path.Combine(app, Path.GetFileName(file)));
+        File.Copy(Path.Combine(DataLayerTests.PimFolder, "data", "system.dat"), Path.Combine(app, "data", "system.dat"));
+        foreach (string args in new[] { "/database:other", "/database:" })
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "pim.exe /server:t" + Guid.NewGuid().ToString("N") + " " + args);
+            start.WorkingDirectory = app;
+            start.UseShellExecute = false;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["HOME"] = app;
+            using (Process pim = Process.Start(start))
+            {
+                string made = Path.Combine(app, "data", args == "/database:" ? "pim.mdb" : "other.mdb");
+                for (int waited = 0; waited < 60000 && !File.Exists(made); waited += 250)
+                    Thread.Sleep(250);
+                pim.Kill();
+                pim.WaitForExit(10000);
+                Assert.True(File.Exists(made), made);
+            }
+        }
+    }
+
+    [Fact]
+    public void PlaceholderImagesOfImageOnlyButtonsCanBeSeen()
+    {
+        using (FolderFinderForm picker = new FolderFinderForm())
+            Assert.Equal(255, ((Bitmap)picker.OkButton.Image).GetPixel(0, 0).A);
+    }
+}
