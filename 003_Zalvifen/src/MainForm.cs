@@ -398,8 +398,8 @@ namespace Zalvifen
 		public void OnPasswordUnlocked(object sender, EventArgs e)
 		{
 			SetNavigationVisible(false);
-			// Mono passes the focus nowhere when the focused log-on control hides (Windows moves it
-			// on); the data tree takes it, as after a remembered log-on, and opens its first view.
+			// The focused log-on control is hidden; the data tree takes the focus, as after a
+			// remembered log-on (OnLoad), so its first view is current before the toolbar is used.
 			this.DataList.Focus();
 			TraceHub.Start(this);
 
