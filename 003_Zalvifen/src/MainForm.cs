@@ -398,6 +398,9 @@ namespace Zalvifen
 		public void OnPasswordUnlocked(object sender, EventArgs e)
 		{
 			SetNavigationVisible(false);
+			// The focused log-on control is hidden; the data tree takes the focus, as after a
+			// remembered log-on (OnLoad), so its first view is current before the toolbar is used.
+			this.DataList.Focus();
 			TraceHub.Start(this);
 
 			string Text = this.BaseTitle + "-" +
