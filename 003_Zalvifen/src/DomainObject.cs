@@ -52,10 +52,21 @@ namespace Zalvifen
 		public ModelWorkspace Workspace { get { return OwnerWorkspace; } }
 
 		/// <summary>
-		/// The logical (type) name and the display name of the object's entity.
+		/// The logical (type) name of the object's entity, and the object as XML, with what it
+		/// aggregates (a view's filters) nested as GetTree(..., 15) loads it, which the metadata
+		/// readers parse (ReadDataView, ReadFromXml).
 		/// </summary>
 		public string DebugText { get { return Schema.LogicalName; } }
-		public string FullText { get { return Schema.DisplayText; } }
+		public string FullText
+		{
+			get
+			{
+				XmlModelWriter writer = new XmlModelWriter();
+				writer.WriteEntity(this, new QueryNode(Schema, AttributeFlags.FlagLinkOrCollection | AttributeFlags.FlagChecked));
+				writer.Flush();
+				return writer.ToString();
+			}
+		}
 
 		public IFolderCollection Fields { get { return FieldView; } }
 		public IItemTable Collections { get { return CollectionView; } }

@@ -240,10 +240,16 @@ namespace Zalvifen
 		public DataViewDefinition GetOrCreateDataGroup(Guid id) { return Make("datagroup", id, () => new DataViewDefinition(id, this)); }
 		public ParentedEntity GetOrCreateDataViewSet(Guid dataGroupId) { return Make("dataviewset", dataGroupId, () => new ParentedEntity(dataGroupId, this)); }
 
+		/// <summary>
+		/// Reads the data group again from the form store, where the editors save it, and the data
+		/// views it lists with it.
+		/// </summary>
 		public DataViewDefinition RequireDataGroup(Guid id)
 		{
+			ReadFromFormStore("datagroup", id);
 			DataViewDefinition group = FetchDataGroup(id);
 			if (group == null) throw new FormattedException3("Unknown data group {0}", new object[] { id });
+			foreach (Guid viewId in group.DataViews.IdSequence) RequireDataView(viewId);
 			return group;
 		}
 
@@ -251,11 +257,25 @@ namespace Zalvifen
 		public ViewDefinition GetOrCreateDataView(Guid id) { return Make("dataview", id, () => new ViewDefinition(id, this)); }
 		public ChildNode GetOrCreateFilters(Guid dataViewId) { return Make("filters", dataViewId, () => new ChildNode(dataViewId, this)); }
 
+		/// <summary>
+		/// Reads the data view again from the form store, where the editors save it.
+		/// </summary>
 		public ViewDefinition RequireDataView(Guid id)
 		{
+			ReadFromFormStore("dataview", id);
 			ViewDefinition view = FetchDataView(id);
 			if (view == null) throw new FormattedException3("Unknown data view {0}", new object[] { id });
 			return view;
+		}
+
+		/// <summary>
+		/// Reads a record of the form store (data\user.dat) into this store, from its XML.
+		/// </summary>
+		private object ReadFromFormStore(string kind, Guid id)
+		{
+			EntityModel form = ModelIndex["form"];
+			DomainObject record = new ModelWorkspace(form).GetTree(form.Entities[kind], id, 15);
+			return ReadElement(XmlStringReader.ToXmlReader(new XmlStringReader(record.FullText)));
 		}
 
 		public SavedSearch FetchDataFilter(Guid id) { return Find<SavedSearch>("datafilter", id); }

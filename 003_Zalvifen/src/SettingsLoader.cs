@@ -11,16 +11,19 @@ namespace Zalvifen
 
 		public void LoadFromFolder(string folder)
 		{
-			// Only the fixed relative file data\system.dat is read; if it is missing the store is
-			// left as is.
-			string path = Path.Combine(folder, "data\\system.dat");
-			if (File.Exists(path))
+			// Only the fixed relative files data\system.dat (the models) and data\user.dat (the
+			// "form" store: the views as they were last saved) are read; a missing one is skipped.
+			foreach (string file in new string[] { "data\\system.dat", "data\\user.dat" })
 			{
-				using (FileStream fs = File.Open(path, FileMode.Open))
+				string path = Path.Combine(folder, file);
+				if (File.Exists(path))
 				{
-					string s = PayloadCodec.DecodeStream(fs);
-					XmlStringReader r = new XmlStringReader(s);
-					this.ReindexModels(XmlStringReader.ToXmlReader(r));
+					using (FileStream fs = File.Open(path, FileMode.Open))
+					{
+						string s = PayloadCodec.DecodeStream(fs);
+						XmlStringReader r = new XmlStringReader(s);
+						this.ReindexModels(XmlStringReader.ToXmlReader(r));
+					}
 				}
 			}
 		}

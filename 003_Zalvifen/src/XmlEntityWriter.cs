@@ -225,8 +225,10 @@ namespace Zalvifen
 		}
 
 		/// <summary>
-		/// Writes every object of the workspace that is not deleted or disposed, under one element
-		/// named after the model, in the form XmlModelReader.ReadAllChildren reads back.
+		/// Writes every object of the workspace's own model that is not deleted or disposed, under
+		/// one element named after the model, in the form XmlModelReader.ReadAllChildren reads back
+		/// (it knows the entities of that model only; objects of other models that references
+		/// name are written inside the objects that name them).
 		/// </summary>
 		/// <param name="workspace">The workspace.</param>
 		public void WriteItems(ModelWorkspace workspace) {
@@ -239,7 +241,7 @@ namespace Zalvifen
 				items.Add(bo);
 
 			foreach (DomainObject bo in items)
-				if (!bo.IsDeleted && !bo.IsDisposed)
+				if (!bo.IsDeleted && !bo.IsDisposed && bo.Schema.ModelId == workspace.Model.Id)
 					WriteEntity(bo, new QueryNode(bo.Schema, AttributeFlags.FlagLinkOrCollection));
 
 			Writer.WriteEndElement();
