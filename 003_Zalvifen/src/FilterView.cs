@@ -220,6 +220,13 @@ namespace Zalvifen
                     writer.ToString()
                     );
                 workspace.Close();
+                // Close empties the workspace, so the view is read again from the store, with the
+                // new filter in it.
+                view = ViewWrapper.FromItem(
+                     workspace.GetTree(
+                        workspace.Model.EntityTypes["dataview"],
+                        CurrentFilterSet.Id, 15)
+                        );
 
                 XmlStringReader reader = new XmlStringReader(view.Tooltip);
                 if (XmlHelper.AdvanceToChild(XmlStringReader.ToXmlReader(reader)))
