@@ -45,7 +45,6 @@ namespace Zalvifen
         {
             InitializeComponent();
 
-            NodeTree.LabelEdit = false;
             NodeTree.ItemHeight = NodeHeight;
             NodeTree.Font = UiTheme.DefaultFont;
         }
