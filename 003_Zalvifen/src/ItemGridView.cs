@@ -90,7 +90,8 @@ namespace Zalvifen
 				ico = ShellUtilities.Registry.GetIcon(uricomp.Entity, 16, 16);
 				if (ico != null)
 				{					
-					Rows[rowIndex].Cells[0].Value = ico;
+					// A bitmap of the icon: Mono's image cell paints only an Image, Windows' an Icon too.
+					Rows[rowIndex].Cells[0].Value = ico.ToBitmap();
 				}
 				int i = 1;
 				foreach (GridColumn colInfo in AppState.Columns)
@@ -112,7 +113,7 @@ namespace Zalvifen
 				ico = ShellUtilities.Registry.GetIcon(item.Schema, 16, 16);
 				if (ico != null)
 				{
-					Rows[rowIndex].Cells[0].Value = ico;
+					Rows[rowIndex].Cells[0].Value = ico.ToBitmap();
 				}
 				int i = 1;
 				DomainObject itemBase = item.Fields["itembase"];
@@ -173,7 +174,8 @@ namespace Zalvifen
 			System.Drawing.Icon ico = ShellUtilities.Registry.GetIcon(folder.Schema, 16, 16);
 			if (ico != null)
 			{
-				Rows[rowIndex].Cells[0].Value = ico;
+				// As in LoadItemRowCells, a bitmap, which Mono's image cell paints too.
+				Rows[rowIndex].Cells[0].Value = ico.ToBitmap();
 			}
 
 			int i = 1;
