@@ -323,6 +323,24 @@ namespace Zalvifen
 
 		#region Commands
 
+		/// <summary>
+		/// Hands the selection to the main form, which enables Delete for the selected rows; also
+		/// on focus, since a click on the row already selected changes no selection.
+		/// </summary>
+		protected override void OnSelectionChanged(EventArgs e)
+		{
+			base.OnSelectionChanged(e);
+			MainForm form = FindForm() as MainForm;
+			if (form != null) form.OnItemActivated(this, e);
+		}
+
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			MainForm form = FindForm() as MainForm;
+			if (form != null) form.OnItemActivated(this, e);
+		}
+
 		public virtual void OpenSelectedItem()
 		{
 			if (SelectedRows.Count != 1) return;
