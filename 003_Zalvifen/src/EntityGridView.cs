@@ -512,11 +512,13 @@ namespace Zalvifen
 		public string WritePrintFile()
 		{
 			List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
-			for (DataGridViewColumn column = Columns.GetFirstColumn(DataGridViewElementStates.Visible); column != null;
-				column = Columns.GetNextColumn(column, DataGridViewElementStates.Visible, DataGridViewElementStates.None))
+			// Sorted by DisplayIndex, not walked with Columns.GetFirstColumn, which returns null
+			// under Mono.
+			foreach (DataGridViewColumn column in Columns)
 			{
-				if (column.Tag is GridColumn) columns.Add(column);
+				if (column.Visible && column.Tag is GridColumn) columns.Add(column);
 			}
+			columns.Sort(delegate(DataGridViewColumn a, DataGridViewColumn b) { return a.DisplayIndex.CompareTo(b.DisplayIndex); });
 			string path = Path.Combine(ShellUtilities.GetPrintCacheFolder(), Model.Id.ToString() + ".html");
 			StreamWriter file = new StreamWriter(path);
 			HtmlTextWriter writer = new HtmlTextWriter(file);
