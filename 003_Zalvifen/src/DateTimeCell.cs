@@ -17,8 +17,10 @@ namespace Zalvifen
 
 			DateTimeEditingControl control = this.DataGridView.EditingControl as DateTimeEditingControl;
 
-			// A null cell opens the editor at the current local time.
-			control.Value = this.Value == null ? DateTime.Now : (DateTime) this.Value;
+			// A null cell opens the editor at the current local time. Mono's base call swaps in its
+			// own text box, which edits the formatted text; Windows' gives the EditType control.
+			if (control != null)
+				control.Value = this.Value == null ? DateTime.Now : (DateTime) this.Value;
 		}
 
 		public override Type EditType

@@ -37,6 +37,8 @@ namespace Zalvifen
 		{
 			AllowUserToAddRows = false;
 			AllowUserToDeleteRows = false;
+			// Only a grid that saves its edits (ItemGridView, in OnCellEndEdit) offers them.
+			ReadOnly = true;
 			Constraints.AddRange(constraints);
 		}
 

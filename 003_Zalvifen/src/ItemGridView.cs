@@ -12,6 +12,8 @@ namespace Zalvifen
 		public ItemGridView(Grid grid, params IFolderController[] constraints) : base(grid)
 		{
 			this.AllowDrop = false;
+			// OnCellEndEdit saves the edits, so this grid offers them.
+			this.ReadOnly = false;
 		}
 
 		/// <summary>
