@@ -37,6 +37,8 @@ namespace Zalvifen
 		{
 			AllowUserToAddRows = false;
 			AllowUserToDeleteRows = false;
+			// Only a grid that saves its edits (ItemGridView, in OnCellEndEdit) offers them.
+			ReadOnly = true;
 			Constraints.AddRange(constraints);
 		}
 
@@ -323,6 +325,24 @@ namespace Zalvifen
 
 		#region Commands
 
+		/// <summary>
+		/// Hands the selection to the main form, which enables Delete for the selected rows; also
+		/// on focus, since a click on the row already selected changes no selection.
+		/// </summary>
+		protected override void OnSelectionChanged(EventArgs e)
+		{
+			base.OnSelectionChanged(e);
+			MainForm form = FindForm() as MainForm;
+			if (form != null) form.OnItemActivated(this, e);
+		}
+
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			MainForm form = FindForm() as MainForm;
+			if (form != null) form.OnItemActivated(this, e);
+		}
+
 		public virtual void OpenSelectedItem()
 		{
 			if (SelectedRows.Count != 1) return;
@@ -494,11 +514,13 @@ namespace Zalvifen
 		public string WritePrintFile()
 		{
 			List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
-			for (DataGridViewColumn column = Columns.GetFirstColumn(DataGridViewElementStates.Visible); column != null;
-				column = Columns.GetNextColumn(column, DataGridViewElementStates.Visible, DataGridViewElementStates.None))
+			// Sorted by DisplayIndex, not walked with Columns.GetFirstColumn, which returns null
+			// under Mono.
+			foreach (DataGridViewColumn column in Columns)
 			{
-				if (column.Tag is GridColumn) columns.Add(column);
+				if (column.Visible && column.Tag is GridColumn) columns.Add(column);
 			}
+			columns.Sort(delegate(DataGridViewColumn a, DataGridViewColumn b) { return a.DisplayIndex.CompareTo(b.DisplayIndex); });
 			string path = Path.Combine(ShellUtilities.GetPrintCacheFolder(), Model.Id.ToString() + ".html");
 			StreamWriter file = new StreamWriter(path);
 			HtmlTextWriter writer = new HtmlTextWriter(file);
