@@ -36,6 +36,9 @@ public class LogOnJobTests : IDisposable
     public void Dispose()
     {
         TraceHub.Stop();
+        // Stop ends in Application.Exit; with no message loop running, Mono keeps its quit message
+        // for the next modal dialog of another test unless it is taken here.
+        Application.DoEvents();
         form.Dispose();
         Directory.Delete(home, true);
     }
