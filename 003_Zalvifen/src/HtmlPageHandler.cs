@@ -26,7 +26,9 @@ namespace Zalvifen
             // folder under %temp% that has a random name.
             if (page.IsCreated)
                 return;
-            string tempPath = Environment.GetEnvironmentVariable("temp");
+            // Mono: environment variables are case-sensitive and Linux sets no "temp"; Windows
+            // still reads that variable, the user's temp folder, which GetTempPath gives elsewhere.
+            string tempPath = Environment.GetEnvironmentVariable("temp") ?? Path.GetTempPath();
             string folder = Path.Combine( tempPath, Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
 
