@@ -22,9 +22,10 @@ namespace Zalvifen
 
         public override void OnBind(FormControl control, DomainObject page)
         {
-            // Newly created pages have nothing to unpack. Existing pages are written to a new
-            // folder under %temp% that has a random name.
-            if (page.IsCreated)
+            // Newly created pages, and pages saved with no index page (typed in, not captured),
+            // have nothing to unpack. Existing pages are written to a new folder under %temp% that
+            // has a random name.
+            if (page.IsCreated || page.Fields["indexpage"] == null)
                 return;
             // Mono: environment variables are case-sensitive and Linux sets no "temp"; Windows
             // still reads that variable, the user's temp folder, which GetTempPath gives elsewhere.
