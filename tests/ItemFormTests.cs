@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using Zalvifen;
+
+/// <summary>The item forms as the data views open them: New, Save, reopen; and an item's relations.</summary>
+public class ItemFormTests : IDisposable
+{
+    readonly string home = Path.Combine(Path.GetTempPath(), "pimform-" + Guid.NewGuid().ToString("N"));
+    readonly EntityModel pim;
+
+    /// <summary>Joins the parts as obProgram.SetupPim does, on a folder of the test's own, with a user logged on.</summary>
+    public ItemFormTests()
+    {
+        Directory.CreateDirectory(Path.Combine(home, "data"));
+        SettingsLoader store = new SettingsLoader();
+        store.LoadFromFolder(DataLayerTests.PimFolder);
+        MetadataStore.Current = store;
+        AppConstants.ActiveEntityKey = "pim";
+        IDatabaseDialect db = DatabaseProvider.CurrentProvider();
+        GlobalState.Provider = new StoreFactory(db, home);
+        pim = MetadataStore.ModelIndex["pim"];
+        if (!db.TableExists(pim.DbName))
+            new SqlScriptExecutor().ExecuteScript(pim);
+        GlobalState.CurrentState = new AccountService();
+        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "secret", "ann@example.org");
+        Assert.True(GlobalState.CurrentState.TryRename("ann", "secret"));
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(home, true);
+    }
+
+    static List<TextBox> TextBoxes(Control parent, List<TextBox> found = null)
+    {
+        found = found ?? new List<TextBox>();
+        foreach (Control child in parent.Controls)
+        {
+            if (child is TextBox) found.Add((TextBox)child);
+            TextBoxes(child, found);
+        }
+        return found;
+    }
+
+    [Fact]
+    public void ItemFormTakesTypingOnNewAndSavedRecordsButNotOnComputedFields()
+    {
+        PimObjectForm form = new PimObjectForm(pim.Entities["note"]);
+        form.Show();
+        List<TextBox> boxes = TextBoxes(form);
+        Assert.True(boxes[0].Enabled && boxes[1].Enabled, "Name and Body take typing");
+        boxes[0].Text = "Shopping";
+        boxes[1].Text = "milk";
+        form.Editor.RefreshView(true, true);
+        EntityKey key = DomainObject.GetId(form.Editor.Current);
+
+        Assert.Equal("milk", new ModelWorkspace(pim).Query(key, "body")["body"]);
+        PimObjectForm again = new PimObjectForm(key);
+        again.Show();
+        List<TextBox> reopened = TextBoxes(again);
+        Assert.Equal("Shopping", reopened[0].Text);
+        Assert.True(reopened[0].Enabled && reopened[1].Enabled, "a saved note's fields take typing too");
+        PimObjectForm file = new PimObjectForm(pim.Entities["file"]);
+        file.Show();
+        Assert.False(TextBoxes(file)[0].Enabled, "a file's Size is the program's to fill");
+    }
+
+    [Fact]
+    public void WebPageIsSavedReopenedAndItsCapturedFilesUnpackIntoTheUsersTempFolder()
+    {
+        // Typed in: saved with no index page; Save binds the saved page again.
+        PimObjectForm form = new PimObjectForm(pim.Entities["htmlpage"]);
+        form.Show();
+        List<TextBox> boxes = TextBoxes(form);
+        boxes[0].Text = "Example";
+        boxes[1].Text = "http://example.org/";
+        form.Editor.RefreshView(true, true);
+        new PimObjectForm(DomainObject.GetId(form.Editor.Current)).Show();
+
+        // Captured: the index page is written to a new folder under the temp folder ("temp" is unset here).
+        ModelWorkspace ws = new ModelWorkspace(pim);
+        DomainObject page = ws.CreateNew(pim.Entities["htmlpage"]);
+        page["title"] = "Captured";
+        DomainObject index = ws.CreateNew(pim.Entities["htmlmime"]);
+        string name = "index-" + Guid.NewGuid().ToString("N") + ".html";
+        index["filename"] = name;
+        index["content"] = new byte[] { 60, 112, 62 };
+        index["page"] = page;
+        page["indexpage"] = index;
+        ws.Close();
+        new PimObjectForm(DomainObject.GetId(page)).Show();
+        string unpacked = Array.Find(Directory.GetDirectories(Path.GetTempPath()), d => File.Exists(Path.Combine(d, name)));
+        Assert.NotNull(unpacked);
+        Directory.Delete(unpacked, true);
+    }
+
+    [Fact]
+    public void ShowRelationsMakesThePrivateFolderOfItsItemOutsideTheFolderView()
+    {
+        ModelWorkspace ws = new ModelWorkspace(pim);
+        DomainObject bookmark = ws.CreateNew(pim.Entities["bookmark"]);
+        bookmark["title"] = "Example";
+        ws.Close();
+        PimObjectForm form = new PimObjectForm(DomainObject.GetId(bookmark));
+        form.Show();
+        form.SetRelationsVisible(true);
+
+        DomainObject item = new ModelWorkspace(pim)[DomainObject.GetId(bookmark)].Fields["itembase"];
+        Assert.Equal(item.Uuid, item.Fields["privatefolder"].Fields["parentitem"].Uuid);
+        Assert.Equal(0, new FolderBrowser().GetChildFolders(null).Count);
+    }
+}
