@@ -24,6 +24,14 @@ namespace Zalvifen
 			base.Format = DateTimePickerFormat.Custom;
 			this.NullText = " ";
 			this.DisplayFormat = DateTimePickerFormat.Long;
+			// Mono's picker never raises CloseUp, nor repaints for a new format: there its drop-down
+			// calendar (a field Windows' picker lacks, so Windows is unchanged) reports a day or
+			// Today picked by DateSelected.
+			System.Reflection.FieldInfo calendar = typeof( System.Windows.Forms.DateTimePicker ).GetField( "month_calendar", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic );
+			if ( calendar != null )
+			{
+				( ( MonthCalendar ) calendar.GetValue( this ) ).DateSelected += delegate { this.ActivateValue(); this.Invalidate(); };
+			}
 		}
 	
 		public object NullableValue 
