@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Zalvifen;
@@ -111,5 +112,23 @@ public class ItemFormTests : IDisposable
         DomainObject item = new ModelWorkspace(pim)[DomainObject.GetId(bookmark)].Fields["itembase"];
         Assert.Equal(item.Uuid, item.Fields["privatefolder"].Fields["parentitem"].Uuid);
         Assert.Equal(0, new FolderBrowser().GetChildFolders(null).Count);
+    }
+
+    [Fact]
+    public void TaskDatePickedInTheDropDownLeavesTheEmptyStateAndIsSaved()
+    {
+        PimObjectForm form = new PimObjectForm(pim.Entities["task"]);
+        form.Show();
+        DateTimeEditor start = null;
+        Action<Control> find = null;
+        find = parent => { foreach (Control child in parent.Controls) { if (child is DateTimeEditor && ((DateTimeEditor)child).DateTimeCell.AttributePath.Title == "starttime") start = (DateTimeEditor)child; find(child); } };
+        find(form);
+        Assert.Null(start.DatePicker.NullableValue);
+
+        // A day or Today clicked in Mono's drop-down calendar: it reports DateSelected (and raises no CloseUp).
+        MonthCalendar calendar = (MonthCalendar)typeof(DateTimePicker).GetField("month_calendar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(start.DatePicker);
+        typeof(MonthCalendar).GetMethod("OnDateSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { new DateRangeEventArgs(DateTime.Today, DateTime.Today) });
+        form.Editor.RefreshView(true, true);
+        Assert.NotNull(new ModelWorkspace(pim).Query(DomainObject.GetId(form.Editor.Current), "starttime")["starttime"]);
     }
 }
