@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -32,6 +33,9 @@ public class ItemFormTests : IDisposable
 
     public void Dispose()
     {
+        // Disposed, not closed: closing asks whether to save, and a later Application.Exit would.
+        foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            form.Dispose();
         Directory.Delete(home, true);
     }
 
