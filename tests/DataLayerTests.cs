@@ -16,8 +16,11 @@ public class DataLayerTests : IDisposable
     readonly string home = Path.Combine(Path.GetTempPath(), "pimdata-" + Guid.NewGuid().ToString("N"));
     readonly EntityModel pim;
 
-    /// <summary>Joins the parts as obProgram.SetupPim does, on a folder of the test's own.</summary>
-    public DataLayerTests()
+    /// <summary>
+    /// Joins the parts as obProgram.SetupPim does, on a folder of the test's own, and makes the
+    /// account "ann" (in data\user.dat), not yet logged on.
+    /// </summary>
+    public static EntityModel StartPim(string home, string password = "secret")
     {
         Directory.CreateDirectory(Path.Combine(home, "data"));
         SettingsLoader store = new SettingsLoader();
@@ -26,12 +29,18 @@ public class DataLayerTests : IDisposable
         AppConstants.ActiveEntityKey = "pim";
         IDatabaseDialect db = DatabaseProvider.CurrentProvider();
         GlobalState.Provider = new StoreFactory(db, home);
-        pim = MetadataStore.ModelIndex["pim"];
+        EntityModel pim = MetadataStore.ModelIndex["pim"];
         if (!db.TableExists(pim.DbName))
             new SqlScriptExecutor().ExecuteScript(pim);
-        // The items are the logged-on user's: an account is made (in data\user.dat) and logged on.
         GlobalState.CurrentState = new AccountService();
-        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "secret", "ann@example.org");
+        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", password, "ann@example.org");
+        return pim;
+    }
+
+    /// <summary>The items are the logged-on user's: "ann" logs on.</summary>
+    public DataLayerTests()
+    {
+        pim = StartPim(home);
         Assert.True(GlobalState.CurrentState.TryRename("ann", "secret"));
     }
 

@@ -16,15 +16,7 @@ public class FolderJobTests : IDisposable
     /// <summary>Joins the parts as DataLayerTests does; Alpha and Gamma are shown, Beta is deleted.</summary>
     public FolderJobTests()
     {
-        Directory.CreateDirectory(Path.Combine(home, "data"));
-        SettingsLoader store = new SettingsLoader();
-        store.LoadFromFolder(DataLayerTests.PimFolder);
-        MetadataStore.Current = store;
-        AppConstants.ActiveEntityKey = "pim";
-        GlobalState.Provider = new StoreFactory(DatabaseProvider.CurrentProvider(), home);
-        new SqlScriptExecutor().ExecuteScript(AppConstants.ActiveEntity);
-        GlobalState.CurrentState = new AccountService();
-        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "secret", "ann@example.org");
+        DataLayerTests.StartPim(home);
         Assert.True(GlobalState.CurrentState.TryRename("ann", "secret"));
         alpha = NewFolder("Alpha");
         beta = NewFolder("Beta");

@@ -16,18 +16,7 @@ public class ItemFormTests : IDisposable
     /// <summary>Joins the parts as obProgram.SetupPim does, on a folder of the test's own, with a user logged on.</summary>
     public ItemFormTests()
     {
-        Directory.CreateDirectory(Path.Combine(home, "data"));
-        SettingsLoader store = new SettingsLoader();
-        store.LoadFromFolder(DataLayerTests.PimFolder);
-        MetadataStore.Current = store;
-        AppConstants.ActiveEntityKey = "pim";
-        IDatabaseDialect db = DatabaseProvider.CurrentProvider();
-        GlobalState.Provider = new StoreFactory(db, home);
-        pim = MetadataStore.ModelIndex["pim"];
-        if (!db.TableExists(pim.DbName))
-            new SqlScriptExecutor().ExecuteScript(pim);
-        GlobalState.CurrentState = new AccountService();
-        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "secret", "ann@example.org");
+        pim = DataLayerTests.StartPim(home);
         Assert.True(GlobalState.CurrentState.TryRename("ann", "secret"));
     }
 

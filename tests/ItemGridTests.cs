@@ -13,18 +13,7 @@ public class ItemGridTests : IDisposable
     /// <summary>Joins the parts as DataLayerTests does, with one saved bookmark.</summary>
     public ItemGridTests()
     {
-        Directory.CreateDirectory(Path.Combine(home, "data"));
-        SettingsLoader store = new SettingsLoader();
-        store.LoadFromFolder(DataLayerTests.PimFolder);
-        MetadataStore.Current = store;
-        AppConstants.ActiveEntityKey = "pim";
-        IDatabaseDialect db = DatabaseProvider.CurrentProvider();
-        GlobalState.Provider = new StoreFactory(db, home);
-        pim = MetadataStore.ModelIndex["pim"];
-        if (!db.TableExists(pim.DbName))
-            new SqlScriptExecutor().ExecuteScript(pim);
-        GlobalState.CurrentState = new AccountService();
-        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "secret", "ann@example.org");
+        pim = DataLayerTests.StartPim(home);
         Assert.True(GlobalState.CurrentState.TryRename("ann", "secret"));
         ModelWorkspace ws = new ModelWorkspace(pim);
         DomainObject bookmark = ws.CreateNew(pim.Entities["bookmark"]);

@@ -17,17 +17,7 @@ public class LogOnJobTests : IDisposable
     /// <summary>Joins the parts as obProgram.SetupPim does, with the account "ann", and shows the log-on.</summary>
     public LogOnJobTests()
     {
-        Directory.CreateDirectory(Path.Combine(home, "data"));
-        SettingsLoader store = new SettingsLoader();
-        store.LoadFromFolder(DataLayerTests.PimFolder);
-        MetadataStore.Current = store;
-        IDatabaseDialect db = DatabaseProvider.CurrentProvider();
-        GlobalState.Provider = new StoreFactory(db, home);
-        EntityModel pim = MetadataStore.ModelIndex["pim"];
-        if (!db.TableExists(pim.DbName))
-            new SqlScriptExecutor().ExecuteScript(pim);
-        GlobalState.CurrentState = new AccountService();
-        ((AccountService)GlobalState.CurrentState).OpenFolder("ann", "old", string.Empty);
+        DataLayerTests.StartPim(home, "old");
         form = new MainForm("pim");
         form.Show();
         Application.DoEvents();
