@@ -161,6 +161,9 @@ namespace Zalvifen
 					// reopen the dialog instead of raising PathChanged.
 					showFileNameOnly = true;
 					FileNameLink.Text = FileDialog.FileName;
+					// That name is read against the current folder, which Windows' dialog (RestoreDirectory
+					// off) leaves at the chosen file's folder; Mono's does not, so it is set here too.
+					Environment.CurrentDirectory = System.IO.Path.GetDirectoryName(FileDialog.FileName);
 				}
 			}
 		}
