@@ -10,6 +10,7 @@ public class ItemFormTests : IDisposable
 {
     readonly string home = Path.Combine(Path.GetTempPath(), "pimform-" + Guid.NewGuid().ToString("N"));
     readonly EntityModel pim;
+    readonly string oldDir = Environment.CurrentDirectory;
 
     /// <summary>Joins the parts as obProgram.SetupPim does, on a folder of the test's own, with a user logged on.</summary>
     public ItemFormTests()
@@ -31,6 +32,7 @@ public class ItemFormTests : IDisposable
 
     public void Dispose()
     {
+        Environment.CurrentDirectory = oldDir;
         Directory.Delete(home, true);
     }
 
@@ -111,5 +113,42 @@ public class ItemFormTests : IDisposable
         DomainObject item = new ModelWorkspace(pim)[DomainObject.GetId(bookmark)].Fields["itembase"];
         Assert.Equal(item.Uuid, item.Fields["privatefolder"].Fields["parentitem"].Uuid);
         Assert.Equal(0, new FolderBrowser().GetChildFolders(null).Count);
+    }
+
+    [Fact]
+    public void FileBrowsedInTheFormIsSavedWithItsNameAndSize()
+    {
+        string path = Path.Combine(home, "hello.txt");
+        File.WriteAllText(path, "hello");
+        PimObjectForm form = new PimObjectForm(pim.Entities["file"]);
+        form.Show();
+        FileSelectorControl2 picker = Find<FileSelectorControl2>(form);
+        // The Open dialog is answered as a user does: the file's name, then Open; an error box is closed.
+        picker.FileDialog.FileName = path;
+        Timer answer = new Timer { Interval = 50 };
+        answer.Tick += (s, e) =>
+        {
+            foreach (Form open in Application.OpenForms)
+                if (open.Modal) { if (open.Text == "Open") open.AcceptButton.PerformClick(); else open.Close(); break; }
+        };
+        answer.Start();
+        picker.BrowseButtonClick(null, null);
+        form.Editor.RefreshView(true, true);
+        answer.Stop();
+        form.Dispose();
+
+        DomainObject file = new ModelWorkspace(pim).Query(DomainObject.GetId(form.Editor.Current), "filename", "size");
+        Assert.Equal("hello.txt", file["filename"]);
+        Assert.Equal(5L, Convert.ToInt64(file["size"]));
+    }
+
+    static T Find<T>(Control parent) where T : Control
+    {
+        foreach (Control child in parent.Controls)
+        {
+            T found = child as T ?? Find<T>(child);
+            if (found != null) return found;
+        }
+        return null;
     }
 }
