@@ -12,6 +12,7 @@ public class ItemFormTests : IDisposable
 {
     readonly string home = Path.Combine(Path.GetTempPath(), "pimform-" + Guid.NewGuid().ToString("N"));
     readonly EntityModel pim;
+    readonly string oldDir = Environment.CurrentDirectory;
 
     /// <summary>Joins the parts as obProgram.SetupPim does, on a folder of the test's own, with a user logged on.</summary>
     public ItemFormTests()
@@ -25,6 +26,7 @@ public class ItemFormTests : IDisposable
         // Disposed, not closed: closing asks whether to save, and a later Application.Exit would.
         foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
             form.Dispose();
+        Environment.CurrentDirectory = oldDir;
         Directory.Delete(home, true);
     }
 
@@ -123,5 +125,42 @@ public class ItemFormTests : IDisposable
         typeof(MonthCalendar).GetMethod("OnDateSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { new DateRangeEventArgs(DateTime.Today, DateTime.Today) });
         form.Editor.RefreshView(true, true);
         Assert.NotNull(new ModelWorkspace(pim).Query(DomainObject.GetId(form.Editor.Current), "starttime")["starttime"]);
+    }
+
+    [Fact]
+    public void FileBrowsedInTheFormIsSavedWithItsNameAndSize()
+    {
+        string path = Path.Combine(home, "hello.txt");
+        File.WriteAllText(path, "hello");
+        PimObjectForm form = new PimObjectForm(pim.Entities["file"]);
+        form.Show();
+        FileSelectorControl2 picker = Find<FileSelectorControl2>(form);
+        // The Open dialog is answered as a user does: the file's name, then Open; an error box is closed.
+        picker.FileDialog.FileName = path;
+        Timer answer = new Timer { Interval = 50 };
+        answer.Tick += (s, e) =>
+        {
+            foreach (Form open in Application.OpenForms)
+                if (open.Modal) { if (open.Text == "Open") open.AcceptButton.PerformClick(); else open.Close(); break; }
+        };
+        answer.Start();
+        picker.BrowseButtonClick(null, null);
+        form.Editor.RefreshView(true, true);
+        answer.Stop();
+        form.Dispose();
+
+        DomainObject file = new ModelWorkspace(pim).Query(DomainObject.GetId(form.Editor.Current), "filename", "size");
+        Assert.Equal("hello.txt", file["filename"]);
+        Assert.Equal(5L, Convert.ToInt64(file["size"]));
+    }
+
+    static T Find<T>(Control parent) where T : Control
+    {
+        foreach (Control child in parent.Controls)
+        {
+            T found = child as T ?? Find<T>(child);
+            if (found != null) return found;
+        }
+        return null;
     }
 }
