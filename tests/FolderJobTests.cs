@@ -51,6 +51,22 @@ public class FolderJobTests : IDisposable
         return new DragEventArgs(data, 0, p.X, p.Y, allowed, DragDropEffects.None);
     }
 
+    /// <summary>Runs the job that a drop hands to the scheduler, as the scheduler's worker does in the program.</summary>
+    static void RunScheduledJob(Action drop)
+    {
+        BackgroundTaskScheduler monitor = TraceHub.Monitor;
+        TraceHub.Monitor = new BackgroundTaskScheduler();
+        try
+        {
+            drop();
+            TraceHub.Monitor.DequeueDueTask().Visit(TraceHub.Monitor);
+        }
+        finally
+        {
+            TraceHub.Monitor = monitor;
+        }
+    }
+
     [Fact]
     public void DeletedFolderStaysOutOfTheTreeAfterRefresh()
     {
@@ -93,6 +109,27 @@ public class FolderJobTests : IDisposable
         tree.OnTreeDragDrop(tree.Tree, e);
         Assert.Same(Node(alpha), Node(gamma).Parent);
         Assert.Equal(alpha.Id, ((EntityKey)new ModelWorkspace(AppConstants.ActiveEntity).Query(gamma)["parentfolder"]).Id);
+    }
+
+    [Fact]
+    public void DirectoryDroppedOnAFolderShowsEachFolderOnce()
+    {
+        Directory.CreateDirectory(Path.Combine(home, "Dropped", "Inner"));
+        using (MainForm main = new MainForm("pim"))
+        {
+            main.Show();
+            main.SetNavigationVisible(false);
+            FolderTreeControl folders = main.FolderListView;
+            TreeNode target = folders.FindNode(folders.Tree.Nodes, alpha);
+            DragEventArgs e = Drag(new DataObject(DataFormats.FileDrop, new[] { Path.Combine(home, "Dropped") }), folders.Tree, target, DragDropEffects.Copy);
+            // The job tells the main window of each new folder, as in the program.
+            TraceHub.Sink = main;
+            RunScheduledJob(() => folders.OnTreeDragDrop(folders.Tree, e));
+            TraceHub.Sink = null;
+            target.Expand();
+            target.Nodes[0].Expand();
+            Assert.Single(target.Nodes[0].Nodes);
+        }
     }
 
     [Fact]

@@ -266,7 +266,9 @@ namespace Zalvifen
             if (ShellUtilities.IsDeleted(folder)) return;
             System.Windows.Forms.TreeNode node = this.FindNodeByGuid(folder, null);
             // An existing node is only renamed. A missing node is created under its parent, or at
-            // the root when there is no parent, and is skipped if the parent node is absent.
+            // the root when there is no parent, and is skipped if the parent node is absent. A parent
+            // node that has not read its children yet reads them all instead, the new one among them.
+            // A new node reads its own children at the top level or under an expanded parent.
             if (node != null) node.Text = folder["foldername"].ToString();
             else
             {
@@ -274,6 +276,7 @@ namespace Zalvifen
                 {
                     FolderTreeNode treeNode = this.CreateNode(folder);
                     Tree.Nodes.Add (treeNode);
+                    ExpandNodes(Tree.Nodes);
                 }
                 else
                 {
@@ -282,10 +285,12 @@ namespace Zalvifen
                     System.Windows.Forms.TreeNode parentNode = this.FindNodeByGuid(parentFolder, null);
                     FolderTreeNode parentFolderNode = parentNode as FolderTreeNode;
 
-                    if (parentFolderNode != null)
+                    if (parentFolderNode != null && !parentFolderNode.IsLoaded) base.ReloadNode(parentFolderNode);
+                    else if (parentFolderNode != null)
                     {
                         FolderTreeNode treeNode = this.CreateNode(folder);
                         parentFolderNode.Nodes.Add(treeNode);
+                        if (parentFolderNode.IsExpanded) ExpandNodes(parentFolderNode.Nodes);
                     }
                 }
             }
