@@ -112,6 +112,15 @@ public class FolderJobTests : IDisposable
     }
 
     [Fact]
+    public void FolderCopiedWithCtrlLeavesItsDeletedSubfoldersOut()
+    {
+        FolderOps.SetParentFolder(alpha, beta);
+        RunScheduledJob(() => tree.MoveNode(Node(gamma), Node(alpha), true));
+        object copy = Assert.Single(new ModelWorkspace(AppConstants.ActiveEntity).FindOrCreate(gamma).Collections["childfolders"]);
+        Assert.Empty(((DomainObject)copy).Collections["childfolders"]);
+    }
+
+    [Fact]
     public void DirectoryDroppedOnAFolderShowsEachFolderOnce()
     {
         Directory.CreateDirectory(Path.Combine(home, "Dropped", "Inner"));

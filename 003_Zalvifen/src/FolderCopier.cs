@@ -52,8 +52,8 @@ namespace Zalvifen
 
 		/// <summary>
 		/// Depth-first recursion. Each folder's store is closed before its children are copied, and
-		/// each child is copied with the new folder's id as parent. A null foldername throws at
-		/// ToString.
+		/// each child that is not deleted is copied with the new folder's id as parent. A null
+		/// foldername throws at ToString.
 		/// </summary>
 		public void CopyFolderTree(EntityKey folder, EntityKey parentFolder)
 		{
@@ -74,6 +74,7 @@ namespace Zalvifen
 			TraceHub.NotifyLoaded(this, DomainObject.GetId(newFolder));
 			foreach (DomainObject child in found.Collections["childfolders"])
 			{
+				if (ShellUtilities.IsDeleted(child)) continue;
 				this.CopyFolderTree(DomainObject.GetId(child), DomainObject.GetId(newFolder));
 			}
 		}
