@@ -67,8 +67,8 @@ public class ViewStoreTests : IDisposable
         Assert.True(Shows(Tree(), Note));
     }
 
-    [Fact]
-    public void FilterSavedUnderANameIsTheViewsAfterARestart()
+    /// <summary>The bookmark view's filter editor, with the filter "Mine" saved under its name.</summary>
+    static FilterView SaveFilterMine()
     {
         FilterView filters = new FilterView();
         filters.FilterSet = MetadataStore.Current.FetchDataView(Bookmark);
@@ -86,9 +86,21 @@ public class ViewStoreTests : IDisposable
         answer.Start();
         filters.AddFilter();
         answer.Stop();
+        return filters;
+    }
 
-        Assert.Equal("Mine", filters.SelectedFilter.Name);
+    [Fact]
+    public void FilterSavedUnderANameIsTheViewsAfterARestart()
+    {
+        Assert.Equal("Mine", SaveFilterMine().SelectedFilter.Name);
         Assert.Contains(Start().FetchDataView(Bookmark).Filters.Cast<SavedSearch>(), f => f.Name == "Mine");
+    }
+
+    [Fact]
+    public void DeletedFilterLeavesTheViewAtOnce()
+    {
+        SaveFilterMine().DeleteFilter();
+        Assert.Empty(MetadataStore.Current.FetchDataView(Bookmark).Filters.Cast<SavedSearch>());
     }
 
     [Fact]

@@ -165,6 +165,7 @@ namespace Zalvifen
                         // Filters are stored under this view's own id, not under an id from the
                         // XML.
                         filters = cache.GetOrCreateFilters(Id);
+                        filters.ids.Clear();
                         if (XmlHelper.AdvanceToChild(reader)) filters.ReadXml(reader);
                         reader.Read();
                         break;
