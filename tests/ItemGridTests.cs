@@ -97,6 +97,21 @@ public class ItemGridTests : IDisposable
     }
 
     [Fact]
+    public void ApplyWithAnUnfilledConditionRowListsTheRows()
+    {
+        using (MainForm form = new MainForm("pim"))
+        {
+            DataViewControl view = Show(form, "Bookmark");
+            view.SidePanel.Expanded = true;
+            // Add Conditions > Check Conditions, left unfilled, then Apply Filter.
+            view.FilterBox.SelectControl(view.FilterBox.MenuItems[0].CreateFilter());
+            view.FilterBox.OnAddClick(null, EventArgs.Empty);
+            ((AsyncLoadGrid)view.GridView).Loader.Load();
+            Assert.Equal("Example", view.GridView.Rows[0].Cells[0].Value);
+        }
+    }
+
+    [Fact]
     public void PrintFileHoldsTheGridsRows()
     {
         using (MainForm form = new MainForm("pim"))

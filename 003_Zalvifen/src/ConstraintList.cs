@@ -47,7 +47,8 @@ namespace Zalvifen
 
 		public void Add(IFolderController constraint)
 		{
-			Items.Add(constraint);
+			if (constraint != null)
+				Items.Add(constraint);
 		}
 
 		public void AddRange(ConstraintList constraints)
