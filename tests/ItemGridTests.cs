@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 using Zalvifen;
 
@@ -108,6 +110,19 @@ public class ItemGridTests : IDisposable
             view.FilterBox.OnAddClick(null, EventArgs.Empty);
             ((AsyncLoadGrid)view.GridView).Loader.Load();
             Assert.Equal("Example", view.GridView.Rows[0].Cells[0].Value);
+        }
+    }
+
+    [Fact]
+    public void TitleIsGroupedByItsValuesAndOfferedToConditions()
+    {
+        using (MainForm form = new MainForm("pim"))
+        {
+            DataViewControl view = Show(form, "Bookmark");
+            view.GridView.OnGroupByMenuClick(new ToolStripMenuItem { Tag = view.GridView.Columns[0].Tag }, EventArgs.Empty);
+            Assert.Equal("Example (1)", view.PreviewPanel.attributeList.Items[0].ToString());
+            BinaryConstraintControl row = (BinaryConstraintControl)view.FilterBox.MenuItems[0].CreateFilter();
+            Assert.Contains(row.AttributeComboBox.Items.Cast<AttributeDef>(), a => a.Name == "title");
         }
     }
 

@@ -8,7 +8,7 @@ namespace Zalvifen {
 		public QueryNode Plan=null;
 		
 		public ColumnPlanFilter(Entity entity) {
-			Plan=new QueryNode(entity, (int)(QueryNodeOptions.Columns|QueryNodeOptions.Lookups));
+			Plan=new QueryNode(entity, (int)(QueryNodeOptions.Columns|QueryNodeOptions.Lookups)|AttributeFlags.FlagVirtual);
 		}
 
 		public Entity Entity {

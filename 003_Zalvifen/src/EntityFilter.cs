@@ -10,7 +10,7 @@ namespace Zalvifen
 
 		public EntityFilter(Entity entity)
 		{
-			Plan = new QueryNode(entity, AttributeFlags.FlagLinkOrCollection);
+			Plan = new QueryNode(entity, AttributeFlags.FlagLinkOrCollection | AttributeFlags.FlagVirtual);
 		}
 
 		public Entity ParentNode
