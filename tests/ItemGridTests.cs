@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 using Zalvifen;
 
@@ -93,6 +95,34 @@ public class ItemGridTests : IDisposable
             // A date cell edits too (under Mono, as text).
             recent.CurrentCell = recent.Rows[0].Cells[2];
             Assert.True(recent.BeginEdit(false));
+        }
+    }
+
+    [Fact]
+    public void ApplyWithAnUnfilledConditionRowListsTheRows()
+    {
+        using (MainForm form = new MainForm("pim"))
+        {
+            DataViewControl view = Show(form, "Bookmark");
+            view.SidePanel.Expanded = true;
+            // Add Conditions > Check Conditions, left unfilled, then Apply Filter.
+            view.FilterBox.SelectControl(view.FilterBox.MenuItems[0].CreateFilter());
+            view.FilterBox.OnAddClick(null, EventArgs.Empty);
+            ((AsyncLoadGrid)view.GridView).Loader.Load();
+            Assert.Equal("Example", view.GridView.Rows[0].Cells[0].Value);
+        }
+    }
+
+    [Fact]
+    public void TitleIsGroupedByItsValuesAndOfferedToConditions()
+    {
+        using (MainForm form = new MainForm("pim"))
+        {
+            DataViewControl view = Show(form, "Bookmark");
+            view.GridView.OnGroupByMenuClick(new ToolStripMenuItem { Tag = view.GridView.Columns[0].Tag }, EventArgs.Empty);
+            Assert.Equal("Example (1)", view.PreviewPanel.attributeList.Items[0].ToString());
+            BinaryConstraintControl row = (BinaryConstraintControl)view.FilterBox.MenuItems[0].CreateFilter();
+            Assert.Contains(row.AttributeComboBox.Items.Cast<AttributeDef>(), a => a.Name == "title");
         }
     }
 
