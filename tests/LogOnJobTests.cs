@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -47,6 +48,19 @@ public class LogOnJobTests : IDisposable
         LogOn();
         Assert.IsType<DataViewControl>(form.CurrentView);
         Assert.True(form.DataList.ContainsFocus);
+    }
+
+    [Fact]
+    public void NewOpensAFormAfterTheWindowManagerActivatesTheWindow()
+    {
+        LogOn();
+        // WM_ACTIVATE, as a window manager sends it: Mono focuses the navigation splitter.
+        typeof(MainForm).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { Message.Create(form.Handle, 0x0006, (IntPtr)1, IntPtr.Zero) });
+        form.NewButton.ShowDropDown();
+        form.NewButton.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Bookmark").PerformClick();
+        PimObjectForm opened = Application.OpenForms.OfType<PimObjectForm>().FirstOrDefault();
+        Assert.NotNull(opened);
+        opened.Dispose();
     }
 
     [Fact]

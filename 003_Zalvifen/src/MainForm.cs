@@ -261,6 +261,9 @@ namespace Zalvifen
 		protected override void OnActivated(EventArgs e)
 		{
 			base.OnActivated(e);
+			// Mono gives the focus to the navigation splitter on activation; New needs a focused pane.
+			if (!this.PasswordControl.Visible && this.GetFocusedControl() == null)
+				this.DataList.Focus();
 			this.Invalidate(true);
 		}
 
