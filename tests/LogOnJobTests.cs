@@ -64,6 +64,15 @@ public class LogOnJobTests : IDisposable
     }
 
     [Fact]
+    public void DataViewPaneKeepsItsSavedHeightWhenTheStatusBarShowsTheCount()
+    {
+        LogOn();
+        // The loaded view's count makes the status bar taller and the navigation panel shorter.
+        form.ShowStatusMessage(form.CurrentView, Grade.Low, "0 items");
+        Assert.Equal(PimSettingsStore.NavBarSplitterPos, form.NavPanel.SplitterDistance);
+    }
+
+    [Fact]
     public void ToolsChangePasswordChangesItForTheNextStart()
     {
         LogOn();

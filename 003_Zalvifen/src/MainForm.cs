@@ -113,9 +113,10 @@ namespace Zalvifen
 				NavPanel.OnTopViewCollapsed(null, null);
 			
 			// The saved position is stored first so a collapsed pane can be expanded back to it
-			// later. The live SplitterDistance is set only after layout resumes, because the panel
-			// has no final size before then.
+			// later. The live SplitterDistance is set only after layout resumes, and the top pane
+			// is fixed, so the panel's later resizing keeps the saved split instead of scaling it.
 			NavPanel.SavedSplitterPosition = PimSettingsStore.NavBarSplitterPos;
+			NavPanel.FixedPanel = FixedPanel.Panel1;
 				
 			this.NavPanel.ResumeLayout(false);
 			this.MainSplitter.ResumeLayout(false);
