@@ -65,6 +65,19 @@ public class ItemFormTests : IDisposable
     }
 
     [Fact]
+    public void SavedFormHasNoChangesToAskAboutUntilItIsEditedAgain()
+    {
+        PimObjectForm form = new PimObjectForm(pim.Entities["bookmark"]);
+        form.Show();
+        TextBox title = TextBoxes(form)[0];
+        title.Text = "Example";
+        form.SaveButton.PerformClick();
+        Assert.False(form.Editor.HasChanges, "closing after Save asks nothing");
+        title.Text = "Changed";
+        Assert.True(form.Editor.HasChanges, "an edit after Save is asked about");
+    }
+
+    [Fact]
     public void WebPageIsSavedReopenedAndItsCapturedFilesUnpackIntoTheUsersTempFolder()
     {
         // Typed in: saved with no index page; Save binds the saved page again.

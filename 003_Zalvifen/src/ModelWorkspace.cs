@@ -792,6 +792,7 @@ namespace Zalvifen
             handler.Handle(this);
 
             Clear();
+            isDirty = false;
         }
 
 
@@ -866,8 +867,8 @@ namespace Zalvifen
 
 
         /// <summary>
-        /// Only changes, deletions, adds, updates and link changes set isDirty. Nothing here ever
-        /// resets it, so after Clear or Close HasChanges stays true.
+        /// Only changes, deletions, adds, updates and link changes set isDirty. Only Close resets
+        /// it, so after Clear alone HasChanges stays true.
         /// </summary>
         public virtual void OnChanged(DomainObject obj, IRecordBinding binding)
         {
