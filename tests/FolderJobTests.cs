@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Zalvifen;
@@ -109,6 +110,48 @@ public class FolderJobTests : IDisposable
         tree.OnTreeDragDrop(tree.Tree, e);
         Assert.Same(Node(alpha), Node(gamma).Parent);
         Assert.Equal(alpha.Id, ((EntityKey)new ModelWorkspace(AppConstants.ActiveEntity).Query(gamma)["parentfolder"]).Id);
+    }
+
+    [Fact]
+    public void SubfoldersMadeWithTheMenuShowOnceAfterTheirParentIsExpandedAgain()
+    {
+        tree.CreateFolder(null);
+        FolderTreeNode top = (FolderTreeNode)tree.Tree.Nodes[2];
+        top.Expand();
+        tree.CreateFolder(top);
+        tree.CreateFolder((FolderTreeNode)top.Nodes[0]);
+        top.Collapse();
+        top.Expand();
+        Assert.Single(top.Nodes[0].Nodes);
+    }
+
+    /// <summary>Holds Ctrl down or lets it go as Mono's X11 keyboard state sees it.</summary>
+    static void HoldCtrl(bool down)
+    {
+        object keyboard = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(keyboard);
+        keys[(int)Keys.ControlKey] = down ? (byte)0x80 : (byte)0;
+    }
+
+    [Fact]
+    public void ItemRowDraggedWithCtrlOntoAnotherFolderIsInBoth()
+    {
+        ModelWorkspace ws = new ModelWorkspace(AppConstants.ActiveEntity);
+        DomainObject note = ws.CreateNew(AppConstants.ActiveEntity.Entities["bookmark"]);
+        Document2 row = new Document2(alpha, form);
+        row.AddItem(DomainObject.GetId(FolderOps.CreateFolderItem(ws, ws.FindOrCreate(alpha), note)), DomainObject.GetId(note), false);
+        HoldCtrl(true);
+        try
+        {
+            tree.OnTreeDragDrop(tree.Tree, Drag(new DataObject(row), tree.Tree, Node(gamma), DragDropEffects.All));
+        }
+        finally
+        {
+            HoldCtrl(false);
+        }
+        ModelWorkspace read = new ModelWorkspace(AppConstants.ActiveEntity);
+        Assert.Single(read.FindOrCreate(alpha).Collections["items"]);
+        Assert.Single(read.FindOrCreate(gamma).Collections["items"]);
     }
 
     [Fact]

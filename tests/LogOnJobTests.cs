@@ -72,6 +72,37 @@ public class LogOnJobTests : IDisposable
         Assert.Equal(PimSettingsStore.NavBarSplitterPos, form.NavPanel.SplitterDistance);
     }
 
+    /// <summary>A click on the toggle in a navigation pane's header.</summary>
+    static void ClickToggle(CollapsiblePanel pane)
+    {
+        Rectangle toggle = pane.Collapser.HitArea;
+        MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, toggle.X + toggle.Width / 2, toggle.Y + toggle.Height / 2, 0);
+        typeof(CollapsiblePanel).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { click });
+    }
+
+    [Fact]
+    public void PaneCollapsedAtCloseOpensWithOneClickAfterARestart()
+    {
+        LogOn();
+        ClickToggle(form.NavPanel.BottomView);
+        form.SaveLayoutState();
+        try
+        {
+            using (MainForm restarted = new MainForm("pim"))
+            {
+                restarted.Show();
+                ClickToggle(restarted.NavPanel.BottomView);
+                Assert.Equal(PimSettingsStore.NavBarSplitterPos, restarted.NavPanel.SplitterDistance);
+            }
+        }
+        finally
+        {
+            // The settings outlive the test; the next window starts with both panes open again.
+            ClickToggle(form.NavPanel.BottomView);
+            form.SaveLayoutState();
+        }
+    }
+
     [Fact]
     public void ToolsChangePasswordChangesItForTheNextStart()
     {

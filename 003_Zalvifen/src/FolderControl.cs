@@ -156,7 +156,7 @@ namespace Zalvifen
             }
             else if (e.Data.GetDataPresent(typeof(Document2)))
             {
-                bool isCtrlKeyPressed = 8 == (e.KeyState & 8);
+                bool isCtrlKeyPressed = (Control.ModifierKeys & Keys.Control) != 0;
 
                 Document2 document = (Document2)e.Data.GetData(typeof(Document2));
 
@@ -333,7 +333,7 @@ namespace Zalvifen
             else if (e.Data.GetDataPresent(typeof(Document2)))
             {
                 Document2 document = (Document2)e.Data.GetData(typeof(Document2));
-                DropDocument(targetNode, document, (e.KeyState & 8) != 0);
+                DropDocument(targetNode, document, (Control.ModifierKeys & Keys.Control) != 0);
             }
         }
 

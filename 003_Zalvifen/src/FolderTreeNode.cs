@@ -18,6 +18,8 @@ namespace Zalvifen
         {
             Text = folder.ToString();
             Item = DomainObject.GetId(folder);
+            // A folder not stored yet has no child folders to read.
+            loaded = folder.IsCreated;
         }
 
         protected FolderTreeNode(FolderTreeNode node)

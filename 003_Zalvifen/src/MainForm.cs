@@ -106,11 +106,12 @@ namespace Zalvifen
 			// a stored value outside that range throws here.
 			MainSplitter.SplitterDistance = PimSettingsStore.MainSplitterPos;
 			// At most one navigation pane is collapsed on restore; if both flags were saved as
-			// true, only the folder view is collapsed.
+			// true, only the folder view is collapsed. A pane's Expand sets its saved (Single)
+			// state and runs the collapse handler (see ResizableSplitter), so its toggle opens it.
 			if (PimSettingsStore.FolderListHidden)
-				NavPanel.OnBottomViewCollapsed(null, null);
+				NavPanel.BottomView.Expand();
 			else if (PimSettingsStore.DataListHidden)
-				NavPanel.OnTopViewCollapsed(null, null);
+				NavPanel.TopView.Expand();
 			
 			// The saved position is stored first so a collapsed pane can be expanded back to it
 			// later. The live SplitterDistance is set only after layout resumes, and the top pane
