@@ -137,9 +137,9 @@ public class FolderJobTests : IDisposable
     public void ItemRowDraggedWithCtrlOntoAnotherFolderIsInBoth()
     {
         ModelWorkspace ws = new ModelWorkspace(AppConstants.ActiveEntity);
-        DomainObject note = ws.CreateNew(AppConstants.ActiveEntity.Entities["bookmark"]);
+        DomainObject bookmark = ws.CreateNew(AppConstants.ActiveEntity.Entities["bookmark"]);
         Document2 row = new Document2(alpha, form);
-        row.AddItem(DomainObject.GetId(FolderOps.CreateFolderItem(ws, ws.FindOrCreate(alpha), note)), DomainObject.GetId(note), false);
+        row.AddItem(DomainObject.GetId(FolderOps.CreateFolderItem(ws, ws.FindOrCreate(alpha), bookmark)), DomainObject.GetId(bookmark), false);
         HoldCtrl(true);
         try
         {
