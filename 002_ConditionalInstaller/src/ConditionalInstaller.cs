@@ -272,38 +272,56 @@ namespace ConditionalInstaller
             if (!Directory.Exists(pimXdir))
             {
                 pimXInfo = Directory.CreateDirectory(pimXdir);
-                pimXInfo.Attributes |= FileAttributes.Encrypted;
+                EncryptFolder(pimXInfo);
             }
 
             string pimXpickupdir = Path.Combine(pimXdir, @"pickup");
             if (!Directory.Exists(pimXpickupdir))
             {
                 pimXInfo = Directory.CreateDirectory(pimXpickupdir);//创建pickup
-                pimXInfo.Attributes |= FileAttributes.Encrypted;
+                EncryptFolder(pimXInfo);
             }
             string accountdir = Path.Combine(pimXpickupdir, @"account");
             if (!Directory.Exists(accountdir))
             {
                 pimXInfo = Directory.CreateDirectory(accountdir);//创建account
-                pimXInfo.Attributes |= FileAttributes.Encrypted;
+                EncryptFolder(pimXInfo);
             }
             string savepagedir = Path.Combine(pimXpickupdir, @"savepage");
             if (!Directory.Exists(savepagedir))
             {
                 pimXInfo = Directory.CreateDirectory(savepagedir);//创建savepage
-                pimXInfo.Attributes |= FileAttributes.Encrypted;
+                EncryptFolder(pimXInfo);
             }
             string uploadmimedir = Path.Combine(pimXpickupdir, @"uploadmime");
             if (!Directory.Exists(uploadmimedir))
             {
                 pimXInfo = Directory.CreateDirectory(uploadmimedir);//创建uploadmime
-                pimXInfo.Attributes |= FileAttributes.Encrypted;
+                EncryptFolder(pimXInfo);
             }
             string bookmarkdir = Path.Combine(pimXpickupdir, @"bookmark");
             if (!Directory.Exists(bookmarkdir))
             {
                 pimXInfo = Directory.CreateDirectory(bookmarkdir);//创建 bookmark
-                pimXInfo.Attributes |= FileAttributes.Encrypted;
+                EncryptFolder(pimXInfo);
+            }
+        }
+
+        /// <summary>
+        /// Marks a new folder encrypted; where the system has no file encryption the folder stays
+        /// as it was created.
+        /// </summary>
+        private static void EncryptFolder(DirectoryInfo folder)
+        {
+            try
+            {
+                File.Encrypt(folder.FullName);
+            }
+            catch (NotSupportedException)
+            {
+            }
+            catch (IOException)
+            {
             }
         }
 
