@@ -120,8 +120,8 @@ namespace Zalvifen
         }
 
         /// <summary>
-        /// Enum and memo share the string type. Lookup maps to Guid here but has no case in
-        /// FormatLength, where it throws.
+        /// Enum and memo share the string type. Lookup maps to Guid here and to guid in
+        /// FormatLength.
         /// </summary>
         DbType IDatabaseDialect.MapDbType(string typeName)
         {
@@ -194,6 +194,7 @@ namespace Zalvifen
                 case "datetime":
                     return "datetime";
 
+                case "lookup":
                 case "guid":
                     return "guid";
 
