@@ -36,12 +36,19 @@ namespace Zalvifen
 		{
 			// Clears before replacing the loader so old rows never mix with the new result.
 			Rows.Clear();
+			if ((Loader) != (null))
+			{
+				lock (Loader)
+				{
+					Loader.LoadCompleted -= OnRowsLoaded;
+				}
+			}
 			Loader = CreateLoader();
-			TraceHub.Enqueue(Loader);
 			lock (Loader)
 			{
 				Loader.LoadCompleted += OnRowsLoaded;
 			}
+			TraceHub.Enqueue(Loader);
 			ShowSortGlyph(SortColumn);
 		}
 
