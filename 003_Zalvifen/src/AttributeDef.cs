@@ -293,6 +293,7 @@ namespace Zalvifen
 						// A missing or unparsable id becomes Guid.Empty.
 						EntityId = DataTypeUtil.ToGuidOrDefault(reader.GetAttribute("id"), System.Guid.Empty);
 						string entityType = reader.GetAttribute("type");
+						int entityDepth = reader.Depth;
 						if (XmlHelper.AdvanceToChild(reader))
 						{
 							// The nested entity is read only when both id and type are present;
@@ -301,6 +302,11 @@ namespace Zalvifen
 							{
 								Entity entity = Cache.GetOrCreateEntity(EntityId, entityType);
 								entity.ReadXml(reader);
+							}
+							else
+							{
+								while (!reader.EOF && reader.Depth > entityDepth)
+									reader.Skip();
 							}
 						}
 						// Steps past the end of the element so the outer loop resumes at the next
