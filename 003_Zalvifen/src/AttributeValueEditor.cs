@@ -161,6 +161,7 @@ namespace Zalvifen
             this.HideAllEditors();
             if (path == null)
             {
+                this.currentView = this.TextView;
                 this.TextView.Visible = true;
                 return;
             }
