@@ -26,6 +26,7 @@ namespace Zalvifen
         public virtual void Refresh(ViewDefinition view)
         {
             AddIfAbsent(view.Id);
+            LookupTable = null;
         }//end method
 
 
