@@ -43,7 +43,7 @@ namespace Zalvifen {
 
 			// Writes back only while the flag is set. The flag is cleared afterwards, so repeated
 			// calls are no-ops until it is set again.
-			if (!BrowserDropAllowed) return;
+			if (!isModified) return;
 
 			object current = record.ReadPath(CompositeAttribute);
 			ClassifiedAttribute attribute = CompositeAttribute.Last as ClassifiedAttribute;
@@ -56,6 +56,7 @@ namespace Zalvifen {
 
 			record.WritePath(CompositeAttribute, result);
 			BrowserDropAllowed = false;
+			isModified = false;
 		}
 	}
 }
