@@ -19,7 +19,7 @@ namespace Zalvifen
 		/// </summary>
 		/// <param name="reader">The reader.</param>
 		public DataReaderWrapper(System.Data.IDataReader reader) {
-			// The wrapper takes over closing this reader: Dispose and the finalizer both close it,
+			// The wrapper takes over closing this reader: Dispose closes it,
 			// so callers should not close it separately while the wrapper is still in use.
 			Reader = reader;
 		}
@@ -29,23 +29,27 @@ namespace Zalvifen
 		#region IDisposable Members
 
 		/// <summary>
-		/// The finalizer runs Dispose so an abandoned wrapper still closes its reader, and Dispose
-		/// then suppresses finalization so the reader is not closed a second time.
+		/// The finalizer does not touch the managed reader, which has its own finalization, and Dispose
+		/// suppresses finalization once the reader has been closed.
 		/// </summary>
 		~DataReaderWrapper() {
-			Dispose();
+			Dispose(false);
 		}
 
 		/// <summary>
 		/// Performs application-defined tasks associated with freeing, releasing, or resetting unmanaged resources.
 		/// </summary>
 		public void Dispose() {
-			// Both checks are needed: Reader can be null when the wrapper was built around a null
-			// reader, and closing a reader that is already closed is skipped.
-			if (Reader != null && !Reader.IsClosed)
-				Reader.Close();
+			Dispose(true);
 
 			GC.SuppressFinalize(this);
+		}
+
+		private void Dispose(bool disposing) {
+			// Both checks are needed: Reader can be null when the wrapper was built around a null
+			// reader, and closing a reader that is already closed is skipped.
+			if (disposing && Reader != null && !Reader.IsClosed)
+				Reader.Close();
 		}
 		#endregion
 		/// <summary>
