@@ -230,7 +230,7 @@ namespace Zalvifen
                     if (binding.IsActive && binding.Context != null)
                     {
                         DomainObject target = item.Session[binding.Context as EntityKey];
-                        if (target.IsDeleted)
+                        if (target != null && target.IsDeleted)
                         {
                             EntityTracker entity = this.GetOrAddEntity(item.Schema, item.Uuid);
                             entity.GetOrCreateState(field, null);
