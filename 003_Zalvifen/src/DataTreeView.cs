@@ -656,9 +656,9 @@ namespace Zalvifen
                     if (newData != null)
                     {
                         TreeNode newNode = CreateNode(newData);
-                        // This assumes the selected node has a parent, but AddNodes puts every
-                        // node at the top level.
-                        treeItem.Parent.Nodes.Add(newNode);
+                        // A top-level selected node has no parent, so the tree's own nodes are
+                        // used then; AddNodes puts every node at the top level.
+                        (treeItem.Parent == null ? this.NodeTree.Nodes : treeItem.Parent.Nodes).Add(newNode);
                     }
                 }
             }
@@ -765,7 +765,10 @@ namespace Zalvifen
             {
                 ViewDefinition d = node.Tag as ViewDefinition;
                 if (d.Id == item.Id)
+                {
                     this.NodeTree.Nodes.Remove(node);
+                    break;
+                }
             }
         }
 
