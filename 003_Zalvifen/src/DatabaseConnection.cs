@@ -153,11 +153,11 @@ namespace Zalvifen
 		}
 
 		/// <summary>
-		/// This command is built straight from the connection, without the current transaction.
+		/// This command joins the current transaction, if one is open.
 		/// </summary>
 		public IReaderWrapper ExecuteQuery(string sql)
 		{
-			IDbCommand dbCommand = Connection.CreateCommand();
+			IDbCommand dbCommand = CreateCommand();
 			dbCommand.CommandText = sql;
 			return ReadCommand(dbCommand);
 		}
