@@ -27,7 +27,7 @@ namespace Zalvifen
 				}
 				else
 				{
-					this.DatePicker.DisplayFormat = DateTimePickerFormat.Long;
+					this.DatePicker.DisplayFormat = DateTimePickerFormat.Custom;
 					// The picker holds local time; the value handed out is converted to UTC.
 					DateTime universalTime = DataTypeUtil.CastTo<DateTime>(value).ToUniversalTime();
 					result = new DateTimeValue(universalTime);
