@@ -29,7 +29,7 @@ namespace Zalvifen
 			if (Modified)
 			{
 				IDataHolder holder = this.DateValue;
-				item.WritePath(DateTimeCell.AttributePath, holder.Data);
+				item.WritePath(DateTimeCell.AttributePath, holder == null ? null : holder.Data);
 				Modified = false;
 			}			
 		}
