@@ -23,9 +23,8 @@ namespace Zalvifen {
 			valueTextBox.ForeColor = Color.Blue;
 			
 			ClassifiedAttribute t = textCell.Attribute as ClassifiedAttribute;
-			// The cast above yields null for a non-classified attribute, so this line throws for
-			// such attributes.
-			if (t.IsUser) {
+			// The cast above yields null for a non-classified attribute, which is left unhighlighted.
+			if (AttributeDef.IsDifferentFrom (t, null) && t.IsUser) {
 				valueTextBox.BackColor = Color.LightYellow;
 			}
 		}
