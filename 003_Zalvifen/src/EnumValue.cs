@@ -28,8 +28,8 @@ namespace Zalvifen
 		{
 			get
 			{
-				// Reads EnumName without a null check, so this throws when Definition is null.
-				return new AttributeValue2("string", this.Definition.EnumName);
+				// A null definition yields a null string value, matching Value.
+				return new AttributeValue2("string", AttributeMetadata.AreNotEqual(this.Definition, null) ? this.Definition.EnumName : null);
 			}
 		}
 
