@@ -46,17 +46,24 @@ namespace Zalvifen
             // The payload is written to a temp file first, so a failed encode leaves the real file
             // untouched.
             string d = Path.GetTempFileName();
-            using (FileStream e = File.Open(d, FileMode.Create))
+            try
             {
-                PayloadCodec.EncodeStream(c.ToString(), e);
-            }
+                using (FileStream e = File.Open(d, FileMode.Create))
+                {
+                    PayloadCodec.EncodeStream(c.ToString(), e);
+                }
 
-            // The .bak copy exists only while the real file is overwritten and is deleted once
-            // that copy succeeds.
-            string f = Path.ChangeExtension(this.FilePath, ".bak");
-            File.Copy(d, f, true);
-            File.Copy(d, this.FilePath, true);
-            File.Delete(f);
+                // The .bak copy exists only while the real file is overwritten and is deleted once
+                // that copy succeeds.
+                string f = Path.ChangeExtension(this.FilePath, ".bak");
+                File.Copy(d, f, true);
+                File.Copy(d, this.FilePath, true);
+                File.Delete(f);
+            }
+            finally
+            {
+                File.Delete(d);
+            }
         }
 
         public override string GetStatement(QueryPlan plan)
