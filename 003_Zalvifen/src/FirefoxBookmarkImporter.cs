@@ -170,7 +170,7 @@ namespace Zalvifen
                                         {
                                             try
                                             {
-                                                DateTime time1970 = new DateTime(1970, 1, 1);
+                                                DateTime time1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                                                 string seconds = pair[1].Substring(1, pair[1].Length - 2);
                                                 // ADD_DATE is counted in seconds from 1970-01-01.
                                                 // For example, 86400 gives 1970-01-02. A value that
