@@ -9,6 +9,8 @@ namespace Zalvifen {
 	public class FolderNodeLoader : PagedLoader {
 		
 		public EntityKey Folder = null;
+		// While set, LoadSubfolders leaves the end-of-load page to a later call.
+		private bool holdEndSignal = false;
 		public FolderNodeLoader(FolderItemGrid folderGrid, EntityKey folder, int pageSize) 
 			:base((AsyncLoadGrid)folderGrid,pageSize)
 		{
@@ -37,7 +39,7 @@ namespace Zalvifen {
 				// Turning AutoLoad off stops paging at the next page boundary; the grid still gets
 				// a null page so it can finish.
 				if(!AutoLoad) {
-					OnPageLoaded(null);
+					if(!holdEndSignal) OnPageLoaded(null);
 					stopwatch.Stop();
 					break;
 				}
@@ -46,7 +48,7 @@ namespace Zalvifen {
 				query.LoadRecord(lastRow);
 				WorkingCollectionBase rows = Loader.Compile(query);
 				if (rows.Count == 0) {
-					OnPageLoaded(null);
+					if(!holdEndSignal) OnPageLoaded(null);
 					break;
 				}
 				if(AutoLoad) OnPageLoaded(rows);
@@ -76,8 +78,16 @@ namespace Zalvifen {
 			WorkingCollectionBase outerBowSet = Loader.Compile(query);
 			// Runs one full paged load of subfolders per child folder, one after another on this
 			// thread.
-			foreach(DomainObject wbo in outerBowSet)
+			int remaining = outerBowSet.Count;
+			try {
+				foreach(DomainObject wbo in outerBowSet) {
+					holdEndSignal = --remaining > 0;
 					LoadSubfolders(DomainObject.GetId(wbo));
+				}
+			}
+			finally {
+				holdEndSignal = false;
+			}
 
 
 		}
