@@ -596,10 +596,7 @@ namespace Zalvifen
 					this.CellButton.Enabled = false;
 				}
 				this.PageButton.Enabled = true;
-				if (!this.SectionButton.Enabled)
-				{
-					this.SectionButton.Enabled = this.CanAddCell(selectedCell, selectedSection);
-				}
+				this.SectionButton.Enabled = this.CanAddCell(selectedCell, selectedSection);
 				// A page can be deleted only while more than one exists, so the form always keeps
 				// at least one page.
 				bool flag = this.Selection.Session.Element.TabList.Count > 1;
