@@ -51,9 +51,9 @@ namespace Zalvifen
             //These subfields display part of the title and the complete status field
             //in one row at the top of the form.
             if (entity.NameAttribute != null && entity.TypeAttribute != null) {
-                // Both cells carry the name caption, including the status picklist.
+                // Each cell carries its own attribute's caption.
                 rekn.AddCell(0, 0, 1, 1, entity.NameAttribute.Caption, "text", entity.NameAttribute);
-                rekn.AddCell(0, 1, 1, 1, entity.NameAttribute.Caption, "picklist", entity.TypeAttribute);
+                rekn.AddCell(0, 1, 1, 1, entity.TypeAttribute.Caption, "picklist", entity.TypeAttribute);
             } else {
                 // With a name attribute but no status attribute, the name cell spans both columns;
                 // with no name attribute, the row stays empty.
