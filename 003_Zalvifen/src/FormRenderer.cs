@@ -108,13 +108,20 @@ namespace Zalvifen {
 			writer.RenderBeginTag (HtmlTextWriterTag.Table);
 			
 			for (int r = 0; r < n; ++r) {
-				// A row whose two slots both hold already-rendered cells gets no tr at all, since
-				// rowspans from earlier rows cover it.
+				// A row whose two slots both hold already-rendered cells gets a tr holding only the
+				// trailing cell, so rowspans from earlier rows count it.
 				if (
 					matrix[r, 0] != null && matrix[r, 1] != null 
 					&& ((ItemChange)matrix[r, 0]).IsDirty
 					&& ((ItemChange)matrix[r, 1]).IsDirty
-				) continue;
+				) {
+					writer.RenderBeginTag (HtmlTextWriterTag.Tr);
+					writer.AddAttribute (HtmlTextWriterAttribute.Style, "width: 0px");
+					writer.RenderBeginTag (HtmlTextWriterTag.Td);
+					writer.RenderEndTag ();
+					writer.RenderEndTag ();
+					continue;
+				}
 				
 				writer.RenderBeginTag (HtmlTextWriterTag.Tr);
 				
