@@ -11,8 +11,7 @@ namespace Zalvifen
     using System.Windows.Forms.Design;
 
     /// <summary>
-    /// Holds relationship ids for one parent attribute; RemoveChild adds the id to the set rather
-    /// than taking it out.
+    /// Holds relationship ids for one parent attribute; RemoveChild takes the id out of the set.
     /// </summary>
     public class EntityChildren : IdCollection
     {
@@ -36,7 +35,7 @@ namespace Zalvifen
 
         public virtual void RemoveChild(Relationship relationship)
         {
-            AddId(relationship.Id);
+            Ids.Remove(relationship.Id);
         }
     }
 
