@@ -28,11 +28,11 @@ namespace Zalvifen {
                 // For references, column 1 holds the referenced Guid and column 2 holds the
                 // display text.
                 Label = string.Format("{0} ({1})", dataRow[2], dataRow[0]);
-                ValueCriterion = new EqualityFilter(groupbyAttribute, new EntityKey(entref.ActiveKey, (System.Guid)dataRow[1]));
+                ValueCriterion = dataRow.IsNull(1) ? (IFolderController)new IsNullCondition(groupbyAttribute) : new EqualityFilter(groupbyAttribute, new EntityKey(entref.ActiveKey, (System.Guid)dataRow[1]));
             } else if (groupbyAttribute.Last is RowSelector) {
                 RowSelector childCollection = (groupbyAttribute.Last as RowSelector);
                 Label = string.Format("{0} ({1})", dataRow[2], dataRow[0]);
-                ValueCriterion = new EqualityFilter(groupbyAttribute, new EntityKey(childCollection.Entity3, (System.Guid)dataRow[1]));
+                ValueCriterion = dataRow.IsNull(1) ? (IFolderController)new IsNullCondition(groupbyAttribute) : new EqualityFilter(groupbyAttribute, new EntityKey(childCollection.Entity3, (System.Guid)dataRow[1]));
             } else {
                 // Any other attribute kind cannot be grouped.
                 throw new System.Exception();
