@@ -127,11 +127,14 @@ namespace Zalvifen
 		/// 暂停计时。
 		/// </summary>
 		public void Stop() {
+			if (!this.IsRunning)
+				return;
+
 			// 表示暂停计时
 			this.IsRunning = false;
 
 			QueryPerformanceCounter(out this.StopTicks);
-			// Stop without a prior Start adds StopTicks minus 0, inflating the elapsed time.
+			// Adds the time since the most recent start to the accumulated time.
 			this.ElapsedTicks += (this.StopTicks - this.StartTicks);
 		}
 
