@@ -56,7 +56,7 @@ namespace Zalvifen
 
                 IComDocument d = this.Document.DomDocument as IComDocument;
 
-                string su = d.GetNamedValue("FontSize").ToString();
+                string su = Convert.ToString(d.GetNamedValue("FontSize"));
 
                 switch (su) {
 					/// "1"=>Size8pt, "2"=>Size10pt, "3"=>Size12pt, "4"=>Size14pt, "5"=>"Size24pt","6"=>Size36pt", "7"=>Size48pt
@@ -103,7 +103,11 @@ namespace Zalvifen
                 IComDocument d = this.Document.DomDocument as IComDocument;
                 String fs = d.GetNamedValue("FontName") as String;
                 if (fs == null) return null;
-                return new FontFamily(fs);
+                try {
+                    return new FontFamily(fs);
+                } catch (ArgumentException) {
+                    return null;
+                }
             }
 
             set {
@@ -180,7 +184,8 @@ namespace Zalvifen
                 if (this.ReadyState != WebBrowserReadyState.Complete)
                     return System.Drawing.Color.White;
 
-                return HtmlEditor.ParseColor(HtmlDom.GetNamedValue("BackColor").ToString());
+                IComDocument d = this.Document.DomDocument as IComDocument;
+                return HtmlEditor.ParseColor(d.GetNamedValue("BackColor").ToString());
             }
             set {
 
@@ -197,7 +202,8 @@ namespace Zalvifen
                 if (this.ReadyState != WebBrowserReadyState.Complete)
                     return System.Drawing.Color.Black;
 
-                string s = HtmlDom.GetNamedValue("ForeColor").ToString();
+                IComDocument d = this.Document.DomDocument as IComDocument;
+                string s = d.GetNamedValue("ForeColor").ToString();
 
                 // An empty reading is treated as black before parsing.
                 if (s == "") return System.Drawing.Color.Black;
