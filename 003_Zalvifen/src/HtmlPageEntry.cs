@@ -32,7 +32,7 @@ namespace Zalvifen
 			Directory.CreateDirectory(folder);
 
 			foreach (DomainObject mime in item.Collections["mimes"]) {
-				if (mime["content"] == null) continue;
+				if (mime["content"] == null || !(mime["filename"] is string)) continue;
 
 				string path = Path.Combine(folder, mime["filename"] as string);
 				// Skips any attachment whose file name resolves outside the temp folder, such as a
