@@ -71,6 +71,8 @@ namespace Zalvifen
         {
             // Adding the trailing separator stops a sibling folder from passing the prefix check.
             // Without it, "C:\t\abc2\x" would pass as inside "C:\t\abc".
+            if (fileName == null)
+                return null;
             string root = Path.GetFullPath(folder);
             if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 root += Path.DirectorySeparatorChar;
