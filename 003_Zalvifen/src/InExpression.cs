@@ -115,6 +115,13 @@ namespace Zalvifen
 			EntityAttributeField field =  ( EntityAttributeField ) Argument;
 			QueryNode node = plan.Context.EnsurePath( field.Attribute );
 			
+			// With an empty value list nothing matches, as in CanOpen.
+			if ( Values.Count == 0 )
+			{
+				formatter.FormatAll( "(1=0)", new object[0] );
+				return;
+			}
+			
 			System.Text.StringBuilder sql = new System.Text.StringBuilder();
 			sql.AppendFormat( "({0} in (", formatter.FormatWith( node.Name, field.Attribute.Last ) );
 			
