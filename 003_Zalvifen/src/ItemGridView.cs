@@ -146,8 +146,8 @@ namespace Zalvifen
 				if (Columns[e.ColumnIndex] is CalendarColumn)
 				{
 					//store view is in local tz all other places
-					DateTime dt = (DateTime)Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-					DateTime dtz = dt.ToUniversalTime();
+					DateTime? dt = Rows[e.RowIndex].Cells[e.ColumnIndex].Value as DateTime?;
+					object dtz = dt.HasValue ? (object)dt.Value.ToUniversalTime() : null;
 					item.WritePath(further.ColumnDefinition, dtz);
 				}
 				else if (further.ColumnDefinition.Title == "name" && AppConstants.FolderItem.Id == item.Schema.Id)
