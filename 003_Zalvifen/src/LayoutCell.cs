@@ -267,6 +267,11 @@ namespace Zalvifen
             newSection.Row = existInner.Row + 1;
             newSection.RowSpan = 1;
             newSection.SectionType = "twocolumn";
+            foreach (FormSection otherSection in existInner.Tab.Sections)
+            {
+                if (!otherSection.Equals(newSection) && otherSection.Row >= newSection.Row)
+                    otherSection.Row += 1;
+            }
             existInner.Tab.Sections.Add(newSection);
             RaiseStateChanged();
         }
