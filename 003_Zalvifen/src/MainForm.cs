@@ -11,6 +11,8 @@ namespace Zalvifen
 	{
 		private const int WM_QUERYENDSESSION = 0x11;
 
+		private bool isExiting;
+
 		public MainForm(string modelName)
 		{
 			// Construction order matters: toolbars, the splitter and the password control must
@@ -38,7 +40,8 @@ namespace Zalvifen
 			this.MainToolbar.Font = PimSettingsStore.PimFont;
 			this.StatusBar.Font = PimSettingsStore.PimFont;
 			DisplayStyles.HeaderFont = null;
-			this.CurrentView.SetFont(PimSettingsStore.PimFont);
+			if (this.CurrentView != null)
+				this.CurrentView.SetFont(PimSettingsStore.PimFont);
 			this.Invalidate(true);
 		}
 
@@ -255,9 +258,14 @@ namespace Zalvifen
 			// The base handler runs first so the system receives the normal reply to the
 			// end-session query. The window is then hidden and its layout is saved before the
 			// session ends.
+			if (m.Msg == WM_QUERYENDSESSION)
+				this.isExiting = true;
 			base.WndProc(ref m);
 			if (m.Msg == WM_QUERYENDSESSION)
+			{
+				this.isExiting = false;
 				HideToTray();
+			}
 		}
 
 		protected override void OnActivated(EventArgs e)
@@ -321,6 +329,7 @@ namespace Zalvifen
 
 		public void ExitApplication(object sender, System.EventArgs e)
 		{
+			this.isExiting = true;
 			this.HideToTray();
 		}
 
@@ -388,13 +397,13 @@ namespace Zalvifen
 		{
 			// With MinimizeOnClose, the close is cancelled and the window just hides. The hide
 			// time is recorded so the idle lock can apply on return.
-			if (GlobalState.CurrentState.Options != null && GlobalState.CurrentState.Options.MinimizeOnClose)
+			if (!this.isExiting && GlobalState.CurrentState.Options != null && GlobalState.CurrentState.Options.MinimizeOnClose)
 			{
 				e.Cancel = true;
 				this.HideWindow();
 				base.OnClosing(e);
 			}
-			else
+			else if (!this.isExiting)
 			{
 				this.HideToTray();
 			}
@@ -579,7 +588,10 @@ namespace Zalvifen
 			else if (this.FolderList.ContainsFocus)
 			{
 				FolderView view = this.CurrentView as FolderView;
-				view.ShowDetails(entity);
+				if (view != null)
+					view.ShowDetails(entity);
+				else
+					this.DataList.OpenForm(entity);
 			}
 			else if (this.CurrentView.IsDirty)
 			{
@@ -771,7 +783,7 @@ namespace Zalvifen
 				this.DeleteButton.Enabled = this.FolderList.HasSelection();
 				target = AppConstants.FolderItem;
 			}
-			else if (this.CurrentView.IsDirty)
+			else if (this.CurrentView != null && this.CurrentView.IsDirty)
 			{
 				this.DeleteButton.Enabled = this.CurrentView.HasChanges();
 				EntityGridView grid = this.CurrentView.GetSelectionRange();
