@@ -136,6 +136,8 @@ namespace Zalvifen
         {
             RootObject = root;
             if (ObjectTreeView == null) InitializeTree();
+            ObjectTreeView.Nodes.Clear();
+            NodeIndex.Clear();
             TreeDataNode rootNode = new TreeDataNode(root.Schema.ToString(), root);
             ObjectTreeView.Nodes.Add(rootNode);
             NodeIndex[RootObject.Uuid] = rootNode;
