@@ -19,7 +19,8 @@ namespace Zalvifen
 		{
 			// Any null or non-key input sorts after the other, so the result does not depend on
 			// argument order.
-			if ( x == null || y == null || ! ( x is EntityKey ) || ! ( y is EntityKey ) ) return 1;
+			bool xKey = x is EntityKey, yKey = y is EntityKey;
+			if ( ! xKey || ! yKey ) return xKey == yKey ? 0 : ( xKey ? -1 : 1 );
 			
 			DomainObject first = workspace[ x as EntityKey ];
 			DomainObject second = workspace[ y as EntityKey ];
@@ -28,8 +29,9 @@ namespace Zalvifen
 			IRecordBinding secondEntry = second.GetEntryAtPath( orderBy );
 			
 			// An item with no linked value sorts after one that has a value.
-			if ( firstEntry == null || ! firstEntry.IsLinked ) return 1;
-			if ( secondEntry == null || ! secondEntry.IsLinked ) return -1;
+			bool firstLinked = firstEntry != null && firstEntry.IsLinked;
+			bool secondLinked = secondEntry != null && secondEntry.IsLinked;
+			if ( ! firstLinked || ! secondLinked ) return firstLinked == secondLinked ? 0 : ( firstLinked ? -1 : 1 );
 			
 			object firstValue = firstEntry.Payload;
 			object secondValue = secondEntry.Payload;
