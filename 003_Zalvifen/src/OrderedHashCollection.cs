@@ -144,7 +144,7 @@ namespace Zalvifen
 	internal class ConstrainedGridView : AsyncLoadGrid
 	{
 		public ConstrainedGridView(Grid grid, params IFolderController[] constraints)
-			: base(grid, new IFolderController[0])
+			: base(grid, constraints)
 		{
             AllowDrop = false;
 			AllowDelete = false;
