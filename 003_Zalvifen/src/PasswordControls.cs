@@ -44,7 +44,8 @@ namespace Zalvifen
             Form form = this.FindForm();
             Point point = new Point(0, 0);
             point = control.PointToScreen(point);
-            point = form.PointToClient(point);
+            if (form != null)
+                point = form.PointToClient(point);
 
             targetControl = control;
 
@@ -67,7 +68,7 @@ namespace Zalvifen
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Rectangle rectangle = e.ClipRectangle;
+            Rectangle rectangle = this.ClientRectangle;
             // Draws BorderWidth nested one-pixel rectangles, shrinking inward each time.
             for (int i = 0; i < BorderWidth; i++)
             {
