@@ -336,6 +336,10 @@ namespace Zalvifen
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            OkButton.Visible = Modal;
+            CancelButton.Visible = Modal;
+            SaveButton.Visible = !Modal;
+            SaveCloseButton.Visible = !Modal;
             // The caption is "schema display text:record text". After a save, OnSaveClick replaces
             // it with the record text alone.
             this.Text = Editor.Current.Schema.DisplayText + ":" + Editor.Current.ToString();
@@ -414,10 +418,12 @@ namespace Zalvifen
         }
         public void OnOkClick(object sender, EventArgs e)
         {
+            PromptToSave = false;
             DialogResult = DialogResult.OK;
         }
         public void OnCancelClick(object sender, EventArgs e)
         {
+            PromptToSave = false;
             DialogResult = DialogResult.Cancel;
         }
         public DialogResult ShowEditorDialog(bool save)
