@@ -145,6 +145,10 @@ namespace Zalvifen
 				z.Rollback();
 				throw;
 			}
+			finally
+			{
+				((IDisposable)z).Dispose();
+			}
 		}
 
 		public void AddCreateTableStatement(EntityWrapper2 entity, List<string> statements)
