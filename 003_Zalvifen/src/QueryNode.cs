@@ -204,6 +204,7 @@ namespace Zalvifen
             for (int i = 0; i < path.Size - 1; i++)
             {
                 plan = plan.FindChild(path[i]);
+                if (plan == null) return null;
             }
             return plan;
         }
@@ -267,28 +268,27 @@ namespace Zalvifen
             QueryNode plan = FindPath(path);
             AttributeDef end = path.Last;
 
-            // The child is looked up in this node's link set, not in the node that FindPath
-            // returned.
-            QueryNode dest = (QueryNode)LinkSet.ConvertTo(end);
+            // The child is looked up in the link set of the node that FindPath returned.
+            QueryNode dest = (QueryNode)plan.LinkSet.ConvertTo(end);
             if (dest == null)
             {
                 if (end is BranchSelector)
                 {
                     BranchSelector asso = end as BranchSelector;
                     dest = new QueryNode(asso.ActiveKey);
-                    SetLinkNode(asso, dest);
+                    plan.SetLinkNode(asso, dest);
                 }
                 else if (end is RowSelector)
                 {
                     RowSelector m2o = end as RowSelector;
                     dest = new QueryNode(m2o.Entity3);
-                    SetLinkNode(m2o, dest);
+                    plan.SetLinkNode(m2o, dest);
                 }
                 else if (end is EntityAttributeBase)
                 {
                     EntityAttributeBase col = end as EntityAttributeBase;
                     dest = new QueryNode(col.Entity2);
-                    SetLinkNode(col, dest);
+                    plan.SetLinkNode(col, dest);
                 }
                 else
                 {
