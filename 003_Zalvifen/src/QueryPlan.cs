@@ -271,7 +271,7 @@ namespace Zalvifen {
 
 			QueryPlan query = null;
 			// The depth check confines the loop to children of this element. Unknown child
-			// elements are not matched by the switch and are not skipped here.
+			// elements are not matched by the switch and are skipped by its default case.
 			int depth = reader.Depth;
 			reader.Read();
 			while (!reader.EOF && reader.Depth > depth) {
@@ -321,6 +321,10 @@ namespace Zalvifen {
 						// A single Read steps over the orderby node, so the element is expected to
 						// have no children.
 						reader.Read();
+						break;
+
+					default:
+						reader.Skip();
 						break;
 				}
 			}
