@@ -120,11 +120,11 @@ namespace Zalvifen {
 		public override void WriteContent(System.Xml.XmlWriter writer) {
 			base.WriteContent(writer);
 
-			// Only positive values are written. A negative or zero offset is left out and is read
-			// back as 0, so a backward offset does not round-trip.
-			if (Months > 0)
+			// Only non-zero values are written. A zero offset is left out and is read
+			// back as 0.
+			if (Months != 0)
 				writer.WriteAttributeString(AttrMonths, Months.ToString());
-			if (Days > 0)
+			if (Days != 0)
 				writer.WriteAttributeString(AttrDays, Days.ToString());
 		}
 
