@@ -30,6 +30,7 @@ namespace Zalvifen
 			ReminderList.SelectedIndexChanged += new System.EventHandler( OnSelectionChanged );
 			CloseButton.Click += new System.EventHandler( OnCloseClick );
 			OpenButton.Click += new System.EventHandler( OnOpenClick );
+			FormClosing += new System.Windows.Forms.FormClosingEventHandler( OnFormClosingHide );
 		}
 		
 		public void OnSelectionChanged( System.Object sender, System.EventArgs e )
@@ -56,6 +57,13 @@ namespace Zalvifen
 			EntityKey key =  ReminderList.SelectedItems[0].Tag as EntityKey;
 			PimObjectForm form = new PimObjectForm( key );
 			form.Show();
+		}
+
+		private void OnFormClosingHide( System.Object sender, System.Windows.Forms.FormClosingEventArgs e )
+		{
+			if ( e.CloseReason != System.Windows.Forms.CloseReason.UserClosing ) return;
+			e.Cancel = true;
+			Hide();
 		}
 
 		public void OnCloseClick( System.Object sender, System.EventArgs e )
