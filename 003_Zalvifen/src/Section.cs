@@ -243,7 +243,7 @@ namespace Zalvifen
             ReportSection found = null;
 
             // Only the first cell in the row is found and the column is ignored for that search; a
-            // row with no cell leaves found null and the next line throws.
+            // row with no cell leaves found null and yields an empty rectangle.
             foreach (ReportSection cell in Items)
             {
                 if (cell.Row == row)
@@ -252,6 +252,9 @@ namespace Zalvifen
                     break;
                 }
             }
+
+            if (found == null)
+                return Rectangle.Empty;
 
             Panel pnl = found.GetPanel(host);
 
@@ -655,6 +658,8 @@ namespace Zalvifen
                             activeCell.Column == x;
 
                         Rectangle rect = this.GetItemBounds(y, x);
+                        if (rect.IsEmpty)
+                            continue;
                         Pen pen = new Pen(isActive ?
                             System.Drawing.Color.Yellow :
                             System.Drawing.Color.SkyBlue, (float)Theme.Unit);
