@@ -138,6 +138,7 @@ namespace Zalvifen
 			}
 			// The controls are collected before Clear, since Clear empties the collection that
 			// would otherwise be walked during disposal.
+			Selected = null;
 			Controls.Clear();
 			foreach(SelectableControlBase control in controls)
 			{
