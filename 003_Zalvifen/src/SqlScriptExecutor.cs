@@ -54,8 +54,8 @@ namespace Zalvifen
             wCommand.Transaction = wTransaction;
             wCommand.CommandType = CommandType.Text;
 
-            // ExecuteStatement logs and swallows exceptions, so later statements still run and
-            // Commit is still reached after one fails.
+            // ExecuteStatement logs and rethrows exceptions, so a failing statement stops the script
+            // before Commit is reached.
             for (int i = 0; 
                 i < wXMLDocument.DocumentElement.ChildNodes.Count; i++)
                  ExecuteStatement(wCommand, 
@@ -116,6 +116,7 @@ namespace Zalvifen
             catch (Exception wEx)
             {
                 Log.Error(wEx.Message);
+                throw;
             }
         }
     }
