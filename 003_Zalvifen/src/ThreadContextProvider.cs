@@ -10,6 +10,7 @@ namespace Zalvifen
 		#region " wThread Object Pool "
 		//..............................................................
 		[ThreadStatic]
+		private static UserPrincipal threadContext;
 		public UserPrincipal Context = null;
 		//..............................................................
 		#endregion		
@@ -24,7 +25,7 @@ namespace Zalvifen
 		public override UserPrincipal CurrentUser {
 			get {
 				// Null until InitializeContext is called.
-				return Context;
+				return threadContext;
 			}
 		}
 
@@ -33,7 +34,8 @@ namespace Zalvifen
 		/// The principal carries only the key; both string parts are empty.
 		/// </summary>
 		public void InitializeContext(EntityKey key)		{
-			Context = new UserPrincipal(key, string.Empty, string.Empty);
+			threadContext = new UserPrincipal(key, string.Empty, string.Empty);
+			Context = threadContext;
 		}
 	}//cls ThreadContextProvider
 }//nmsp Zalvifen
