@@ -101,6 +101,9 @@ namespace Zalvifen
         {
             e.DrawBackground();
 
+            if (e.Index < 0)
+                return;
+
             ViewInfo wStart = ViewList.Items[e.Index] as ViewInfo;
             Brush wBrush = Brushes.Black;
 
