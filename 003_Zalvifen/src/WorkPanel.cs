@@ -63,8 +63,8 @@ namespace Zalvifen
 		protected override void OnEnter( System.EventArgs e )
 		{
 			base.OnEnter( e );
-			// Throws if the panel is entered before any control has been displayed.
-			CurrentControl.Focus();
+			// Nothing is focused if the panel is entered before any control has been displayed.
+			if ( CurrentControl != null ) CurrentControl.Focus();
 		}
 
 		public void DisposeHistory()
@@ -74,7 +74,7 @@ namespace Zalvifen
 			for ( int index = History.Count - 1; index >= 0; index-- )
 			{
 				IEditorView view =  History[ index ] as IEditorView;
-				if ( view.GetStatusBar() == LayoutStyle.Stack || view.GetStatusBar() == LayoutStyle.Dock )
+				if ( view != null && ( view.GetStatusBar() == LayoutStyle.Stack || view.GetStatusBar() == LayoutStyle.Dock ) )
 				{
 					System.Windows.Forms.Control control = view as System.Windows.Forms.Control;
 					control.Dispose();
