@@ -83,13 +83,14 @@ namespace Zalvifen
                 return collection;
             }
 
+            // The depth is taken before stepping inside, so the loop ends when the reader
+            // returns to the parent's end tag.
+            int depth = Reader.Depth;
+
             //	advance to first element
             Reader.Read();
 
-            // The depth is taken after stepping into the first child, so the loop ends when the
-            // reader returns to the parent's end tag.
-            int depth = Reader.Depth;
-            while (!Reader.EOF && Reader.Depth >= depth)
+            while (!Reader.EOF && Reader.Depth > depth)
             {
                 if (Reader.NodeType != XmlNodeType.Element)
                 {
@@ -272,11 +273,12 @@ namespace Zalvifen
                 return;
             }
 
+            int depth = Reader.Depth;
+
             //	advance to first element
             Reader.Read();
 
-            int depth = Reader.Depth;
-            while (!Reader.EOF && Reader.Depth >= depth)
+            while (!Reader.EOF && Reader.Depth > depth)
             {
                 if (Reader.NodeType != XmlNodeType.Element)
                 {
@@ -308,11 +310,12 @@ namespace Zalvifen
                 return;
             }
 
+            int depth = Reader.Depth;
+
             //	advance to first element
             Reader.Read();
 
-            int depth = Reader.Depth;
-            while (!Reader.EOF && Reader.Depth >= depth)
+            while (!Reader.EOF && Reader.Depth > depth)
             {
                 if (Reader.NodeType != XmlNodeType.Element)
                 {
