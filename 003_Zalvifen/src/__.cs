@@ -490,7 +490,7 @@ namespace Zalvifen
                     changed = true;
                     foreach (EntityKey key in keys)
                     {
-                        current.Collections.GetCollection(AppConstants.Items).Add(workspace[key].Fields["itembase"]);
+                        current.Collections.GetCollection(AppConstants.Items).Add(workspace[key].Fields[key.Entity == AppConstants.RootItems ? "toitem" : "itembase"]);
                     }
                 }
             }
