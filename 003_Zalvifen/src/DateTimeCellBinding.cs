@@ -32,7 +32,7 @@ namespace Zalvifen {
             if (Modified) {
                 IDataHolder y = DateValue;
 
-                dr.WriteMember(this.DateTimeCell.DefaultStyle,y.Data);
+                dr.WriteMember(this.DateTimeCell.DefaultStyle,y == null ? null : y.Data);
             }
         }
         #endregion
