@@ -39,7 +39,7 @@ namespace Zalvifen
                 ClassifiedAttribute attribute = this.Definition as ClassifiedAttribute;
                 // Placing a user-defined attribute marks the designer dirty; a designer that is
                 // already dirty is left as it is.
-                if (!designer.IsDirty && attribute.IsUser)
+                if (!designer.IsDirty && AttributeDef.IsDifferentFrom(attribute, null) && attribute.IsUser)
                 {
                     designer.IsDirty = true;
                 }
@@ -56,7 +56,7 @@ namespace Zalvifen
             {
                 TextCellEditor editor = new TextCellEditor(designer, this);
                 ClassifiedAttribute attribute = this.Definition as ClassifiedAttribute;
-                if (!designer.IsDirty && attribute.IsUser)
+                if (!designer.IsDirty && AttributeDef.IsDifferentFrom(attribute, null) && attribute.IsUser)
                 {
                     designer.IsDirty = true;
                 }
