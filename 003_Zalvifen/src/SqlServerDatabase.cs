@@ -79,6 +79,7 @@ namespace Zalvifen {
 				case "memo":	return "ntext";
 				case "image":	return "image";
 				case "datetime":return "datetime";
+				case "lookup":
 				case "guid":	return "uniqueidentifier";
 			default:
 				throw new Exception(string.Format("unknown data type {0}", dataType));
