@@ -138,6 +138,11 @@ public class ItemFormTests : IDisposable
         typeof(MonthCalendar).GetMethod("OnDateSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { new DateRangeEventArgs(DateTime.Today, DateTime.Today) });
         form.Editor.RefreshView(true, true);
         Assert.NotNull(new ModelWorkspace(pim).Query(DomainObject.GetId(form.Editor.Current), "starttime")["starttime"]);
+
+        // Delete empties the picker again, and the empty date is saved.
+        typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(start.DatePicker, new object[] { new KeyEventArgs(Keys.Delete) });
+        form.Editor.RefreshView(true, true);
+        Assert.Null(new ModelWorkspace(pim).Query(DomainObject.GetId(form.Editor.Current), "starttime")["starttime"]);
     }
 
     [Fact]

@@ -102,4 +102,18 @@ public class ModelLayerTests
         Assert.Equal("human", clone.FetchEntity(new Guid(Person)).Name);
         Assert.Equal("person", MetadataStore.Current.FetchEntity(new Guid(Person)).Name);
     }
+
+    [Fact]
+    public void DateOffsetsBeforeTodayAreReadBackAsWritten()
+    {
+        // "in Last 7 Days" and "older than last month" are stored with offsets such as these.
+        StringWriter text = new StringWriter();
+        using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(text))
+            new RelativeDate(-1, -7).WriteXml(writer, "value");
+        System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(text.ToString()));
+        reader.MoveToContent();
+        RelativeDate read = (RelativeDate)OperandFactory.Create(reader, MetadataStore.Current);
+        Assert.Equal(-1, read.Months);
+        Assert.Equal(-7, read.Days);
+    }
 }
