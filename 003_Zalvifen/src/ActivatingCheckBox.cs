@@ -26,7 +26,7 @@ namespace Zalvifen
 			}
 			else
 			{
-				if (WindowMessageFilter.IsNonMouseMessage(m) || WindowMessageFilter.IsNonKeyMessage(m))
+				if (WindowMessageFilter.IsMouseMessage(m) || WindowMessageFilter.IsKeyMessage(m))
 				{
 					return;
 				}

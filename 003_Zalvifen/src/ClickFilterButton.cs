@@ -23,10 +23,10 @@ namespace Zalvifen
 		protected override void WndProc(ref System.Windows.Forms.Message m) 
 		{
 			// This message triggers a refresh instead of normal handling.
-			if(m.Msg == 513)
+			if(m.Msg == WindowMessageFilter.LeftButtonDown)
 				ShellUtilities.RefreshControl(this);
-			else if(!WindowMessageFilter.IsNonMouseMessage(m) &&
-				!WindowMessageFilter.IsNonKeyMessage(m))
+			else if(!WindowMessageFilter.IsMouseMessage(m) &&
+				!WindowMessageFilter.IsKeyMessage(m))
 				base.WndProc(ref m);
 		}
 	}

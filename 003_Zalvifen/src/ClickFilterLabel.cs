@@ -17,7 +17,7 @@ namespace Zalvifen
 
 		protected override void WndProc(ref System.Windows.Forms.Message m) 
 		{
-			if(m.Msg == 513)
+			if(m.Msg == WindowMessageFilter.LeftButtonDown)
 			{
                 // This message is forwarded instead of being handled by the label.
                 MessageFilter.ForwardMouseWheel(this, m);

@@ -23,7 +23,7 @@ namespace Zalvifen
 		protected override void WndProc(ref System.Windows.Forms.Message m) 
 		{
 			// This message is forwarded; other mouse and key messages are swallowed.
-			if(m.Msg == 513)
+			if(m.Msg == WindowMessageFilter.LeftButtonDown)
 				MessageFilter.ForwardMouseWheel(this,m);
 			else if(!MessageFilter.IsRelevantMouseMessage(m) &&
 				    !MessageFilter.IsKeyMessage(m))

@@ -17,7 +17,7 @@ namespace Zalvifen
                 return;
             }
             // Filtered messages are dropped before the base control sees them.
-            if (WindowMessageFilter.IsNonMouseMessage(m) || WindowMessageFilter.IsNonKeyMessage(m))
+            if (WindowMessageFilter.IsMouseMessage(m) || WindowMessageFilter.IsKeyMessage(m))
                 return;
             else
                 base.WndProc(ref m);    //调用基类方法

@@ -22,7 +22,7 @@ namespace Zalvifen {
 		protected override void WndProc( ref Message m ) {
 			// Message 513 is consumed here and forwarded, so the native list never opens on a
 			// click.
-			bool c = m.Msg == 513;
+			bool c = m.Msg == WindowMessageFilter.LeftButtonDown;
 			if( c){
 				MessageFilter.ForwardMouseWheel( this, m);
 				return;

@@ -21,13 +21,13 @@ namespace Zalvifen {
 			// Do nothing.
 		}
 		protected override void WndProc( ref Message m ) {
-			bool c = m.Msg == 513;
+			bool c = m.Msg == WindowMessageFilter.LeftButtonDown;
 			if( c){
 				ShellUtilities.RefreshControl( this);
 				return;
 			}
 			// Messages flagged by either WindowMessageFilter check never reach the base handler.
-			c = !WindowMessageFilter.IsNonMouseMessageAlt( m) && !WindowMessageFilter.IsNonKeyMessage( m);
+			c = !WindowMessageFilter.IsMouseMessageAlt( m) && !WindowMessageFilter.IsKeyMessage( m);
 			if( !c) return;
 			base.WndProc( ref m);
 		}

@@ -24,7 +24,7 @@ namespace Zalvifen
 		public const int MiddleButtonDown = 519;
 		public const int MiddleButtonUp = 520;
 		public const int MiddleButtonDoubleClick = 521;
-		public const int MouseWheel = 673;
+		public const int MouseHover = 673;
 		public const int MouseLeave = 675;
 		public const int KeyDown = 256;
 		public const int KeyUp = 257;
@@ -36,14 +36,13 @@ namespace Zalvifen
 		/// </summary>
 		/// <param name="m">The message.</param>
 		/// <returns></returns>
-		public static bool IsNonMouseMessage(Message m)
+		public static bool IsMouseMessage(Message m)
 		{
-			// Despite its name, this returns true for mouse messages. The middle button double
-			// click is not in the list.
+			// The middle button double click is not in the list.
 			return m.Msg == MouseMove || m.Msg == MouseMoveAlt || m.Msg == LeftButtonDown || m.Msg == LeftButtonUp
 				|| m.Msg == LeftButtonDoubleClick || m.Msg == RightButtonDown || m.Msg == RightButtonUp
 				|| m.Msg == RightButtonDoubleClick || m.Msg == MiddleButtonDown || m.Msg == MiddleButtonUp
-				|| m.Msg == MouseWheel || m.Msg == MouseLeave;
+				|| m.Msg == MouseHover || m.Msg == MouseLeave;
 		}
 
 		/// <summary>
@@ -51,13 +50,13 @@ namespace Zalvifen
 		/// </summary>
 		/// <param name="m">The message.</param>
 		/// <returns></returns>
-		public static bool IsNonMouseMessageAlt(Message m)
+		public static bool IsMouseMessageAlt(Message m)
 		{
 			// Same set as above minus LeftButtonUp, so a left release passes through.
 			return m.Msg == MouseMove || m.Msg == MouseMoveAlt || m.Msg == LeftButtonDown
 				|| m.Msg == LeftButtonDoubleClick || m.Msg == RightButtonDown || m.Msg == RightButtonUp
 				|| m.Msg == RightButtonDoubleClick || m.Msg == MiddleButtonDown || m.Msg == MiddleButtonUp
-				|| m.Msg == MouseWheel || m.Msg == MouseLeave;
+				|| m.Msg == MouseHover || m.Msg == MouseLeave;
 		}
 
 		/// <summary>
@@ -65,9 +64,8 @@ namespace Zalvifen
 		/// </summary>
 		/// <param name="m">The message.</param>
 		/// <returns></returns>
-		public static bool IsNonKeyMessage(Message m)
+		public static bool IsKeyMessage(Message m)
 		{
-			// Returns true for key presses and releases, despite its name.
 			return m.Msg == KeyDown || m.Msg == KeyUp;
 		}
 	}

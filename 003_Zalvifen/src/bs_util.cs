@@ -430,7 +430,7 @@ namespace Zalvifen {
 		/// before the base handler runs, so the page does not react to them itself.
 		/// </summary>
 		protected override void WndProc(ref Message m) {
-			if (m.Msg == 513) {
+			if (m.Msg == WindowMessageFilter.LeftButtonDown) {
 				MessageFilter.ForwardMouseWheel(this, m);
 				return;
 			}
@@ -461,11 +461,11 @@ namespace Zalvifen {
 		/// reach the base handler.
 		/// </summary>
 		protected override void WndProc(ref Message m) {
-			if (m.Msg == 513) {
+			if (m.Msg == WindowMessageFilter.LeftButtonDown) {
 				ShellUtilities.RefreshControl(this);
 				return;
 			}
-			if (WindowMessageFilter.IsNonMouseMessage(m) || WindowMessageFilter.IsNonKeyMessage(m)) {
+			if (WindowMessageFilter.IsMouseMessage(m) || WindowMessageFilter.IsKeyMessage(m)) {
 				return;
 			}
 			base.WndProc(ref m);
