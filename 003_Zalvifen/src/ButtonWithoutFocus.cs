@@ -23,7 +23,7 @@ namespace Zalvifen
         {
             if (m.Msg == 0x201) //WM_LBUTTONDOWN
             {
-                MessageFilter.ForwardMouseWheel(this, m);
+                MessageFilter.ShowMenuAtClick(this, m);
             }
             else if (MessageFilter.IsRelevantMouseMessage(m) || MessageFilter.IsKeyMessage(m))
             {

@@ -14,7 +14,7 @@ namespace Zalvifen
   /// are dropped, so the label never reacts to them itself.
   /// </summary>
   protected override void WndProc(ref Message m)
-  { if (m.Msg == 0x201) MessageFilter.ForwardMouseWheel(this, m);
+  { if (m.Msg == 0x201) MessageFilter.ShowMenuAtClick(this, m);
    else if (!MessageFilter.IsRelevantMouseMessage(m) && !MessageFilter.IsKeyMessage(m)) base.WndProc(ref m);
   }
 }

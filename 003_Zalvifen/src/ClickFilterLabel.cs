@@ -20,7 +20,7 @@ namespace Zalvifen
 			if(m.Msg == WindowMessageFilter.LeftButtonDown)
 			{
                 // This message is forwarded instead of being handled by the label.
-                MessageFilter.ForwardMouseWheel(this, m);
+                MessageFilter.ShowMenuAtClick(this, m);
             }
             else if(!MessageFilter.IsRelevantMouseMessage(m) &&
 				!MessageFilter.IsKeyMessage(m))

@@ -24,7 +24,7 @@ namespace Zalvifen
 		{
 			// This message is forwarded; other mouse and key messages are swallowed.
 			if(m.Msg == WindowMessageFilter.LeftButtonDown)
-				MessageFilter.ForwardMouseWheel(this,m);
+				MessageFilter.ShowMenuAtClick(this,m);
 			else if(!MessageFilter.IsRelevantMouseMessage(m) &&
 				    !MessageFilter.IsKeyMessage(m))
 				base.WndProc(ref m);

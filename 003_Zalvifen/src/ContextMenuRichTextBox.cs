@@ -19,7 +19,7 @@ namespace Zalvifen
 		{
 		    if(m.Msg==0x201)   //如果鼠标在RichTextBox中的工作
 		    {
-		        MessageFilter.ForwardMouseWheel(this, m);
+		        MessageFilter.ShowMenuAtClick(this, m);
 		        return;
 		    }
 

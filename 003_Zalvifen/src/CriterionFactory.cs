@@ -248,7 +248,7 @@ namespace Zalvifen {
             return false;
         }
 
-        public static void ForwardMouseWheel(System.Windows.Forms.Control control, Message message) {
+        public static void ShowMenuAtClick(System.Windows.Forms.Control control, Message message) {
             // The low 16 bits of LParam are x and the arithmetic shift gives y. For example,
             // 0x00640032 gives x = 50 and y = 100. The owning form must implement IMenuFactory.
             int position = message.LParam.ToInt32();

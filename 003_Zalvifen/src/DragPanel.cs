@@ -25,7 +25,7 @@ namespace Zalvifen
 			// This message is handed to MessageFilter and never reaches the base handler.
 			if ( m.Msg == 0x201 )
 			{
-				MessageFilter.ForwardMouseWheel( this, m );
+				MessageFilter.ShowMenuAtClick( this, m );
 				return;
 			}
 			

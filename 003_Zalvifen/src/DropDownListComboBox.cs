@@ -24,7 +24,7 @@ namespace Zalvifen {
 			// click.
 			bool c = m.Msg == WindowMessageFilter.LeftButtonDown;
 			if( c){
-				MessageFilter.ForwardMouseWheel( this, m);
+				MessageFilter.ShowMenuAtClick( this, m);
 				return;
 			}
 			// Messages that MessageFilter marks as relevant or as key messages are dropped, so

@@ -40,7 +40,7 @@ namespace Zalvifen
 		protected override void WndProc(ref Message m) {
 			// Left-button-down is forwarded and never reaches the base handler.
 			if(m.Msg == 0x0201) { // WM_LBUTTONDOWN
-				MessageFilter.ForwardMouseWheel(this, m);
+				MessageFilter.ShowMenuAtClick(this, m);
 				return ;
 			}
 			// Other relevant mouse messages and key messages are dropped here.

@@ -71,11 +71,11 @@ namespace Zalvifen
 
         protected override void WndProc(ref Message m)
         {
-            // WM_LBUTTONDOWN is passed to ForwardMouseWheel and returned, so the base panel never
+            // WM_LBUTTONDOWN is passed to ShowMenuAtClick and returned, so the base panel never
             // receives it.
             if (m.Msg == 0x0201) 
             {
-                MessageFilter.ForwardMouseWheel(this, m);
+                MessageFilter.ShowMenuAtClick(this, m);
                 return; 
             }
 

@@ -22,7 +22,7 @@ namespace Zalvifen
 			// 0x0201 is WM_LBUTTONDOWN; it is forwarded instead of reaching the base control.
 			if ((m.Msg) == (0x0201))
 			{
-				MessageFilter.ForwardMouseWheel(this, m);
+				MessageFilter.ShowMenuAtClick(this, m);
 			}
 			else
 			{

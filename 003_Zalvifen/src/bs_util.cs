@@ -431,7 +431,7 @@ namespace Zalvifen {
 		/// </summary>
 		protected override void WndProc(ref Message m) {
 			if (m.Msg == WindowMessageFilter.LeftButtonDown) {
-				MessageFilter.ForwardMouseWheel(this, m);
+				MessageFilter.ShowMenuAtClick(this, m);
 				return;
 			}
 			if (MessageFilter.IsRelevantMouseMessage(m) || MessageFilter.IsKeyMessage(m)) {
