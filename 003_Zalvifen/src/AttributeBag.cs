@@ -43,7 +43,7 @@ namespace Zalvifen
 			return Cache.FetchParameter((global::System.Guid)Index[alias]);
 		}
 
-		public virtual bool IsAttributeEmpty(string alias)
+		public virtual bool HasAttribute(string alias)
 		{
 			return GetAttribute(alias) != null;
 		}

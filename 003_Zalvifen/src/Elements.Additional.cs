@@ -202,9 +202,9 @@ namespace Zalvifen {
 
         public override bool ShouldShow(FormControl control) {
             foreach (FormCell cell in Cells) {
-                // Returns true as soon as any cell reports hidden; a section with no cells gives
+                // Returns true as soon as any cell is shown; a section with no cells gives
                 // false.
-                if (cell.IsHidden(control))
+                if (cell.IsShown(control))
                     return true;
             }
             return false;

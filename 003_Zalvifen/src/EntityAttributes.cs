@@ -55,11 +55,11 @@ namespace Zalvifen
 			return (this.Index[name] == null) ? null : CacheStore.FetchAttribute((Guid)this.Index[name]);
 		}
 
-		public virtual bool IsEmptyAttribute(string name)
+		public virtual bool HasAttribute(string name)
 		{
 			return AttributeDef.IsDifferentFrom(this.FindAttribute(name), null);
 		}
-		public bool Contains(string name) { return IsEmptyAttribute(name); }
+		public bool Contains(string name) { return HasAttribute(name); }
 
 		public void BuildIndex()
 		{

@@ -339,7 +339,7 @@ namespace Zalvifen
         /// <summary>
         /// Returns true only when an editor exists and reports itself visible.
         /// </summary>
-        public bool IsHidden(FormControl form)
+        public bool IsShown(FormControl form)
         {
             IPanelHost tmpvbox = GetControl(form);
             if (!(tmpvbox == null || !tmpvbox.Visible)) return true;

@@ -740,7 +740,7 @@ namespace Zalvifen
 						return null;
 					if (binding.IsSingleValue)
 						return AppConstants.FolderItem;
-					if (ShellUtilities.IsVisibleFolder(binding.Object.Entity))
+					if (ShellUtilities.IsHiddenFolder(binding.Object.Entity))
 						return null;
 					return binding.Object.Entity;
 				}
@@ -753,7 +753,7 @@ namespace Zalvifen
 					ItemLinkRow row = grid.SelectedRows[0].Tag as ItemLinkRow;
 					if (row == null)
 						return null;
-					if (ShellUtilities.IsVisibleFolder(row.ToItem.Entity))
+					if (ShellUtilities.IsHiddenFolder(row.ToItem.Entity))
 						return null;
 					return row.ToItem.Entity;
 				}

@@ -9,7 +9,7 @@ namespace Zalvifen {
 		public QueryPlan AssignOwner( QueryPlan plan) {
 			// When the entity has an itembase attribute, the owner filter goes through it;
 			// otherwise only item and folder are filtered directly.
-			bool match = plan.Definition.Attributes.IsEmptyAttribute( "itembase");
+			bool match = plan.Definition.Attributes.HasAttribute( "itembase");
 			if(match){
 				plan.AddValueCondition( plan.Definition.Attributes.CreateAttribute( "itembase", "owner"), GlobalState.ActiveContext.CurrentUser);
 			}

@@ -100,7 +100,7 @@ namespace Zalvifen
 			return null;
 		}
 
-		public static bool IsVisibleFolder(Entity entity)
+		public static bool IsHiddenFolder(Entity entity)
 		{
 			ViewDefinition view = FindSystemFolder(entity);
 			return view.IsHidden;
@@ -231,7 +231,7 @@ namespace Zalvifen
 		public static void UpdateVisitedOn(EntityKey key)
 		{
 			// Stamps only when a key is given and the entity has a "visitedon" attribute.
-			if (EntityKey.AreNotEqual(key, null) && key.Entity.Attributes.IsEmptyAttribute("visitedon"))
+			if (EntityKey.AreNotEqual(key, null) && key.Entity.Attributes.HasAttribute("visitedon"))
 			{
 				try
 				{
