@@ -1,67 +1,57 @@
-using System.Xml;
+using System;
+
 namespace Zalvifen {
     /// <summary>
-    /// A substring test. It requires the left operand to contain the right one.
+    /// Tests whether the string value of one expression contains that of another.
     /// </summary>
-    public class ContainsTerm : BinaryTerm {
-        public ContainsTerm(ITerm arg1, ITerm arg2)
-            : base("string", arg1, arg2) {
+    public class ContainsCondition : IValueProvider {
+        public IValueProvider LeftExpr;
+        public IValueProvider RightExpr;
+        public ContainsCondition() {
         }
 
-        public ContainsTerm(IRowCollection compositeAttribute, string value)
-            : this(new EntityAttributeField(compositeAttribute), new AttributeValue2(compositeAttribute.Last, value)) {
+
+        public ContainsCondition(IValueProvider leftExpr, IValueProvider rightExpr) {
+            LeftExpr = leftExpr;
+            RightExpr = rightExpr;
         }
 
-        public ContainsTerm(XmlReader xmlreader, MetadataStore cache)
-            : base(xmlreader, cache) {
+        public ContainsCondition(ExpressionDefinition parameter) {
+            // Should be two.
+            LeftExpr = parameter.Operands[0].Expression;
+            RightExpr = parameter.Operands[1].Expression;
         }
-
-        public override string OperatorName {
+        public string ResultType {
             get {
-                return CriterionFactory.OpContain;
+                return "boolean";
             }
         }
-
-        public override bool CanOpen(DomainObject obj) {
-            string text = DataTypeUtil.ToStringValue(LeftOperand.GetValue(obj));
-            string pattern = DataTypeUtil.ToStringValue(RightOperand.GetValue(obj));
-
-            // Two nulls match, a null text never matches, and a null pattern matches any text.
-            if (text == null && pattern == null) {
-                return true;
-            }
-            if (text == null) {
-                return false;
-            }
-            if (pattern == null) {
-                return true;
-            }
-
-            // String.Contains is ordinal, so the test is case-sensitive in memory, while the SQL
-            // LIKE uses the database collation.
-            return text.Contains(pattern);
-        }
-
-        /// <summary>
-        /// Bind casts without checking, so it is only valid when this is true.
-        /// </summary>
-        public override bool HasOperands {
+        string IValueProvider.Label { get { return ResultType; } }
+        public IValueProvider Left {
             get {
-                return LeftOperand is EntityAttributeField && RightOperand is AttributeValue2;
+                return LeftExpr;
+            }
+        }
+        public IValueProvider Right {
+            get {
+                return RightExpr;
             }
         }
 
-        public override void Bind(IStringFormatter formatter, QueryPlan plan) {
-            EntityAttributeField field = (EntityAttributeField)LeftOperand;
-            AttributeValue2 value = (AttributeValue2)RightOperand;
+        object IValueProvider.GetValue(DomainObject obj) {
+            return Contains(obj);
+        }
 
-            QueryNode table = plan.Context.EnsurePath(field.Attribute);
-
-            // Wraps the value as %value% for LIKE. A value containing % or _ acts as a wildcard.
-            // For example, "a_b" also matches "axb".
-            string valuestr = formatter.FormatValue(field.Attribute.Last.DataKind, string.Format("%{0}%", value.Value));
-
-            formatter.FormatAll("({0} like {1})", formatter.FormatWith(table.Name, field.Attribute.Last), valuestr);
+        public bool Contains(DomainObject obj) {
+            object lValue = LeftExpr.GetValue(obj);
+            string lString = DataTypeUtil.ToStringValue(lValue);
+            object rValue = RightExpr.GetValue(obj);
+            string rString = DataTypeUtil.ToStringValue(rValue);
+            // The null check comes after the conversions, so ToStringValue must accept null; null
+            // on either side means false.
+            if ((lValue == null) || (rValue == null)) return false;
+            // An ordinal, case-sensitive search; an empty right string always matches.
+            return lString.IndexOf(rString) >= 0;
         }
     }
-}
+} // namespace Zalvifen
