@@ -307,12 +307,12 @@ namespace Zalvifen
             if (Form != null) this.Text = Form.DisplayName;
         }
 
-        public void RegisterWith(DomainObject domainObject)
+        public void ApplyFieldsTo(DomainObject domainObject)
         {
             Form.ApplyFields(this, domainObject);
         }
 
-        public void UnregisterFrom(DomainObject domainObject)
+        public void RenderFieldsFrom(DomainObject domainObject)
         {
             Form.RenderFields(this, domainObject);
             DetachPending = false;

@@ -47,7 +47,7 @@ namespace Zalvifen
         {
             get
             {
-                this.RegisterWith( this.Current );
+                this.ApplyFieldsTo( this.Current );
                 return this.Data.HasChanges;
             }
         }
@@ -113,7 +113,7 @@ namespace Zalvifen
 
         public virtual void RefreshView( bool reload, bool requery )
         {
-            this.RegisterWith( this.Current );
+            this.ApplyFieldsTo( this.Current );
 
             if( reload )
             {
@@ -133,7 +133,7 @@ namespace Zalvifen
 
                     this.Data.Evaluate( argCollection );
 
-                    this.UnregisterFrom( this.Current );
+                    this.RenderFieldsFrom( this.Current );
                 }
             }
         }
@@ -154,7 +154,7 @@ namespace Zalvifen
                 this.RefreshTimer.Start();
             }
 
-            this.UnregisterFrom( this.Current );
+            this.RenderFieldsFrom( this.Current );
         }
 
         protected override void Dispose( bool e )

@@ -20,7 +20,7 @@ namespace Zalvifen
 		/// <param name="xmlwriter">The xmlwriter.</param>
 		public XmlEntityWriter(System.Xml.XmlWriter xmlwriter) {
 			Writer = xmlwriter;
-			OmitDeleted = false;
+			WriteDeleted = false;
 			IncludeHidden = true;
 		}
 		
@@ -32,7 +32,7 @@ namespace Zalvifen
 		/// <summary>
 		/// Indicates whether or not deleted objects are written
 		/// </summary>
-		public bool OmitDeleted = false;
+		public bool WriteDeleted = false;
 
 		/// <summary>
 		/// Indicates whether or not to emit null valued attributes
@@ -213,7 +213,7 @@ namespace Zalvifen
 			Writer.WriteStartElement("", name, "http://schema.example/2007/schema/");
 
 			foreach (DomainObject bo in list)
-				if (!bo.IsDeleted || OmitDeleted) {
+				if (!bo.IsDeleted || WriteDeleted) {
 				Writer.WriteStartElement("", bo.Schema.LogicalName, "http://schema.example/2007/schema/");
 
 				WriteEntityContent(bo, node);

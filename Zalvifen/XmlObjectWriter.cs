@@ -17,7 +17,7 @@ namespace Zalvifen
 		public XmlObjectWriter(XmlWriter xmlWriter)
 			: base(xmlWriter)
 		{
-			OmitDeleted = true;
+			WriteDeleted = true;
 			IncludeHidden = false;
 		}
 
