@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml;
 using Xunit;
 using Zalvifen;
 
@@ -108,9 +109,9 @@ public class ModelLayerTests
     {
         // "in Last 7 Days" and "older than last month" are stored with offsets such as these.
         StringWriter text = new StringWriter();
-        using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(text))
+        using (XmlWriter writer = XmlWriter.Create(text))
             new RelativeDate(-1, -7).WriteXml(writer, "value");
-        System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(text.ToString()));
+        XmlReader reader = XmlReader.Create(new StringReader(text.ToString()));
         reader.MoveToContent();
         RelativeDate read = (RelativeDate)OperandFactory.Create(reader, MetadataStore.Current);
         Assert.Equal(-1, read.Months);
