@@ -238,10 +238,10 @@ namespace Zalvifen
         }
 
         /// <summary>
-        /// Despite its name, this creates the database file by copying the embedded template when
-        /// it is missing. An existing file is left alone.
+        /// Creates the database file by copying the embedded template when it is missing. An
+        /// existing file is left alone.
         /// </summary>
-        void IDatabaseDialect.DropTable(string name)
+        void IDatabaseDialect.CreateTable(string name)
         {
             string file = BuildDatabasePath(name);
 
@@ -271,10 +271,9 @@ namespace Zalvifen
         }
 
         /// <summary>
-        /// Despite its name, this deletes the database file. File.Delete does nothing if the file
-        /// is absent.
+        /// Deletes the database file. File.Delete does nothing if the file is absent.
         /// </summary>
-        void IDatabaseDialect.CreateTable(string name)
+        void IDatabaseDialect.DropTable(string name)
         {
             string file = BuildDatabasePath(name);
             File.Delete(file);

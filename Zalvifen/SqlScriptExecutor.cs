@@ -29,9 +29,9 @@ namespace Zalvifen
 
             Log.Info(wTextWriter.ToString());
 
-            // The script is generated before the drop, so a failure while generating leaves the
-            // existing database in place.
-            Connections.DropTable(model.DbName);
+            // The script is generated before the database is made, so a failure while generating
+            // makes no database.
+            Connections.CreateTable(model.DbName);
 
             RunXmlScript(model.DbName, wTextWriter.ToString());
         }

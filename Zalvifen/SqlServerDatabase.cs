@@ -130,7 +130,7 @@ namespace Zalvifen {
 			}	
 		}
 
-		void IDatabaseDialect.DropTable(string name) {
+		void IDatabaseDialect.CreateTable(string name) {
 			if(TableExists(name)) return;
 			
 			string cstr = string.Format(ConnectionStringTemplate, string.Empty, "master");
@@ -145,7 +145,7 @@ namespace Zalvifen {
 			}	
 		}
 
-		void IDatabaseDialect.CreateTable(string name) {
+		void IDatabaseDialect.DropTable(string name) {
 			if(!TableExists(name)) return;
 
 			string cstr = string.Format(ConnectionStringTemplate, string.Empty, "master");

@@ -96,6 +96,17 @@ public class DataLayerTests : IDisposable
     }
 
     [Fact]
+    public void DialectCreatesTheDatabaseFileAndDropsIt()
+    {
+        IDatabaseDialect db = DatabaseProvider.CurrentProvider();
+        string file = Path.Combine(home, "data", "other.mdb");
+        db.CreateTable("other");
+        Assert.True(File.Exists(file));
+        db.DropTable("other");
+        Assert.False(File.Exists(file));
+    }
+
+    [Fact]
     public void QueryIsPagedWithTopN()
     {
         ModelWorkspace ws = new ModelWorkspace(pim);
