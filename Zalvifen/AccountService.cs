@@ -221,7 +221,10 @@ namespace Zalvifen
             WorkingCollectionBase dg = ws.Compile(dr);
 
             total = dg.Count;
-            return dg;
+            WorkingCollectionBase page = ws.CreateAccessor(UserEntity);
+            for (int i = startIndex; i < total && i < startIndex + count; i++)
+                page.Add(dg[i]);
+            return page;
         }
 
         #region Password check

@@ -44,6 +44,12 @@ public class StartTests
             Assert.Null(next.CurrentUser);
             Assert.True(next.TryRename("dora", "s3cret"));
             Assert.Equal("dora", next.CurrentUser.UserName);
+
+            // The users are listed a page at a time.
+            Assert.NotNull(next.OpenFolder("eve", "pw", string.Empty));
+            int total;
+            Assert.Single(next.QueryUsers(1, 5, out total));
+            Assert.Equal(2, total);
         }
         finally
         {
