@@ -23,10 +23,10 @@ namespace Zalvifen {
 			objectExpr = null;
 			attribute = entity.Attributes[attributeName];
 			for(int i = 0 ; i < moreAttributeNames.Length ; i++ ) {
-				objectExpr = new AttributePathExpression(attribute,objectExpr);
 				// A non-branch attribute cannot be navigated further, so the remaining names are
-				// ignored.
+				// ignored and the attribute is read from the object reached so far.
 				if(attribute is BranchSelector == false) return;
+				objectExpr = new AttributePathExpression(attribute,objectExpr);
 				BranchSelector tagged2Terminal = (BranchSelector) attribute;
 				attribute = tagged2Terminal.ActiveKey.Attributes[moreAttributeNames[i]];
 			}

@@ -81,6 +81,9 @@ public class ModelLayerTests
         Assert.Equal("Acme", person.ReadPath(new AttributePath(crm.Entities["person"], "employer.title")));
         person.WritePath(new AttributePath(crm.Entities["person"], "employer.title"), "Acme Ltd");
         Assert.Equal("Acme Ltd", company["title"]);
+        // A path expression steps through the employer; names after a plain attribute are left out.
+        Assert.Equal("Acme Ltd", new AttributePathExpression(crm.Entities["person"], "employer", "title").GetValue(person));
+        Assert.Equal("Ann", new AttributePathExpression(crm.Entities["person"], "name", "title").GetValue(person));
         Assert.True(person.IsCreated);
 
         // An object read from a store is loaded; a change makes it modified.
