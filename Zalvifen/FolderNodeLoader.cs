@@ -93,8 +93,8 @@ namespace Zalvifen {
 		}
 
 		/// <summary>
-		/// Every query in Queries gets the same root-item filter, so a second call on the same
-		/// loader adds the filter again.
+		/// Every query in Queries gets the folder's root-item filter while it loads; the filter is
+		/// taken off again afterwards, so the next folder loads through the same queries.
 		/// </summary>
 		public void LoadFolderContent(EntityKey folderKey, string folderName) {
 			EqualityFilter filter = new EqualityFilter((IRowCollection )AppConstants.RootItems.PrimaryTarget, folderKey);
@@ -122,6 +122,8 @@ namespace Zalvifen {
 					stopwatch.Stop();
 				}
 			} 
+			foreach(QueryPlan propQuery in Queries)
+				propQuery.ConditionList.Items.Remove(filter);
 		}
 
 

@@ -164,6 +164,22 @@ public class FolderJobTests : IDisposable
     }
 
     [Fact]
+    public void FolderLoaderLoadsTheItemsOfEachTopFolder()
+    {
+        ModelWorkspace ws = new ModelWorkspace(AppConstants.ActiveEntity);
+        foreach (EntityKey folder in new[] { alpha, gamma })
+            FolderOps.CreateFolderItem(ws, ws.FindOrCreate(folder), ws.CreateNew(AppConstants.ActiveEntity.Entities["bookmark"]));
+        // A grid not limited to one folder of its own, so each folder's filter decides.
+        FolderItemGrid grid = new FolderItemGrid(alpha);
+        grid.ClearConstraints();
+        FolderNodeLoader loader = new FolderNodeLoader(grid, alpha, 100);
+        int rows = 0;
+        loader.LoadCompleted += (sender, page) => rows += page.Count;
+        loader.LoadFolderItems(null);
+        Assert.Equal(2, rows);
+    }
+
+    [Fact]
     public void DirectoryDroppedOnAFolderShowsEachFolderOnce()
     {
         Directory.CreateDirectory(Path.Combine(home, "Dropped", "Inner"));
