@@ -219,12 +219,12 @@ namespace Zalvifen {
 		}
 
 		/// <summary>
-		/// Returns the active brush only when both flags are set. Every other combination gives the
-		/// inactive one.
+		/// Returns the active brush only when the caption is active and does not always use the
+		/// inactive colors. Every other combination gives the inactive one.
 		/// </summary>
 		public SolidBrush CurrentBrush {
 			get {
-				if (ActiveFlag && AlwaysUseInactiveValue) {
+				if (ActiveFlag && !AlwaysUseInactiveValue) {
 					return ActiveTextBrush;
 				} else {
 					return InactiveTextBrush;
@@ -234,7 +234,7 @@ namespace Zalvifen {
 
 		public LinearGradientBrush CurrentGradient {
 			get {
-				if (ActiveFlag && AlwaysUseInactiveValue) {
+				if (ActiveFlag && !AlwaysUseInactiveValue) {
 					return ActiveGradient;
 				} else {
 					return InactiveGradient;

@@ -104,6 +104,19 @@ public class LogOnJobTests : IDisposable
     }
 
     [Fact]
+    public void ActivePaneCaptionIsDrawnInTheActiveColorsUnlessAlwaysInactive()
+    {
+        using (PaneCaption caption = new PaneCaption())
+        {
+            caption.Active = true;
+            caption.AlwaysUseInactive = false;
+            Assert.Same(caption.ActiveTextBrush, caption.CurrentBrush);
+            caption.AlwaysUseInactive = true;
+            Assert.Same(caption.InactiveTextBrush, caption.CurrentBrush);
+        }
+    }
+
+    [Fact]
     public void ToolsChangePasswordChangesItForTheNextStart()
     {
         LogOn();
