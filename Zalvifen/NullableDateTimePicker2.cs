@@ -24,6 +24,8 @@ namespace Zalvifen
 			base.Format = DateTimePickerFormat.Custom;
 			this.NullText = " ";
 			this.DisplayFormat = DateTimePickerFormat.Long;
+			// DisplayFormat put the date pattern in place; the new picker shows its null text.
+			this.SetNullState();
 			// Mono's picker never raises CloseUp, nor repaints for a new format: there its drop-down
 			// calendar (a field Windows' picker lacks, so Windows is unchanged) reports a day or
 			// Today picked by DateSelected.

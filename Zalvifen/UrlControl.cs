@@ -32,7 +32,7 @@ namespace Zalvifen {
     public TypedTextValue UrlValue {
       // Pairs the stored Url with the text that is shown.
       get { return new TypedTextValue(Url, valueTextBox.Text); }
-      set { valueTextBox.Text = value.ToString(); }
+      set { Url = value.DataType; valueTextBox.Text = value.ToString(); }
     }
 
     IDataHolder IPanelHost.PanelItem {

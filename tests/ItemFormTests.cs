@@ -123,6 +123,22 @@ public class ItemFormTests : IDisposable
     }
 
     [Fact]
+    public void FieldControlsReturnWhatTheyShow()
+    {
+        // A new date picker shows its null text, as its value is null.
+        using (NullableDateTimePicker2 picker = new NullableDateTimePicker2())
+        {
+            Assert.Null(picker.NullableValue);
+            Assert.Equal("' '", picker.CustomFormat);
+        }
+        using (UrlControl url = new UrlControl())
+        {
+            url.UrlValue = new TypedTextValue("url", "http://example.org/");
+            Assert.Equal("url", url.UrlValue.DataType);
+        }
+    }
+
+    [Fact]
     public void TaskDatePickedInTheDropDownLeavesTheEmptyStateAndIsSaved()
     {
         PimObjectForm form = new PimObjectForm(pim.Entities["task"]);
