@@ -120,7 +120,7 @@ namespace Zalvifen {
 			get { return MinimizeButtonInstance; }
 		}
 
-		[DefaultValue(true), Category("Appearance"), Description("If should draw the text as antialiased.")]
+		[DefaultValue(false), Category("Appearance"), Description("If should draw the text as antialiased.")]
 		public bool AntiAlias {
 			get { return AntiAliasValue; }
 			set {
@@ -267,7 +267,7 @@ namespace Zalvifen {
 			}
 		}
 
-		[DefaultValue(true), Category("Appearance"), Description("True always uses the inactive state colors, false maintains an active and inactive state.")]
+		[DefaultValue(false), Category("Appearance"), Description("True always uses the inactive state colors, false maintains an active and inactive state.")]
 		public bool AlwaysUseInactive {
 			get { return AlwaysUseInactiveValue; }
 			set {
@@ -457,6 +457,11 @@ namespace Zalvifen {
 		protected override void Dispose(bool disposing) {
 			if (disposing && Components != null) {
 				Components.Dispose();
+			}
+			if (disposing) {
+				DisposeBrushes();
+				Tips.Dispose();
+				CaptionStringFormat.Dispose();
 			}
 
 			base.Dispose(disposing);

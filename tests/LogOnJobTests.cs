@@ -117,6 +117,22 @@ public class LogOnJobTests : IDisposable
     }
 
     [Fact]
+    public void PaneCaptionSettingsAreKeptByTheDesignerAndItsDrawingObjectsFreedWithItsForm()
+    {
+        Form owner = new Form();
+        PaneCaption caption = new PaneCaption();
+        owner.Controls.Add(caption);
+        caption.AntiAlias = true;
+        caption.AlwaysUseInactive = true;
+        System.ComponentModel.PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(caption);
+        Assert.True(properties["AntiAlias"].ShouldSerializeValue(caption));
+        Assert.True(properties["AlwaysUseInactive"].ShouldSerializeValue(caption));
+        owner.Dispose();
+        Assert.ThrowsAny<Exception>(() => caption.CaptionStringFormat.FormatFlags);
+        Assert.ThrowsAny<Exception>(() => caption.ActiveTextBrush.Clone());
+    }
+
+    [Fact]
     public void ToolsChangePasswordChangesItForTheNextStart()
     {
         LogOn();
