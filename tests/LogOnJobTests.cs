@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -124,7 +125,7 @@ public class LogOnJobTests : IDisposable
         owner.Controls.Add(caption);
         caption.AntiAlias = true;
         caption.AlwaysUseInactive = true;
-        System.ComponentModel.PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(caption);
+        PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(caption);
         Assert.True(properties["AntiAlias"].ShouldSerializeValue(caption));
         Assert.True(properties["AlwaysUseInactive"].ShouldSerializeValue(caption));
         owner.Dispose();
